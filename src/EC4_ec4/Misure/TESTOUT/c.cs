@@ -1,0 +1,5 @@
+class c {
+	public c ()
+	{
+	}
+}

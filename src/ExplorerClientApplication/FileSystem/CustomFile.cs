@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using Mono.Unix;
+
+namespace ExplorerClientApplication.FileSystem {
+
+	public class CustomFile : ITarget {
+
+		private TargetType ttCur;
+		private Gdk.Pixbuf icCur;
+		private string nameCur, pathCur;
+		private DateTime creationCur, modifiedCur;
+		private long sizeCur;
+		private string mimeCur;
+		private bool selCurr = false;
+		private UnixFileSystemInfo ufsi;
+
+		public CustomFile (string path) {
+			ufsi = UnixFileSystemInfo.GetFileSystemEntry (path);
+			if (ufsi is UnixDirectoryInfo) {
+                            ttCur = TargetType.Dir;
+			    icCur = Icons.IconDirectory;
+                        } else if (ufsi is UnixFileInfo) {
+                            ttCur = TargetType.File;
+			    icCur = Icons.GetIcon (path,16);
+                        } else if (ufsi is UnixSymbolicLinkInfo) {
+                            ttCur = TargetType.Symbolic;
+			    icCur = Icons.GetIcon (path,16);
+                        }
+
+			if ( ufsi.IsBlockDevice || ufsi.IsCharacterDevice ) {
+			    ttCur = TargetType.Device;
+			    icCur = Icons.IconDevice ;
+			}
+
+                        nameCur = ufsi.Name;
+                        pathCur = path;
+                        creationCur = ufsi.LastWriteTime;
+                        modifiedCur = ufsi.LastAccessTime;
+                        sizeCur = ufsi.Length;
+			mimeCur = Utils.GetMimeType (path);
+		}
+
+                public CustomFile(TargetType tt,Gdk.Pixbuf ic, string name, string path, DateTime creation, DateTime modified, long size ) {
+                    ttCur = tt;
+		    icCur = ic;
+                    nameCur = name;
+                    pathCur = path;
+                    creationCur = creation;
+                    modifiedCur = modified;
+                    sizeCur = size;
+		    mimeCur = Utils.GetMimeType (path);
+		    ufsi = UnixFileInfo.GetFileSystemEntry (path);
+                }
+
+                public TargetType TType {
+                        get { return ttCur; }
+                }
+
+		public Gdk.Pixbuf Icon {
+			get { return icCur; }
+		}
+
+                public long Size {
+                        get { return sizeCur; }
+                }
+
+                public DateTime Creation {
+                        get { return creationCur; }
+                }
+
+                public DateTime Modified {
+                        get { return modifiedCur; }
+                }
+
+                public string Name {
+                        get { return nameCur; } set { nameCur = value; }
+                }
+
+                public string Path {
+                        get { return pathCur; } set { pathCur = value; }
+                }
+
+                public bool Selected {
+                        get { return selCurr; } set { selCurr = value; }
+                }
+
+		public string Mime {
+			get { return mimeCur; }
+		}
+
+		public void RenameTo (string FileName) {
+			File.Move (pathCur, System.IO.Path.Combine(System.IO.Path.GetDirectoryName (pathCur), FileName) );
+			pathCur = System.IO.Path.Combine(System.IO.Path.GetDirectoryName (pathCur), FileName) ;
+			nameCur = FileName;
+		}
+
+		public void SetSelectByWildcard (string wildcard, bool cond) {
+
+			StringBuilder x = new StringBuilder(wildcard);
+
+			x.Replace("\\","\\\\").Replace("[","\\[").Replace("]","\\]").Replace("(","\\(").Replace(")","\\)");
+			x.Replace("*","[\\w]*");
+
+			Regex reg = new Regex("^" + x.ToString());
+
+			if ( reg.IsMatch(this.Name)) {
+				Selected = cond;
+			} else {
+				Selected = !cond;
+			}
+		}
+
+		public string GetPermission () {
+			
+			if ( ttCur == TargetType.Root || ttCur == TargetType.Parent )
+				return "---------";
+
+			StringBuilder ret = new StringBuilder();
+
+			try {
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 256 ) == 0 ? "-" : "r");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 128 ) == 0 ? "-" : "w");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 64 ) == 0 ? "-" : "x");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 32 ) == 0 ? "-" : "r");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 16 ) == 0 ? "-" : "w");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 8 ) == 0 ? "-" : "x");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 4 ) == 0 ? "-" : "r");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 2 ) == 0 ? "-" : "w");
+				ret.Append ( ( (int)ufsi.FileAccessPermissions & 1 ) == 0 ? "-" : "x");
+			} catch (Exception er) {
+				ret.Append (er.Message);
+			}
+			
+			return ret.ToString();
+		}
+
+		public string GetStreamType () {
+			switch (ttCur) {
+				case TargetType.Dir:
+					return "Directory";
+				case TargetType.File:
+					return "File";
+				case TargetType.Symbolic:
+					return "Symbolic Link";
+				default:
+					return "Unknow";
+			}
+		}
+
+		public void Execute (string args) {
+
+			System.Diagnostics.Process.Start(pathCur, args);
+		}
+
+                public string ExecuteAndGet (string args) {
+
+                    StringBuilder line = new StringBuilder();
+                    System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
+                    myProcess.StartInfo.FileName = pathCur;
+                    myProcess.StartInfo.Arguments = args;
+                    myProcess.StartInfo.RedirectStandardOutput = true;
+                    myProcess.StartInfo.RedirectStandardError = true;
+                    myProcess.StartInfo.UseShellExecute = false;
+                    myProcess.Start();
+
+                    myProcess.WaitForExit();
+
+                    StreamReader reader;
+                    if ( myProcess.ExitCode == 0)
+                        reader = myProcess.StandardOutput;
+                    else
+                        reader = myProcess.StandardError;
+
+                    String x = reader.ReadLine();
+                    while (x != null) {
+                        line.Append(x);
+                        line.Append("\n");
+                        x = reader.ReadLine();
+                    }
+
+                    return line.ToString();
+                }
+
+	        public void Execute () {
+                    Execute("");
+                }
+
+                public void Edit () {
+                    System.Diagnostics.Process.Start ( Gnome.Vfs.Mime.GetDefaultApplication("text/plain").BinaryName , pathCur);
+                }
+
+                public void View () {
+                }
+
+                public string GetFolder () {
+                    string strInit = pathCur.Substring (pathCur.Length -1 , 1) == "/" ? pathCur.Substring (0,pathCur.Length -1) : pathCur;
+                    return strInit.Substring ( 0 , strInit.LastIndexOf("/") );
+                }
+
+                public void Delete () {
+                    if ( ttCur == TargetType.Dir) {
+                        System.IO.Directory.Delete(pathCur,true);
+                    } else {
+                        System.IO.File.Delete( pathCur );
+                    }
+                }
+
+                public PrepareToDeleteReturnValue PrepareToDelete () {
+
+                    if ( ttCur==TargetType.File || ttCur==TargetType.Symbolic )
+                        return PrepareToDeleteReturnValue.IsFile;
+                    else if ( ttCur == TargetType.Dir ) {
+                        if ( System.IO.Directory.GetDirectories(pathCur).Length > 0 || System.IO.Directory.GetFiles(pathCur).Length > 0 )
+                            return PrepareToDeleteReturnValue.IsDirAndNonEmpty;
+                        else
+                            return PrepareToDeleteReturnValue.IsDirAndEmpty;
+                    }
+                    return PrepareToDeleteReturnValue.Unknow;
+                }
+
+	}
+}
