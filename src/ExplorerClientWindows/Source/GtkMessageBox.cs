@@ -36,7 +36,7 @@ namespace ExplorerClientApplication
 		  if (autoClose)
 		  {
 			WindowCloser wc = new WindowCloser(md);
-			Timeout.Add (10000, wc.CloseWindow);  // 10 secs
+			GLib.Timeout.Add (10000, wc.CloseWindow);  // 10 secs
 		  }
 			md.Run ();
 			md.Hide();

@@ -142,6 +142,21 @@ namespace ExplorerClientApplication
 			}
 		}
 		
+		public static string GetLocalIPAddress()
+		{
+			foreach (System.Net.NetworkInformation.NetworkInterface ni in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+			{
+				if (ni.NetworkInterfaceType == System.Net.NetworkInformation.NetworkInterfaceType.Loopback)
+					continue;
+				foreach (System.Net.NetworkInformation.UnicastIPAddressInformation ua in ni.GetIPProperties().UnicastAddresses)
+				{
+					if (ua.Address.AddressFamily == AddressFamily.InterNetwork)
+						return ua.Address.ToString();
+				}
+			}
+			return IPAddress.Loopback.ToString();
+		}
+
 		public static void CheckDefaultLanguage()
 		{
             if (GetConfigIntValue("Language") == -1)

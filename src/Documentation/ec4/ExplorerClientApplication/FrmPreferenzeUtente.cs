@@ -209,7 +209,7 @@ namespace ExplorerClientApplication
                 if (str == "OK")
                 {
                     GtkMessageBox.Show(this, Misc.UserTls(Translator.usLemodifichesarannoeffettivealprossimoaccesso));
-                    LoginData loginData = GlobalData.loginData;
+                    VariablesData loginData = GlobalData.loginData;
                     loginData.textData = loginData.textData.Replace("Language=" + GlobalData.loginData.StringValue("Language"), "Language=" + this.cbLingua.Active.ToString());
                     if (this.tePassword.Text != "")
                     {

@@ -1,6 +1,5 @@
 using System;
 using System.Net.Mail;
-using ExplorerClientLibrary;
 using Gdk;
 using Gtk;
 using Mono.Unix;

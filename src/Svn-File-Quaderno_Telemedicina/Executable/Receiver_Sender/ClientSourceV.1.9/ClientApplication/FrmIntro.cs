@@ -38,14 +38,14 @@ namespace ExplorerClientApplication {
 			// Container child fixed2.Gtk.Fixed+FixedChild
 			this.image7 = new Gtk.Image();
 			this.image7.Name = "image7";
-			this.image7.Pixbuf = new Gdk.Pixbuf(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "./images/IntroC.png"));
+			this.image7.Pixbuf = new Gdk.Pixbuf(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "./images/IntroC.png"));
 			this.fixed2.Add(this.image7);
 			// Container child fixed2.Gtk.Fixed+FixedChild
 			this.lbVersione = new Gtk.Label();
 			this.lbVersione.Name = "lbVersione";
 			this.lbVersione.LabelProp = "Versione 1.0";
 			this.fixed2.Add(this.lbVersione);
-			Gtk.Fixed.FixedChild w2 = this.fixed2[this.lbVersione];
+			Gtk.Fixed.FixedChild w2 = (Gtk.Fixed.FixedChild)this.fixed2[this.lbVersione];
 			w2.X = 10;
 			w2.Y = 200;
 			this.Add(this.fixed2);

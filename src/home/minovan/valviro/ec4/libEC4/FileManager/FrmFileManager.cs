@@ -93,7 +93,7 @@ public partial class FrmFileManager : Gtk.Window
             var cf = (ExplorerClientApplication.FileSystem.CustomFile)Panels.SelectedPanel.Model.GetValue(iter, 4);
             NewItem nd = new NewItem(Misc.UserTls(Translator.usRinomina), Misc.UserTls(Translator.usNuovoNome), cf.Name);
             string sNewFolder = nd.RunDialog();
-            if (nd.ResponseType == ResponseType.Ok && sNewFolder != cf.Name)
+            if (nd.ResponseType == (int)ResponseType.Ok && sNewFolder != cf.Name)
             {
                 try
                 {

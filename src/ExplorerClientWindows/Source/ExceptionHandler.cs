@@ -1,0 +1,8 @@
+using System;
+
+namespace ExplorerClientApplication
+{
+	class ExceptionHandler
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace ExplorerClientApplication
+{
+	class Firefox
+	{
+		public static void WriteFirefoxPreferences() { throw new NotImplementedException(); }
+	}
+}

@@ -1,0 +1,6 @@
+class CoinAcceptor
+{
+	static void Main(string[] args)
+	{
+	}
+}

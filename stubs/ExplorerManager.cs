@@ -1,0 +1,6 @@
+class ExplorerManager
+{
+	static void Main(string[] args)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+class SmtpStandIn
+{
+	static void Main(string[] args)
+	{
+	}
+}
