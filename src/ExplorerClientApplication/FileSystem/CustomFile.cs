@@ -92,7 +92,7 @@ namespace ExplorerClientApplication.FileSystem {
 		}
 
 		public void RenameTo (string FileName) {
-			File.Move (pathCur, System.IO.Path.Combine(System.IO.Path.GetDirectoryName (pathCur), FileName) );
+			Directory.Move (pathCur, System.IO.Path.Combine(System.IO.Path.GetDirectoryName (pathCur), FileName) );
 			pathCur = System.IO.Path.Combine(System.IO.Path.GetDirectoryName (pathCur), FileName) ;
 			nameCur = FileName;
 		}

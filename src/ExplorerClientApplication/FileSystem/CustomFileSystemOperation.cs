@@ -55,6 +55,8 @@ namespace ExplorerClientApplication.FileSystem {
                         } catch (Exception er) {
                                 Error ( er );
                         }
+			if ( PartialOp == DeleteOperation.Cancel || CompleteOp == DeleteOperation.Cancel )
+				break;
 			if ( PartialOp == DeleteOperation.No || PartialOp == DeleteOperation.Yes )
 				PartialOp = DeleteOperation.Ask;
 			if ( CompleteOp == DeleteOperation.No || CompleteOp == DeleteOperation.Yes )

@@ -1,10 +1,52 @@
 using System;
+using System.IO;
 
 namespace ExplorerClientApplication
 {
 	public class UserDrive
 	{
-		public void Create() { throw new NotImplementedException(); }
-		public void Clear() { throw new NotImplementedException(); }
+		// Scelta "usa sempre" fatta dall'utente: vale fino alla chiusura del programma
+		private int sceltaSempre = -1;
+
+		public static string Path()
+		{
+			return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "Drive utente");
+		}
+
+		public void Create()
+		{
+			try
+			{
+				Directory.CreateDirectory(Path());
+			}
+			catch
+			{
+				GtkMessageBox.Show(GlobalData.frmBrowserLogin, Misc.GenTls(Translator.gsIlDriveUtentenonEstatocreatocorrettamente));
+			}
+		}
+
+		public void Clear()
+		{
+			if (!Directory.Exists(Path()) || Directory.GetFileSystemEntries(Path()).Length == 0)
+				return;
+			int scelta;
+			if (!int.TryParse(GlobalData.startSceltaCancellazioneDriveUtente, out scelta))
+				scelta = YesNo.Chiedi;
+			if (scelta == YesNo.Chiedi && sceltaSempre >= 0)
+				scelta = sceltaSempre;
+			if (scelta == YesNo.Chiedi)
+			{
+				FrmCheckYesNoDialog dlg = new FrmCheckYesNoDialog(Misc.UserTls(Translator.usIltuodriveprivatocontienedeifile));
+				dlg.Modal = true;
+				dlg.Run();
+				dlg.Hide();
+				scelta = dlg.yesPressed ? YesNo.Yes : YesNo.No;
+				if (dlg.usaSempre)
+					sceltaSempre = scelta;
+			}
+			if (scelta == YesNo.Yes)
+				foreach (string entry in Directory.GetFileSystemEntries(Path()))
+					Cleaner.Remove(entry);
+		}
 	}
 }

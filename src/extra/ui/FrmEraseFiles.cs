@@ -46,7 +46,7 @@ namespace ExplorerClientApplication
 					if(!panel.Model.GetValue(iter, 1).ToString().Equals(".") && !panel.Model.GetValue(iter, 1).ToString().Equals(".."))
 					{
 						SelFiles = new CustomFile[1];
-						SelFiles.SetValue((CustomFile)panel.Model.GetValue(iter, 5), 0);
+						SelFiles.SetValue((CustomFile)panel.Model.GetValue(iter, 4), 0);
 					}
 					else
 					{

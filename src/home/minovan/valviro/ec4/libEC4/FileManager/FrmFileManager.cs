@@ -463,5 +463,11 @@ public partial class FrmFileManager : Gtk.Window
                 Rename();
             }
         }
+
+        // Cartella scelta in Dispositivi
+        public void ShowFolder(string path)
+        {
+            Panels.BindFilesToList(path, tvwLeft, pbMain, lbPathL);
+        }
 }
 }
