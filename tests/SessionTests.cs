@@ -1,0 +1,217 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Gtk;
+using NUnit.Framework;
+using ExplorerClientApplication.FileSystem;
+
+namespace ExplorerClientApplication
+{
+	[TestFixture]
+	public class SessionTests
+	{
+		string home, work;
+
+		[SetUp]
+		public void Init()
+		{
+			home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+			work = Path.Combine(Path.GetTempPath(), "ec4-session-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(work);
+			GlobalData.loginData.textData = "";
+			GlobalData.logged = false;
+		}
+
+		[TearDown]
+		public void Done()
+		{
+			Directory.Delete(work, true);
+			GlobalData.logged = false;
+		}
+
+		static void Login(params string[] lines)
+		{
+			GlobalData.loginData.textData = "IDUser=7\r\nName=Anna\r\nLastname=Rossi\r\n" + string.Join("\r\n", lines);
+			GlobalData.logged = true;
+		}
+
+		static void Pump()
+		{
+			while (Application.EventsPending())
+				Application.RunIteration();
+		}
+
+		static bool WaitFor(Func<bool> cond)
+		{
+			for (int i = 0; i < 100 && !cond(); i++)
+			{
+				Pump();
+				Thread.Sleep(50);
+			}
+			return cond();
+		}
+
+		static T Find<T>(Widget w) where T : Widget
+		{
+			if (w is T)
+				return (T)w;
+			if (w is Container)
+				foreach (Widget c in ((Container)w).Children)
+				{
+					T found = Find<T>(c);
+					if (found != null)
+						return found;
+				}
+			return null;
+		}
+
+		static int answered;
+
+		// Answers the FrmCheckYesNoDialog that shows up: yes or no, with or without "always"
+		static uint Answer(bool yes, bool always)
+		{
+			return GLib.Timeout.Add(100, delegate {
+				foreach (Gtk.Window w in Gtk.Window.ListToplevels())
+					if (w is FrmCheckYesNoDialog && w.Visible)
+					{
+						FrmCheckYesNoDialog d = (FrmCheckYesNoDialog)w;
+						Find<CheckButton>(d.VBox).Active = always;
+						((Button)d.ActionArea.Children.First(b => b.Name == (yes ? "buttonYes" : "buttonOk"))).Click();
+						answered++;
+						return false;
+					}
+				return true;
+			});
+		}
+
+		[Test]
+		public void MenuListsProgramsThenWindowsAndRunsThem()
+		{
+			string autorun = Path.Combine(work, "autorun"), second = Path.Combine(work, "second");
+			Login("AppCount=2", "App1.ExeName=/bin/touch", "App1.Parameters=" + autorun, "App1.Autorun=True",
+				"App2.ExeName=/usr/bin/touch", "App2.Parameters=" + second, "App2.Caption=Second");
+			MainMenu mm = new MainMenu();
+			mm.CaricaListaProgrammi();
+			mm.UpdateFileMenuData();
+			string[] menu = File.ReadAllLines(MainMenu.FileMenu());
+			Assert.AreEqual(new string[] { "1=touch", "2=Second" }, menu.Take(2).ToArray());
+			Assert.AreEqual(new string[] { "1001", "1002", "1003", "1004", "1005", "1006", "1007" },
+				menu.Skip(2).Select(l => l.Split('=')[0]).ToArray());
+			Assert.IsTrue(WaitFor(() => File.Exists(autorun)), "autorun program");
+			Assert.IsFalse(File.Exists(second));
+			mm.ExecAppletCommand(2);
+			Assert.IsTrue(WaitFor(() => File.Exists(second)), "menu program");
+
+			GlobalData.logged = false;
+			mm.UpdateFileMenuData();
+			Assert.AreEqual(0, File.ReadAllLines(MainMenu.FileMenu()).Length);
+		}
+
+		[Test]
+		public void ProgramStartsWithItsParametersInItsFolder()
+		{
+			AppMenuItem ami = new AppMenuItem();
+			ami.exename = "/bin/sh";
+			ami.parameter = "-c \"pwd > out\"";
+			ami.workDir = work;
+			MainMenu.ExecMenuItemApplication(ami, ModalitaDiEsecuzione.Logout);
+			string outFile = Path.Combine(work, "out");
+			Assert.IsTrue(WaitFor(() => File.Exists(outFile) && File.ReadAllText(outFile) != ""));
+			Assert.AreEqual(work, File.ReadAllText(outFile).Trim());
+		}
+
+		[Test]
+		public void UserDriveClearFollowsTheChoice()
+		{
+			UserDrive drive = new UserDrive();
+			drive.Create();
+			Assert.IsTrue(Directory.Exists(UserDrive.Path()));
+			Assert.AreEqual(Path.Combine(home, "Desktop"), Path.GetDirectoryName(UserDrive.Path()));
+			string file = Path.Combine(UserDrive.Path(), "doc.txt");
+			// answer: null when no question is expected (one would be answered yes), else "yes", "no", "no always"
+			Func<int, string, bool> clear = delegate(int choice, string answer) {
+				File.WriteAllText(file, "x");
+				Directory.CreateDirectory(Path.Combine(UserDrive.Path(), "sub"));
+				GlobalData.startSceltaCancellazioneDriveUtente = choice.ToString();
+				answered = 0;
+				uint watch = Answer(answer != "no" && answer != "no always", answer == "no always");
+				drive.Clear();
+				GLib.Source.Remove(watch);
+				Assert.AreEqual(answer == null ? 0 : 1, answered, "asked");
+				Assert.IsTrue(Directory.Exists(UserDrive.Path()));
+				return !File.Exists(file) && !Directory.Exists(Path.Combine(UserDrive.Path(), "sub"));
+			};
+			Assert.IsTrue(clear(YesNo.Yes, null), "Yes empties");
+			Assert.IsFalse(clear(YesNo.No, null), "No keeps");
+			Assert.IsFalse(clear(YesNo.Chiedi, "no"), "asked, no");
+			Assert.IsTrue(clear(YesNo.Chiedi, "yes"), "asked, yes");
+			Assert.IsFalse(clear(YesNo.Chiedi, "no always"), "asked, no, always");
+			Assert.IsFalse(clear(YesNo.Chiedi, null), "always no: not asked again");
+			Assert.IsTrue(clear(YesNo.Yes, null), "the server's Yes still empties");
+			Directory.Delete(Path.Combine(home, "Desktop"), true);
+		}
+
+		[Test]
+		public void CleanerRemovesOnlyWhatTheSessionAdded()
+		{
+			string kept = Path.Combine(home, "kept");
+			Directory.CreateDirectory(kept);
+			File.WriteAllText(Path.Combine(kept, "old.txt"), "old");
+			new UserDrive().Create();
+			File.WriteAllText(Path.Combine(Misc.TempDir(), "tmpfile"), "t");
+			Cleaner cleaner = new Cleaner();
+			cleaner.ClearAll();
+			Assert.IsTrue(File.Exists(Path.Combine(kept, "old.txt")), "no Start: nothing removed");
+
+			cleaner.Start();
+			File.WriteAllText(Path.Combine(kept, "old.txt"), "changed");
+			File.WriteAllText(Path.Combine(kept, "new.txt"), "new");
+			Directory.CreateDirectory(Path.Combine(home, "newdir/inner"));
+			File.WriteAllText(Path.Combine(home, "newfile"), "n");
+			File.WriteAllText(Path.Combine(UserDrive.Path(), "mine.txt"), "m");
+			new Mono.Unix.UnixSymbolicLinkInfo(Path.Combine(home, "link")).CreateSymbolicLinkTo(kept);
+			cleaner.ClearAll();
+
+			Assert.AreEqual("changed", File.ReadAllText(Path.Combine(kept, "old.txt")));
+			Assert.IsFalse(File.Exists(Path.Combine(kept, "new.txt")));
+			Assert.IsFalse(Directory.Exists(Path.Combine(home, "newdir")));
+			Assert.IsFalse(File.Exists(Path.Combine(home, "newfile")));
+			Assert.IsFalse(File.Exists(Path.Combine(home, "link")));
+			Assert.IsTrue(File.Exists(Path.Combine(UserDrive.Path(), "mine.txt")), "the user drive is UserDrive's");
+			Assert.AreEqual(0, Directory.GetFiles(Misc.TempDir()).Length);
+			Directory.Delete(kept, true);
+			Directory.Delete(Path.Combine(home, "Desktop"), true);
+		}
+
+		[Test]
+		public void FirefoxProfilesGetTheHomePage()
+		{
+			string ff = Path.Combine(home, ".mozilla/firefox");
+			Login("HomePage=http://www.example.org/");
+			Firefox.WriteFirefoxPreferences();
+			Assert.IsFalse(Directory.Exists(ff), "no profile: nothing written");
+			Directory.CreateDirectory(Path.Combine(ff, "abc.default"));
+			File.WriteAllText(Path.Combine(ff, "profiles.ini"), "[Profile0]\nName=default\nIsRelative=1\nPath=abc.default\n");
+			Firefox.WriteFirefoxPreferences();
+			StringAssert.Contains("user_pref(\"browser.startup.homepage\", \"http://www.example.org/\");",
+				File.ReadAllText(Path.Combine(ff, "abc.default/user.js")));
+			Directory.Delete(Path.Combine(home, ".mozilla"), true);
+		}
+
+		[Test]
+		public void SessionEndIsLoggedOnce()
+		{
+			Login();
+			ClientLogger logger = new ClientLogger();
+			int before = File.Exists(ClientLogger.LogFile()) ? File.ReadAllLines(ClientLogger.LogFile()).Length : 0;
+			logger.StartLogging();
+			logger.StopLogging();
+			logger.StopLogging();
+			string[] lines = File.ReadAllLines(ClientLogger.LogFile()).Skip(before).ToArray();
+			Assert.AreEqual(2, lines.Length);
+			StringAssert.Contains("Start 7 Anna Rossi", lines[0]);
+			StringAssert.Contains("End 7 Anna Rossi", lines[1]);
+		}
+	}
+}
