@@ -66,6 +66,43 @@ namespace ExplorerClientApplication
 			return null;
 		}
 
+		static Widget Named(Widget w, string name)
+		{
+			if (w.Name == name)
+				return w;
+			if (w is Container)
+				foreach (Widget c in ((Container)w).Children)
+					if (Named(c, name) != null)
+						return Named(c, name);
+			return null;
+		}
+
+		static void Select(TreeView tv, string name)
+		{
+			tv.Selection.UnselectAll();
+			TreeIter iter;
+			if (tv.Model.GetIterFirst(out iter))
+				do
+					if ((string)tv.Model.GetValue(iter, 1) == name)
+						tv.Selection.SelectIter(iter);
+				while (tv.Model.IterNext(ref iter));
+		}
+
+		// Types the text into the NewItem dialog that shows up and confirms it
+		static void TypeIntoNewItem(string text)
+		{
+			GLib.Timeout.Add(100, delegate {
+				foreach (Gtk.Window w in Gtk.Window.ListToplevels())
+					if (w is NewItem && w.Visible)
+					{
+						Find<Entry>(w).Text = text;
+						((NewItem)w).Respond(ResponseType.Ok);
+						return false;
+					}
+				return true;
+			});
+		}
+
 		static int answered;
 
 		// Answers the FrmCheckYesNoDialog that shows up: yes or no, with or without "always"
@@ -212,6 +249,91 @@ namespace ExplorerClientApplication
 			Assert.AreEqual(2, lines.Length);
 			StringAssert.Contains("Start 7 Anna Rossi", lines[0]);
 			StringAssert.Contains("End 7 Anna Rossi", lines[1]);
+		}
+
+		[Test]
+		public void FileManagerWorksOnRealFiles()
+		{
+			string left = Path.Combine(home, "fmL"), right = Path.Combine(home, "fmR");
+			Directory.CreateDirectory(left);
+			Directory.CreateDirectory(right);
+			File.WriteAllText(Path.Combine(left, "a.txt"), "text");
+			FrmFileManager fm = new FrmFileManager();
+			TreeView tvL = (TreeView)Named(fm, "tvwLeft"), tvR = (TreeView)Named(fm, "tvwRight");
+			Action<string> click = name => { ((Button)Named(fm, name)).Click(); Pump(); };
+			fm.ShowFolder(left);
+			Panels.BindFilesToList(right, tvR);
+
+			TypeIntoNewItem("made");
+			click("btNewFolderL");
+			Assert.IsTrue(Directory.Exists(Path.Combine(left, "made")), "new folder");
+			Select(tvL, "a.txt");
+			TypeIntoNewItem("b.txt");
+			click("btRenameL");
+			Assert.IsTrue(File.Exists(Path.Combine(left, "b.txt")) && !File.Exists(Path.Combine(left, "a.txt")), "rename");
+			Select(tvL, "made");
+			TypeIntoNewItem("done");
+			click("btRenameL");
+			Assert.IsTrue(Directory.Exists(Path.Combine(left, "done")), "rename a folder");
+
+			Select(tvL, "b.txt");
+			click("btCopyLR");
+			Assert.IsTrue(WaitFor(() => File.Exists(Path.Combine(right, "b.txt"))), "copy");
+			Assert.AreEqual("text", File.ReadAllText(Path.Combine(left, "b.txt")));
+			File.WriteAllText(Path.Combine(left, "done/inner.txt"), "in");
+			fm.ShowFolder(left);
+			Select(tvL, "done");
+			click("btMoveLR");
+			Assert.IsTrue(WaitFor(() => File.Exists(Path.Combine(right, "done/inner.txt")) && !Directory.Exists(Path.Combine(left, "done"))), "move");
+
+			Select(tvR, "b.txt");
+			click("btDeleteFileR");
+			Assert.IsTrue(WaitFor(() => !File.Exists(Path.Combine(right, "b.txt"))), "delete");
+			Assert.IsTrue(Directory.Exists(Path.Combine(right, "done")));
+
+			click("btMoveUPL");
+			Assert.AreEqual(home, Panels.LeftPath, "up");
+			click("btMoveUPL");
+			Assert.AreEqual(home, Panels.LeftPath, "not above the home");
+			fm.Destroy();
+			Directory.Delete(left, true);
+			Directory.Delete(right, true);
+		}
+
+		[Test]
+		public void NonEmptyFolderDeleteAnsweredYesNoCancel()
+		{
+			Func<DeleteOperation, string> delete = delegate(DeleteOperation answer) {
+				foreach (string d in new string[] { "d1", "d2" })
+				{
+					Directory.CreateDirectory(Path.Combine(work, d));
+					File.WriteAllText(Path.Combine(work, d + "/f"), "x");
+				}
+				File.WriteAllText(Path.Combine(work, "file"), "x");
+				int asked = 0;
+				CustomFile[] files = new string[] { "d1", "file", "d2" }.Select(n => new CustomFile(Path.Combine(work, n))).ToArray();
+				new Delete(files, (msg, name, path) => { asked++; return answer; }, () => {}, n => {}, e => { throw e; }).StartDelete();
+				return asked + ":" + string.Join(",", new string[] { "d1", "file", "d2" }.Where(n => File.Exists(Path.Combine(work, n)) || Directory.Exists(Path.Combine(work, n))));
+			};
+			Assert.AreEqual("2:", delete(DeleteOperation.Yes));
+			Assert.AreEqual("2:d1,d2", delete(DeleteOperation.No));
+			Assert.AreEqual("1:d1,file,d2", delete(DeleteOperation.Cancel));
+		}
+
+		[Test]
+		public void EraseWindowDeletesTheSelectedRow()
+		{
+			File.WriteAllText(Path.Combine(work, "one"), "1");
+			File.WriteAllText(Path.Combine(work, "two"), "2");
+			TreeView panel = new TreeView();
+			Panels.CreatePanel(panel);
+			Panels.BindFilesToList(work, panel);
+			Select(panel, "two");
+			FrmEraseFiles fef = new FrmEraseFiles();
+			fef.Show(panel);
+			Assert.IsTrue(WaitFor(() => !fef.Visible), "the window closes when done");
+			Assert.IsFalse(File.Exists(Path.Combine(work, "two")));
+			Assert.IsTrue(File.Exists(Path.Combine(work, "one")));
 		}
 	}
 }
