@@ -32,7 +32,7 @@ namespace ExplorerClientApplication{
 			if (GlobalData.logged) GlobalData.frmBrowserLogin.btLogout_Click(sender, e);
 			this.Hide ();
 			Gtk.Application.Quit();
-			Misc.RunCommand("bash /usr/bin/ec", "", false);
+			Misc.RunCommand("bash", "/usr/bin/ec", false);
 			Misc.SudoRunCommand("killall ec4.exe");
 
 			this.exitApplication = true;
