@@ -50,6 +50,7 @@ class ExplorerManager
 		postazione = Tutte("workstation")[0];
 		int porta = args.Length > 1 ? int.Parse(args[1]) : 4747;
 		TcpListener listener = new TcpListener(IPAddress.Any, porta);
+		listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
 		listener.Start();
 		Console.WriteLine("Explorer Manager stand-in on port " + porta);
 		new Thread(delegate() {

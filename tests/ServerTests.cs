@@ -1,0 +1,510 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Gtk;
+using NUnit.Framework;
+
+namespace ExplorerClientApplication
+{
+	// The jobs against the stand-in Explorer Manager on loopback, then the protocol's rules
+	[TestFixture]
+	public class ServerTests
+	{
+		static string repo = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ServerTests).Assembly.Location));
+		static FrmBrowserLogin login;
+		Process manager;
+		List<string> uscita = new List<string>();
+		List<string> messaggi = new List<string>();
+		bool accetta = true;
+		uint chiudi;
+
+		[SetUp]
+		public void Prepara()
+		{
+			if (login == null)
+				login = new FrmBrowserLogin();
+			GlobalData.frmBrowserLogin = login;
+			uscita.Clear();
+			messaggi.Clear();
+			accetta = true;
+			Misc.config.AppSettings.Settings["Server"].Value = "127.0.0.1";
+			chiudi = GLib.Timeout.Add(100, Chiudi);
+		}
+
+		[TearDown]
+		public void Termina()
+		{
+			if (GlobalData.logged)
+				login.DoLogout();
+			GlobalData.kioskMode = false;
+			GLib.Source.Remove(chiudi);
+			if (manager != null)
+			{
+				manager.Kill();
+				manager.WaitForExit();
+				manager = null;
+			}
+		}
+
+		// Closes what a user would answer: message boxes, the logout report, the terms of use
+		bool Chiudi()
+		{
+			foreach (Window w in Window.ListToplevels())
+				if (w.Visible && w is MessageDialog)
+				{
+					messaggi.Add(((MessageDialog)w).Text);
+					((MessageDialog)w).Respond(ResponseType.Ok);
+				}
+				else if (w.Visible && w is FrmLogoutPopup)
+				{
+					messaggi.Add(((Label)W(w, "lbInfo1")).Text + "|" + ((Label)W(w, "lbInfo2")).Text);
+					w.Hide();
+				}
+				else if (w.Visible && w is GtkFrmTermsOfUse)
+				{
+					messaggi.Add(((GtkFrmTermsOfUse)w).webview.Buffer.Text);
+					((Button)W(w, accetta ? "btAccetta" : "btNonAccetto")).Click();
+				}
+			return true;
+		}
+
+		static Widget W(Widget w, string nome)
+		{
+			if (w.Name == nome)
+				return w;
+			if (w is Container)
+				foreach (Widget c in ((Container)w).AllChildren)
+					if (W(c, nome) != null)
+						return W(c, nome);
+			return null;
+		}
+
+		static void Pompa(int ms)
+		{
+			for (DateTime fine = DateTime.Now.AddMilliseconds(ms); DateTime.Now < fine; Thread.Sleep(10))
+				while (Application.EventsPending())
+					Application.RunIteration();
+		}
+
+		// Starts the stand-in on the shipped data, changed by pairs (old, new), and connects as the start does
+		void Avvia(bool connetti, params string[] cambi)
+		{
+			string dati = File.ReadAllText(repo + "/stubs/explorer-manager.txt");
+			for (int i = 0; i < cambi.Length; i += 2)
+				dati = dati.Replace(cambi[i], cambi[i + 1]);
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file, dati);
+			manager = new Process();
+			manager.StartInfo = new ProcessStartInfo("mono", repo + "/build/explorer-manager.exe " + file);
+			manager.StartInfo.UseShellExecute = false;
+			manager.StartInfo.RedirectStandardInput = manager.StartInfo.RedirectStandardOutput = true;
+			manager.OutputDataReceived += delegate(object o, DataReceivedEventArgs a) { lock (uscita) uscita.Add(a.Data); };
+			manager.Start();
+			manager.BeginOutputReadLine();
+			while (!Scritto("on port"))
+				Thread.Sleep(50);
+			if (connetti)
+				Assert.IsTrue(login.ConnettiAlServer());
+		}
+
+		bool Scritto(string testo)
+		{
+			lock (uscita)
+				return uscita.Exists(r => r != null && r.Contains(testo));
+		}
+
+		void Digita(string riga)
+		{
+			manager.StandardInput.WriteLine(riga);
+			Pompa(1500);
+		}
+
+		static void Entra(string utente, string password)
+		{
+			((Notebook)W(login, "tnMain")).Page = 0;
+			((Entry)W(login, "teLogin")).Text = utente;
+			((Entry)W(login, "tePassword")).Text = password;
+			((Button)W(login, "btLogin")).Click();
+			Pompa(1500);
+		}
+
+		static void Esci()
+		{
+			login.btLogout_Click(null, null);
+			Pompa(200);
+		}
+
+		static string[] Tray()
+		{
+			return File.ReadAllLines(Misc.StartDir() + "/trayarea.txt");
+		}
+
+		static string Testo(Widget w, string nome)
+		{
+			Widget t = W(w, nome);
+			return t is Entry ? ((Entry)t).Text : ((TextView)t).Buffer.Text;
+		}
+
+		static void Scrivi(Widget w, string nome, string testo)
+		{
+			Widget t = W(w, nome);
+			if (t is Entry)
+				((Entry)t).Text = testo;
+			else
+				((TextView)t).Buffer.Text = testo;
+		}
+
+		[Test]
+		public void PasswordLogin()
+		{
+			Avvia(true);
+			Entra("mario", "sbagliata");
+			Assert.IsFalse(GlobalData.logged);
+			Assert.Contains("Wrong user name or password", messaggi);
+			Entra("mario", "rossi");
+			Assert.IsTrue(GlobalData.logged);
+			StringAssert.Contains("Mario Rossi", Tray()[4]);
+		}
+
+		[Test]
+		public void LogoutReportAndAwaitingPayment()
+		{
+			Avvia(true, "PrezzoOra=3.00", "PrezzoOra=3600");
+			Entra("anna", "bianchi");
+			Esci();
+			Assert.IsFalse(GlobalData.logged);
+			StringAssert.IsMatch(@"^Time 0:00:0\d\|Cost € \d\.\d\d$", messaggi[0]);
+			Assert.AreEqual(8, GlobalData.serverData.IntValue("InfoFlags"));
+			Assert.AreEqual(Misc.GenTls(Translator.gsPostazioneInAttesaDiSaldo), ((Label)W(login, "lbStatoPostazione")).Text);
+		}
+
+		[Test]
+		public void DefaultUser()
+		{
+			Avvia(true, "DefaultUser=False", "DefaultUser=True");
+			login.Hide();
+			login.Show();
+			((Button)W(login, "btLogin")).Click();
+			Pompa(1500);
+			Assert.AreEqual("Demo", GlobalData.loginData.StringValue("Name"));
+			StringAssert.Contains(":40", Tray()[6]);
+		}
+
+		[Test]
+		public void PrepaidTicket()
+		{
+			Avvia(true);
+			((Notebook)W(login, "tnMain")).Page = 1;
+			((Entry)W(login, "teCodiceBiglietto")).Text = "TK123456";
+			((Button)W(login, "btLogin")).Click();
+			Pompa(1500);
+			Assert.IsTrue(GlobalData.logged);
+			StringAssert.Contains("TK123456", Tray()[3]);
+		}
+
+		[Test]
+		public void SmartCard()
+		{
+			Avvia(true);
+			login.SmartCardInserted("0000000099", "Ugo", "Nessuno");
+			Assert.IsFalse(GlobalData.logged);
+			login.SmartCardInserted("0000000042", "Franco", "Carta");
+			Assert.AreEqual("Franco", GlobalData.loginData.StringValue("Name"));
+			login.SmartCardRemoved();
+			Assert.IsFalse(GlobalData.logged);
+		}
+
+		[Test]
+		public void KioskAutoLogin()
+		{
+			Avvia(true, "Kiosk=False", "Kiosk=True");
+			login.CheckKiosk();
+			Pompa(1500);
+			Assert.AreEqual("Kiosk", GlobalData.loginData.StringValue("Name"));
+			Assert.AreEqual("False", Tray()[0]);
+		}
+
+		[Test]
+		public void TermsOfUseAndNotice()
+		{
+			Avvia(true);
+			accetta = false;
+			Entra("giulia", "blu");
+			Assert.IsFalse(GlobalData.logged);
+			StringAssert.StartsWith("<h3>Terms of use</h3>\r\nBe kind", messaggi[0]);
+			accetta = true;
+			Entra("giulia", "blu");
+			Assert.IsTrue(GlobalData.logged);
+			StringAssert.Contains("shop closes", GlobalData.frmAvvisoUtente.webview.Buffer.Text);
+		}
+
+		[Test]
+		public void TrayFiguresForEveryNavigationMode()
+		{
+			Avvia(true, "Kb=102400", "Kb=102900");
+			string[,] casi = { { "anna", "bianchi", "0", "0.00", "" }, { "mario", "rossi", "1", "", "10.00" },
+				{ "luca", "verdi", "2", Misc.Kb2Str(0), Misc.Kb2Str(102400) }, { "sara", "neri", "3", "", new DateTime(2030, 12, 31).ToShortDateString() },
+				{ "paolo", "gialli", "4", "", "00:59:5" }, { "kiosk", "kiosk", "5", "", "" } };
+			for (int i = 0; i < casi.GetLength(0); i++)
+			{
+				Entra(casi[i, 0], casi[i, 1]);
+				string[] t = Tray();
+				Assert.AreEqual(casi[i, 2], t[1]);
+				StringAssert.EndsWith(casi[i, 3], t[5], casi[i, 0]);
+				StringAssert.StartsWith(casi[i, 4], t[6].Replace(Misc.CurrencyString() + " ", ""), casi[i, 0]);
+				Esci();
+			}
+		}
+
+		[Test]
+		public void OperatorRights()
+		{
+			Avvia(true);
+			FrmVeriricaOperatore fvo = new FrmVeriricaOperatore();
+			((ComboBox)W(fvo, "cbOperatore")).Active = 1;
+			((Entry)W(fvo, "tePassword")).Text = "cassa";
+			fvo.configMode = true;
+			((Button)W(fvo, "btConferma")).Click();
+			Assert.IsFalse(fvo.verified);
+			fvo.configMode = false;
+			((Button)W(fvo, "btConferma")).Click();
+			Assert.IsTrue(fvo.verified);
+			((ComboBox)W(fvo, "cbOperatore")).Active = 0;
+			((Entry)W(fvo, "tePassword")).Text = "cassa";
+			fvo.configMode = true;
+			((Button)W(fvo, "btConferma")).Click();
+			Assert.IsFalse(fvo.verified);
+			((Entry)W(fvo, "tePassword")).Text = "ADMIN";
+			((Button)W(fvo, "btConferma")).Click();
+			Assert.IsTrue(fvo.verified);
+		}
+
+		[Test]
+		public void RegistrationBySMS()
+		{
+			Avvia(true);
+			FrmRegistrazioneSMS fr = new FrmRegistrazioneSMS();
+			fr.Show();
+			Scrivi(fr, "tbCellulare", "3331234567");
+			Scrivi(fr, "tbNome", "Elena");
+			Scrivi(fr, "tbCognome", "Viola");
+			Scrivi(fr, "tbDataDiNascita", "1990-05-01");
+			Scrivi(fr, "tbCodiceRicarica", "EF56GH78");
+			((Button)W(fr, "btRegistra")).Click();
+			Assert.IsFalse(fr.Visible);
+			Pompa(300);
+			string riga = uscita.Find(r => r != null && r.StartsWith("SMS to 3331234567: login 3331234567 password "));
+			Entra("3331234567", riga.Substring(riga.LastIndexOf(' ') + 1));
+			Assert.AreEqual("Elena", GlobalData.loginData.StringValue("Name"));
+			StringAssert.EndsWith("10.00", Tray()[6]);
+		}
+
+		[Test]
+		public void SendSMS()
+		{
+			Avvia(true);
+			Entra("mario", "rossi");
+			FrmInvioSMS fs = new FrmInvioSMS();
+			fs.Show();
+			Scrivi(fs, "tbCellulare", "3339876543");
+			Scrivi(fs, "tbTestoSMS", "Arrivo alle 8");
+			((Button)W(fs, "btInvia")).Click();
+			Assert.AreEqual("9.85", GlobalData.creditData.StringValue("CreditoCorrente"));
+			Pompa(300);
+			Assert.IsTrue(Scritto("SMS to 3339876543 from : Arrivo alle 8"));
+		}
+
+		[Test]
+		public void PrepaidRecharge()
+		{
+			Avvia(true);
+			Entra("mario", "rossi");
+			for (int i = 0; i < 2; i++)
+			{
+				FrmInsCodicePrepagato fi = new FrmInsCodicePrepagato();
+				Scrivi(fi, "tbCodiceRicarica", "ab12cd34");
+				((Button)W(fi, "btRicarica")).Click();
+				Assert.AreEqual(i == 0, fi.ricaricaAccreditata);
+			}
+			Assert.AreEqual("15.00", GlobalData.creditData.StringValue("CreditoCorrente"));
+			StringAssert.EndsWith("AvailableKb=0", GlobalData.creditData.textData);
+			Assert.AreEqual("Invalid recharge code", messaggi[messaggi.Count - 1]);
+		}
+
+		[Test]
+		public void UserPreferences()
+		{
+			Avvia(true);
+			Entra("mario", "rossi");
+			FrmPreferenzeUtente fp = new FrmPreferenzeUtente();
+			Scrivi(fp, "tePassword", "rossi");
+			Scrivi(fp, "tbPassword", "nuova");
+			Scrivi(fp, "tbConfermaPassword", "nuova");
+			((ComboBox)W(fp, "cbLingua")).Active = 2;
+			((Button)W(fp, "btConferma")).Click();
+			Assert.AreEqual("nuova", GlobalData.loginData.StringValue("Password"));
+			Assert.AreEqual(2, GlobalData.loginData.IntValue("Language"));
+			Esci();
+			Entra("mario", "nuova");
+			Assert.AreEqual(2, GlobalData.loginData.IntValue("Language"));
+			Assert.AreEqual("ErrorMsg=Unknown user", GlobalData.server.CambioPreferenze("", 1, 999));
+		}
+
+		[Test]
+		public void ChatBothWays()
+		{
+			Avvia(true);
+			Entra("mario", "rossi");
+			Digita("chat Serve aiuto?");
+			StringAssert.Contains("] : Serve aiuto?", Testo(GlobalData.frmChat, "tbDiscussione"));
+			Scrivi(GlobalData.frmChat, "tbMessaggio", "Si, grazie");
+			((Button)W(GlobalData.frmChat, "btInvia")).Click();
+			Pompa(300);
+			Assert.IsTrue(Scritto("[Mario Rossi] Si, grazie"));
+		}
+
+		[Test]
+		public void ForcedLoginAndClose()
+		{
+			Avvia(true);
+			Digita("forcelogin anna");
+			Assert.AreEqual("Anna", GlobalData.loginData.StringValue("Name"));
+			Digita("close Chiusura forzata");
+			Assert.IsFalse(GlobalData.logged);
+			Assert.Contains("Chiusura forzata", messaggi);
+			Assert.IsTrue(GlobalData.server.RequestInfoCredit(2).StartsWith("Connesso=False"));
+		}
+
+		[Test]
+		public void ServerSearchFindsLoopback()
+		{
+			Avvia(false);
+			GlobalData.server.mainSocket.Disconnect(false);
+			GlobalData.server.hostAddress = "";
+			login.RicercaServer();
+			Assert.AreEqual("127.0.0.1", GlobalData.server.hostAddress);
+			Assert.AreEqual("127.0.0.1", Misc.GetConfigStringValue("Server"));
+		}
+
+		// A server of the test's own on the protocol's port: answers each request with the given bytes (null: closes)
+		static Thread Finto(TcpListener l, List<string> richieste, params string[] risposte)
+		{
+			Thread t = new Thread(new ThreadStart(delegate {
+				System.Net.Sockets.Socket c = l.AcceptSocket();
+				foreach (string r in risposte)
+				{
+					string blocco = "";
+					byte[] b = new byte[1];
+					while (!blocco.EndsWith("\r\n\r\n") && c.Receive(b) == 1)
+						blocco += (char)b[0];
+					richieste.Add(blocco);
+					if (r == null)
+						break;
+					foreach (string parte in r.Split('|'))
+					{
+						c.Send(Misc.String255ToByteArray(parte));
+						Thread.Sleep(300);
+					}
+				}
+				c.Close();
+			}));
+			t.Start();
+			return t;
+		}
+
+		[Test]
+		public void BlocksAreLatin1LinesEndedByAnEmptyLine()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, Server.porta);
+			l.Start();
+			try
+			{
+				Server s = new Server();
+				s.Connect("127.0.0.1", 1000);
+				List<string> richieste = new List<string>();
+				Thread t = Finto(l, richieste, "Name=Jürgen§\r\nLast|name=Weiß\r\n\r\n");
+				Assert.AreEqual("Name=Jürgen§\r\nLastname=Weiß", s.Login("Zoë", "pässwörd", false));
+				t.Join();
+				Assert.AreEqual("Command=Login\r\nlogin=Zoë\r\npassword=pässwörd\r\nsmartCard=False\r\n\r\n", richieste[0]);
+			}
+			finally { l.Stop(); }
+		}
+
+		[Test]
+		public void PushedBlockIsDispatchedAfterTheAnswer()
+		{
+			TcpListener l = new TcpListener(IPAddress.Loopback, Server.porta);
+			l.Start();
+			try
+			{
+				Server s = new Server();
+				s.Connect("127.0.0.1", 1000);
+				Finto(l, new List<string>(), "Command=Chat\r\nMessage=Prima\r\nIDManager=3\r\n\r\n|Connesso=True\r\n\r\n");
+				string risposta = null;
+				Thread richiesta = new Thread(() => risposta = s.RequestInfoCredit(1));
+				richiesta.Start();
+				bool primaDellaRisposta = false;
+				while (richiesta.IsAlive)
+				{
+					Pompa(10);
+					primaDellaRisposta |= GlobalData.frmChat != null && Testo(GlobalData.frmChat, "tbDiscussione").Contains("Prima");
+				}
+				Pompa(200);
+				Assert.AreEqual("Connesso=True", risposta);
+				Assert.IsFalse(primaDellaRisposta);
+				Assert.AreEqual(3, GlobalData.frmChat.IDManager);
+				StringAssert.Contains("Prima", Testo(GlobalData.frmChat, "tbDiscussione"));
+			}
+			finally { l.Stop(); }
+		}
+
+		[Test]
+		public void NoServerNoAnswerAndReconnection()
+		{
+			string errore = "ErrorMsg=" + Misc.GenTls(Translator.gsIlserverEirraggiungibile);
+			Server s = new Server();
+			s.Connect("127.0.0.1", 500);
+			Assert.IsFalse(s.mainSocket.Connected);
+			Assert.AreEqual(errore, s.HandShake(false));
+			Assert.AreEqual(errore, s.CambioPreferenze("x", 1, 1));
+			s.SendImAlive();
+			s.mainSocket.Disconnect(false);
+			TcpListener l = new TcpListener(IPAddress.Loopback, Server.porta);
+			l.Start();
+			try
+			{
+				s.Connect("127.0.0.1", 1000);
+				Thread t = Finto(l, new List<string>(), new string[] { null });
+				DateTime inizio = DateTime.Now;
+				Assert.AreEqual(errore, s.Logout(1));
+				Assert.Less((DateTime.Now - inizio).TotalSeconds, 3);
+				t.Join();
+				s.Connect("127.0.0.1", 1000);
+				Finto(l, new List<string>(), "OK\r\n\r\n");
+				Assert.AreEqual("OK", s.CambioPreferenze("x", 1, 1));
+			}
+			finally { l.Stop(); }
+		}
+
+		[Test]
+		public void ConfiguredPasswordsAreEncrypted()
+		{
+			string cifrata = EncDec.Encrypt("pässwörd 1", Misc.Dordassap());
+			StringAssert.IsMatch("^[A-Za-z0-9+/]+=*$", cifrata);
+			StringAssert.DoesNotContain("ssw", cifrata);
+			Misc.config.AppSettings.Settings["AccountPassword"].Value = cifrata;
+			try
+			{
+				Assert.AreEqual("pässwörd 1", Misc.AccountPassword());
+			}
+			finally { Misc.config.AppSettings.Settings["AccountPassword"].Value = ""; }
+			string altra = null;
+			try { altra = EncDec.Decrypt(cifrata, "altra chiave"); } catch (System.Security.Cryptography.CryptographicException) {}
+			Assert.AreNotEqual("pässwörd 1", altra);
+		}
+	}
+}
