@@ -169,7 +169,7 @@ namespace ExplorerClientApplication
 				{
 					DateTime limite = DateTime.Now.AddMilliseconds(attesaRisposta);
 					while (inviata && risposta == null && !perso && DateTime.Now < limite)
-						Monitor.Wait(sync, limite - DateTime.Now);
+						Monitor.Wait(sync, Math.Max(1, (int)(limite - DateTime.Now).TotalMilliseconds));
 					testo = risposta;
 					inAttesa = false;
 					foreach (string blocco in inSospeso)
