@@ -371,7 +371,7 @@ namespace Gnome.Vfs
 	public delegate void VolumeMountedHandler(object o, VolumeMountedArgs args);
 	public delegate void VolumeUnmountedHandler(object o, VolumeUnmountedArgs args);
 
-	// The drives are the file systems mounted, or listed in /etc/fstab, under /media and /mnt.
+	// The drives are the file systems mounted, or listed in /etc/fstab, on /media/NAME, /media/USER/NAME or /mnt/NAME.
 	public class VolumeMonitor
 	{
 		static VolumeMonitor monitor;
@@ -388,7 +388,7 @@ namespace Gnome.Vfs
 			return monitor;
 		}
 
-		// Mount point → device, mount point, type, for the entries under /media and /mnt.
+		// Mount point → device, mount point, type.
 		internal static Dictionary<string, string[]> Table(string file)
 		{
 			Dictionary<string, string[]> t = new Dictionary<string, string[]>();
@@ -400,7 +400,7 @@ namespace Gnome.Vfs
 						continue;
 					for (int i = 0; i < 3; i++)
 						f[i] = Regex.Replace(f[i], "\\\\([0-7]{3})", m => ((char)Convert.ToInt32(m.Groups[1].Value, 8)).ToString());
-					if (f[1].StartsWith("/media/") || f[1].StartsWith("/mnt/"))
+					if ((f[1].StartsWith("/media/") || f[1].StartsWith("/mnt/")) && f[1].TrimEnd('/').Split('/').Length <= 4)
 						t[f[1]] = f;
 				}
 			return t;
