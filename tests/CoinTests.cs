@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using NUnit.Framework;
+
+namespace ExplorerClientApplication
+{
+	// The device stand-in on a pseudo-terminal that socat links to; /dev/ttyS0 (port 10) is bound to it in the tests' namespace
+	[TestFixture]
+	public class CoinTests
+	{
+		string folder;
+		Process socat, socatMute, device;
+
+		static Process Start(string file, string args, bool input)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo(file, args);
+			psi.UseShellExecute = false;
+			psi.RedirectStandardInput = input;
+			return Process.Start(psi);
+		}
+
+		[TestFixtureSetUp]
+		public void StartDevice()
+		{
+			folder = Path.Combine(Path.GetTempPath(), "ec4-coin-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			socat = Start("socat", "PTY,link=" + folder + "/serial,raw,echo=0 PTY,link=" + folder + "/coin,raw,echo=0", false);
+			socatMute = Start("socat", "PTY,link=" + folder + "/mute,raw,echo=0 PTY,link=" + folder + "/nobody,raw,echo=0", false);
+			Assert.IsTrue(IdleTests.WaitFor(() => File.Exists(folder + "/coin") && File.Exists(folder + "/mute"), 5000));
+			Start("mount", "--bind " + folder + "/serial /dev/ttyS0", false).WaitForExit();
+			device = Start("mono", IdleTests.Build("coin-acceptor.exe") + " " + folder + "/coin", true);
+		}
+
+		[TestFixtureTearDown]
+		public void StopDevice()
+		{
+			Start("umount", "/dev/ttyS0", false).WaitForExit();
+			foreach (Process p in new Process[] { device, socat, socatMute })
+				p.Kill();
+			Directory.Delete(folder, true);
+		}
+
+		[Test]
+		public void TestAndScanFindTheDevice()
+		{
+			Gettoniera gettoniera = new Gettoniera();
+			Assert.IsFalse(gettoniera.TestPort(folder + "/mute"));
+			Assert.AreEqual(10, gettoniera.ScanPorts());
+			Assert.AreEqual("/dev/ttyS0", gettoniera.PortName(10));
+		}
+	}
+}
