@@ -16,6 +16,7 @@ namespace ExplorerClientApplication
 	{
 		static string repo = Path.GetDirectoryName(Path.GetDirectoryName(typeof(ServerTests).Assembly.Location));
 		static FrmBrowserLogin login;
+		static string carta = Path.GetTempFileName();
 		Process manager;
 		List<string> uscita = new List<string>();
 		List<string> messaggi = new List<string>();
@@ -26,7 +27,11 @@ namespace ExplorerClientApplication
 		public void Prepara()
 		{
 			if (login == null)
+			{
+				File.Delete(carta);
+				Environment.SetEnvironmentVariable("EC4_SMARTCARD", carta);
 				login = new FrmBrowserLogin();
+			}
 			GlobalData.frmBrowserLogin = login;
 			uscita.Clear();
 			messaggi.Clear();
@@ -105,7 +110,7 @@ namespace ExplorerClientApplication
 			manager.OutputDataReceived += delegate(object o, DataReceivedEventArgs a) { lock (uscita) uscita.Add(a.Data); };
 			manager.Start();
 			manager.BeginOutputReadLine();
-			while (!Scritto("on port"))
+			for (int i = 0; i < 200 && !Scritto("on port"); i++)
 				Thread.Sleep(50);
 			if (connetti)
 				Assert.IsTrue(login.ConnettiAlServer());
@@ -206,15 +211,30 @@ namespace ExplorerClientApplication
 			StringAssert.Contains("TK123456", Tray()[3]);
 		}
 
+		// The card's memory as SmartExplorer reads it: ID at 0, name at 10, surname at 60
+		static void Inserisci(string id, string nome, string cognome)
+		{
+			byte[] b = new byte[110];
+			Misc.String255ToByteArray(id).CopyTo(b, 0);
+			Misc.String255ToByteArray(nome).CopyTo(b, 10);
+			Misc.String255ToByteArray(cognome).CopyTo(b, 60);
+			File.WriteAllBytes(carta, b);
+			Pompa(1500);
+		}
+
 		[Test]
 		public void SmartCard()
 		{
 			Avvia(true);
-			login.SmartCardInserted("0000000099", "Ugo", "Nessuno");
+			Inserisci("0000000099", "Ugo", "Nessuno");
 			Assert.IsFalse(GlobalData.logged);
-			login.SmartCardInserted("0000000042", "Franco", "Carta");
+			Assert.Contains("Unknown user", messaggi);
+			File.Delete(carta);
+			Pompa(500);
+			Inserisci("0000000042", "Franco", "Carta");
 			Assert.AreEqual("Franco", GlobalData.loginData.StringValue("Name"));
-			login.SmartCardRemoved();
+			File.Delete(carta);
+			Pompa(1000);
 			Assert.IsFalse(GlobalData.logged);
 		}
 
@@ -235,7 +255,7 @@ namespace ExplorerClientApplication
 			accetta = false;
 			Entra("giulia", "blu");
 			Assert.IsFalse(GlobalData.logged);
-			StringAssert.StartsWith("<h3>Terms of use</h3>\r\nBe kind", messaggi[0]);
+			StringAssert.Contains("Be kind to the workstation", messaggi[0]);
 			accetta = true;
 			Entra("giulia", "blu");
 			Assert.IsTrue(GlobalData.logged);

@@ -68,6 +68,7 @@ namespace ExplorerClientApplication
 
 			SmartExplorer smartExplorer = new SmartExplorer();
             Thread smartExplorerThread = new Thread(new ThreadStart(smartExplorer.StartListening));
+            smartExplorerThread.IsBackground = true;
             smartExplorerThread.Start();
 
 			if (Misc.IsMono())
