@@ -12,10 +12,23 @@ namespace ExplorerClientApplication
 	public class SessionTests
 	{
 		string home, work;
+		uint guard;
+		System.Collections.Generic.List<string> messages = new System.Collections.Generic.List<string>();
 
 		[SetUp]
 		public void Init()
 		{
+			// An error box would wait for a click: close it and fail the test
+			messages.Clear();
+			guard = GLib.Timeout.Add(200, delegate {
+				foreach (Gtk.Window w in Gtk.Window.ListToplevels())
+					if (w is MessageDialog && w.Visible)
+					{
+						messages.Add(((MessageDialog)w).Text);
+						((MessageDialog)w).Respond(ResponseType.Close);
+					}
+				return true;
+			});
 			home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
 			work = Path.Combine(Path.GetTempPath(), "ec4-session-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(work);
@@ -26,8 +39,10 @@ namespace ExplorerClientApplication
 		[TearDown]
 		public void Done()
 		{
+			GLib.Source.Remove(guard);
 			Directory.Delete(work, true);
 			GlobalData.logged = false;
+			Assert.IsEmpty(messages);
 		}
 
 		static void Login(params string[] lines)
