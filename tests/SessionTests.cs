@@ -350,5 +350,56 @@ namespace ExplorerClientApplication
 			Assert.IsFalse(File.Exists(Path.Combine(work, "two")));
 			Assert.IsTrue(File.Exists(Path.Combine(work, "one")));
 		}
+
+		[Test]
+		public void MenuOpensTheClientWindowsAndDevicesGoesToTheDrive()
+		{
+			Login();
+			MainMenu mm = new MainMenu();
+			Func<Type, Gtk.Window> shown = t => Gtk.Window.ListToplevels().FirstOrDefault(w => w.GetType() == t && w.Visible);
+			mm.ExecAppletCommand(MainMenu.FileManager);
+			Assert.IsNotNull(shown(typeof(FrmFileManager)));
+			Assert.AreSame(GlobalData.frmFileManager, shown(typeof(FrmFileManager)));
+			GlobalData.frmFileManager.Hide();
+			mm.ExecAppletCommand(MainMenu.MessaggioAlGestore);
+			mm.ExecAppletCommand(MainMenu.RicaricaPrepagata);
+			mm.ExecAppletCommand(MainMenu.InviaSMS);
+			mm.ExecAppletCommand(MainMenu.PreferenzeUtente);
+			foreach (Type t in new Type[] { typeof(FrmClientChat), typeof(FrmInsCodicePrepagato), typeof(FrmInvioSMS), typeof(FrmPreferenzeUtente) })
+			{
+				Assert.IsNotNull(shown(t), t.Name);
+				shown(t).Destroy();
+			}
+			GlobalData.frmChat = null;
+
+			Misc.RunCommand("mount", "-t tmpfs tmpfs /media", true);
+			Directory.CreateDirectory("/media/ec4usb");
+			Misc.RunCommand("mount", "-t tmpfs ec4usb /media/ec4usb", true);
+			try
+			{
+				mm.ExecAppletCommand(MainMenu.Dispositivi);
+				Devices devices = (Devices)shown(typeof(Devices));
+				ComboBox combo = (ComboBox)Named(devices, "cmbDevice");
+				TreeIter iter;
+				Assert.IsTrue(combo.Model.GetIterFirst(out iter));
+				while ((string)combo.Model.GetValue(iter, 1) != "ec4usb")
+					Assert.IsTrue(combo.Model.IterNext(ref iter), "the mounted drive is listed");
+				combo.SetActiveIter(iter);
+				((Button)Named(devices, "btnGo")).Click();
+				Pump();
+				Assert.AreEqual("/media/ec4usb", Panels.LeftPath);
+				Assert.IsTrue(GlobalData.frmFileManager.Visible);
+				((Button)Named(devices, "btnUnmount")).Click();
+				Assert.IsFalse(File.ReadAllText("/proc/mounts").Contains("/media/ec4usb"), "unmounted");
+				devices.Destroy();
+			}
+			finally
+			{
+				Misc.RunCommand("umount", "/media/ec4usb", true);
+				Misc.RunCommand("umount", "/media", true);
+			}
+			GlobalData.frmFileManager.Destroy();
+			GlobalData.frmFileManager = null;
+		}
 	}
 }
