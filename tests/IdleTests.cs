@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -8,20 +9,72 @@ using NUnit.Framework;
 
 namespace ExplorerClientApplication
 {
+	// The login window against the Explorer Manager stand-in, for the tests that need a logged user
+	static class Postazione
+	{
+		static Process manager;
+
+		internal static FrmBrowserLogin Login()
+		{
+			if (manager == null)
+			{
+				string data = Path.GetTempFileName();
+				File.WriteAllText(data, "[manager]\nPrezzoOra=0\nMinVersion=402\n[workstation]\nKiosk=False\nConsentiLoginPassword=True\n"
+					+ "InfoFlags=0\n[login]\nClearChoiceDriveUser=1\n[operator]\nLogin=admin\nPassword=admin\nopChiusura=True\nopConfig=True\n"
+					+ "[user]\nLogin=mario\nPassword=rossi\nName=Mario\nLastname=Rossi\nLanguage=1\nNavigationMode=1\nCredito=10.00\n");
+				ProcessStartInfo psi = new ProcessStartInfo("mono", IdleTests.Build("explorer-manager.exe") + " " + data);
+				psi.UseShellExecute = false;
+				psi.RedirectStandardInput = true;
+				manager = Process.Start(psi);
+				Assert.IsTrue(IdleTests.WaitFor(() => { GlobalData.server.Connect("127.0.0.1", 1000); return GlobalData.server.mainSocket.Connected; }, 5000));
+				new FrmBrowserLogin().Show();
+				IdleTests.WaitFor(() => false, 1000);	// its dbus-monitor gets ready
+			}
+			FrmBrowserLogin frm = GlobalData.frmBrowserLogin;
+			IdleTests.Find<Entry>(frm, "teLogin").Text = "mario";
+			IdleTests.Find<Entry>(frm, "tePassword").Text = "rossi";
+			IdleTests.Find<Button>(frm, "btLogin").Click();
+			Assert.IsTrue(GlobalData.logged);
+			return frm;
+		}
+	}
+
+	// Answers the message boxes and hides the logout summaries that open, as their user would, keeping the boxes' text
+	class Utente : IDisposable
+	{
+		public List<string> shown = new List<string>();
+		uint timer;
+
+		public Utente()
+		{
+			timer = GLib.Timeout.Add(100, delegate {
+				foreach (Gtk.Window w in Gtk.Window.ListToplevels().Where(w => w.Visible))
+					if (w is MessageDialog)
+					{
+						shown.Add(((MessageDialog)w).Text);
+						((MessageDialog)w).Respond(ResponseType.Ok);
+					}
+					else if (w is FrmLogoutPopup)
+						w.Hide();
+				return true;
+			});
+		}
+
+		public void Dispose()
+		{
+			GLib.Source.Remove(timer);
+		}
+	}
+
 	[TestFixture]
 	public class IdleTests
 	{
-		internal static void Pump()
-		{
-			while (Application.EventsPending())
-				Application.RunIteration();
-		}
-
 		internal static bool WaitFor(Func<bool> cond, int ms)
 		{
 			for (int i = 0; i < ms / 50 && !cond(); i++)
 			{
-				Pump();
+				while (Application.EventsPending())
+					Application.RunIteration();
 				Thread.Sleep(50);
 			}
 			return cond();
@@ -46,19 +99,41 @@ namespace ExplorerClientApplication
 			return Path.Combine(Path.GetDirectoryName(typeof(IdleTests).Assembly.Location), file);
 		}
 
-		// Answers the next message box that opens and keeps its text
-		internal static string[] AnswerMessageBox()
+		static void ScreenSaver(bool active)
 		{
-			string[] text = new string[1];
-			GLib.Timeout.Add(100, delegate {
-				MessageDialog md = Gtk.Window.ListToplevels().OfType<MessageDialog>().FirstOrDefault(d => d.Visible);
-				if (md == null)
-					return true;
-				text[0] = md.Text;
-				md.Respond(ResponseType.Ok);
-				return false;
-			});
-			return text;
+			Process.Start("dbus-send", "--session --type=signal /org/gnome/ScreenSaver org.gnome.ScreenSaver.ActiveChanged boolean:" + active.ToString().ToLower()).WaitForExit();
+		}
+
+		[Test]
+		public void ScreenSaverLogsTheUserOutAndSaysWhy()
+		{
+			new GConf.Client().Set("/apps/gnome-screensaver/idle_delay", 7);
+			Postazione.Login();
+			using (Utente utente = new Utente())
+			{
+				ScreenSaver(true);
+				Assert.IsTrue(WaitFor(() => utente.shown.Count > 0, 10000));
+				Assert.IsFalse(GlobalData.logged);
+				Assert.AreEqual(Misc.UserTls(Translator.usPostazioneInattivadaXXminuti).Replace("XX", "7"), utente.shown.Single());
+				StringAssert.Contains(" 7 ", utente.shown[0]);
+			}
+		}
+
+		[Test]
+		public void ScreenSaverOffOrNobodyLoggedInDoesNotLogOut()
+		{
+			FrmBrowserLogin frm = Postazione.Login();
+			using (Utente utente = new Utente())
+			{
+				ScreenSaver(false);
+				WaitFor(() => false, 1000);
+				Assert.IsTrue(GlobalData.logged);
+				frm.btLogout_Click(null, null);
+				Assert.IsFalse(GlobalData.logged);
+				ScreenSaver(true);
+				WaitFor(() => false, 1000);
+				Assert.IsEmpty(utente.shown);
+			}
 		}
 
 		[Test]
@@ -68,7 +143,6 @@ namespace ExplorerClientApplication
 			Button button = new Button();
 			button.Clicked += delegate { throw new InvalidOperationException("broken handler"); };
 			button.Click();
-			Pump();
 			FrmMyBugReport report = Gtk.Window.ListToplevels().OfType<FrmMyBugReport>().Last(w => w.Visible);
 
 			string folder = Path.Combine(Path.GetTempPath(), "ec4-mail-" + Guid.NewGuid().ToString("N"));
@@ -77,9 +151,11 @@ namespace ExplorerClientApplication
 			try
 			{
 				Assert.IsTrue(WaitFor(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", 25).Close(); return true; } catch { return false; } }, 5000));
-				string[] shown = AnswerMessageBox();
-				Find<Button>(report, "btInvia").Click();
-				Assert.AreEqual("Bug report has been sent. Thank you !", shown[0]);
+				using (Utente utente = new Utente())
+				{
+					Find<Button>(report, "btInvia").Click();
+					Assert.AreEqual("Bug report has been sent. Thank you !", utente.shown.Single());
+				}
 				string mail = File.ReadAllText(Directory.GetFiles(folder).Single());
 				StringAssert.Contains("To: support@vendor.example", mail);
 				StringAssert.Contains("System.InvalidOperationException: broken handler", mail.Substring(mail.IndexOf("Error : ")));

@@ -1,4 +1,6 @@
+using System;
 using System.Configuration;
+using System.Threading;
 using NUnit.Framework;
 
 namespace ExplorerClientApplication
@@ -14,6 +16,18 @@ namespace ExplorerClientApplication
 			Misc.config = ConfigurationManager.OpenExeConfiguration(Misc.StartDir() + Misc.Slash() + "ec4.exe");
 			GlobalData.translator.SetGeneralLanguage(Language.Inglese);
 			GlobalData.translator.SetUserLanguage(Language.Inglese);
+		}
+
+		// The login window's smart-card listener is a thread that never ends: leave with nunit-console's code once it returns
+		[TearDown]
+		public void Done()
+		{
+			Environment.ExitCode = int.MinValue;
+			new Thread(delegate() {
+				while (Environment.ExitCode == int.MinValue)
+					Thread.Sleep(100);
+				Environment.Exit(Environment.ExitCode);
+			}) { IsBackground = true }.Start();
 		}
 	}
 }
