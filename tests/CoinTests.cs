@@ -36,19 +36,41 @@ namespace ExplorerClientApplication
 		[TestFixtureTearDown]
 		public void StopDevice()
 		{
-			Start("umount", "/dev/ttyS0", false).WaitForExit();
 			foreach (Process p in new Process[] { device, socat, socatMute })
 				p.Kill();
+			Start("umount", "-l /dev/ttyS0", false).WaitForExit();
 			Directory.Delete(folder, true);
 		}
 
 		[Test]
 		public void TestAndScanFindTheDevice()
 		{
-			Gettoniera gettoniera = new Gettoniera();
-			Assert.IsFalse(gettoniera.TestPort(folder + "/mute"));
-			Assert.AreEqual(10, gettoniera.ScanPorts());
-			Assert.AreEqual("/dev/ttyS0", gettoniera.PortName(10));
+			Assert.IsFalse(GlobalData.gettoniera.TestPort(folder + "/mute"));
+			Assert.AreEqual(10, GlobalData.gettoniera.ScanPorts());
+			Assert.AreEqual("/dev/ttyS0", GlobalData.gettoniera.PortName(10));
+		}
+
+		[Test]
+		public void OnlyCoinsWhileAcceptingAreCredited()
+		{
+			Postazione.Login();
+			GlobalData.creditData.textData = GlobalData.server.RequestInfoCredit(GlobalData.loginData.IntValue("IDUser"));
+			Assert.AreEqual("10.00", GlobalData.creditData.StringValue("CreditoCorrente"));
+			GlobalData.gettoniera.Inizializza(10, false);
+			using (StreamWriter coin = new StreamWriter(new FileStream(folder + "/coin", FileMode.Open, FileAccess.Write)))
+				coin.Write("COIN 2.00\n");
+			IdleTests.WaitFor(() => false, 1000);
+			Assert.AreEqual("10.00", GlobalData.creditData.StringValue("CreditoCorrente"));
+
+			GlobalData.gettoniera.StartAcceptingCoins();
+			IdleTests.WaitFor(() => false, 500);
+			device.StandardInput.WriteLine("1.50");
+			Assert.IsTrue(IdleTests.WaitFor(() => GlobalData.creditData.StringValue("CreditoCorrente") != "10.00", 5000));
+			Assert.AreEqual("11.50", GlobalData.creditData.StringValue("CreditoCorrente"));
+			Assert.IsTrue(GlobalData.gettoniera.TestPort("/dev/ttyS0"));
+			GlobalData.gettoniera.StopAcceptingCoins();
+			using (new Utente())
+				GlobalData.frmBrowserLogin.btLogout_Click(null, null);
 		}
 	}
 }

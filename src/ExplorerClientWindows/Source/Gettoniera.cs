@@ -9,6 +9,7 @@ namespace ExplorerClientApplication
 	{
 		private SerialPort porta;
 		private volatile bool accepting = false;
+		private AutoResetEvent rispostaTest = new AutoResetEvent(false);
 
 		public string PortName(int i)
 		{
@@ -26,6 +27,12 @@ namespace ExplorerClientApplication
 
 		public bool TestPort(string portName)
 		{
+			if (porta != null && porta.PortName == portName)
+			{
+				rispostaTest.Reset();
+				Invia("TEST");
+				return rispostaTest.WaitOne(1000);
+			}
 			try
 			{
 				SerialPort sp = Apri(portName);
@@ -109,7 +116,9 @@ namespace ExplorerClientApplication
 					System.Console.WriteLine("Gettoniera : " + exc.Message);
 					return;
 				}
-				if (riga.StartsWith("COIN ") && accepting)
+				if (riga == "OK")
+					rispostaTest.Set();
+				else if (riga.StartsWith("COIN ") && accepting)
 				{
 					string importo = riga.Substring(5).Trim();
 					Gtk.Application.Invoke(delegate { Accredita(importo); });
