@@ -36,6 +36,7 @@ namespace ExplorerClientApplication
 		[TestFixtureTearDown]
 		public void StopDevice()
 		{
+			Postazione.Stop();
 			foreach (Process p in new Process[] { device, socat, socatMute })
 				p.Kill();
 			Start("umount", "-l /dev/ttyS0", false).WaitForExit();
@@ -69,8 +70,6 @@ namespace ExplorerClientApplication
 			Assert.AreEqual("11.50", GlobalData.creditData.StringValue("CreditoCorrente"));
 			Assert.IsTrue(GlobalData.gettoniera.TestPort("/dev/ttyS0"));
 			GlobalData.gettoniera.StopAcceptingCoins();
-			using (new Utente())
-				GlobalData.frmBrowserLogin.btLogout_Click(null, null);
 		}
 	}
 }

@@ -13,6 +13,7 @@ namespace ExplorerClientApplication
 	static class Postazione
 	{
 		static Process manager;
+		static FrmBrowserLogin frm;
 
 		internal static FrmBrowserLogin Login()
 		{
@@ -27,15 +28,32 @@ namespace ExplorerClientApplication
 				psi.RedirectStandardInput = true;
 				manager = Process.Start(psi);
 				Assert.IsTrue(IdleTests.WaitFor(() => { GlobalData.server.Connect("127.0.0.1", 1000); return GlobalData.server.mainSocket.Connected; }, 5000));
-				new FrmBrowserLogin().Show();
+			}
+			if (frm == null)
+			{
+				frm = new FrmBrowserLogin();
+				frm.Show();
 				IdleTests.WaitFor(() => false, 1000);	// its dbus-monitor gets ready
 			}
-			FrmBrowserLogin frm = GlobalData.frmBrowserLogin;
+			GlobalData.frmBrowserLogin = frm;
 			IdleTests.Find<Entry>(frm, "teLogin").Text = "mario";
 			IdleTests.Find<Entry>(frm, "tePassword").Text = "rossi";
 			IdleTests.Find<Button>(frm, "btLogin").Click();
 			Assert.IsTrue(GlobalData.logged);
 			return frm;
+		}
+
+		internal static void Stop()
+		{
+			if (GlobalData.logged)
+				using (new Utente())
+					frm.btLogout_Click(null, null);
+			if (manager != null)
+			{
+				manager.Kill();
+				manager.WaitForExit();
+				manager = null;
+			}
 		}
 	}
 
@@ -97,6 +115,12 @@ namespace ExplorerClientApplication
 		internal static string Build(string file)
 		{
 			return Path.Combine(Path.GetDirectoryName(typeof(IdleTests).Assembly.Location), file);
+		}
+
+		[TestFixtureTearDown]
+		public void Done()
+		{
+			Postazione.Stop();
 		}
 
 		static void ScreenSaver(bool active)
