@@ -371,7 +371,7 @@ namespace ExplorerClientApplication {
 			this.hbox3.Name = "hbox3";
 			this.hbox3.Spacing = 6;
 
-			this.cbPortaCom = new Gtk.ComboBox();
+			this.cbPortaCom = Gtk.ComboBox.NewText();
 			this.cbPortaCom.WidthRequest = 170;
 			this.cbPortaCom.Name = "cbPortaCom";
 			this.hbox3.Add(this.cbPortaCom);
