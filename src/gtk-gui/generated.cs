@@ -308,7 +308,7 @@ namespace ExplorerClientApplication {
             w8.Spacing = 2;
             // Container child GtkHBox.Gtk.Container+ContainerChild
             global::Gtk.Image w9 = new global::Gtk.Image();
-            w9.Pixbuf = global::Stetic.IconLoader.LoadIcon(this, "stock_mail-forward", global::Gtk.IconSize.LargeToolbar);
+            w9.Pixbuf = global::Gtk.IconTheme.Default.LoadIcon("stock_mail-forward", 22, ((global::Gtk.IconLookupFlags)(0)));
             w8.Add(w9);
             // Container child GtkHBox.Gtk.Container+ContainerChild
             global::Gtk.Label w10 = new global::Gtk.Label();

@@ -416,7 +416,7 @@ namespace ExplorerClientApplication
 
 			// Container child GtkAlignment.Gtk.Container+ContainerChild
 			Gtk.Image w40 = new Gtk.Image();
-			w40.Pixbuf = Stetic.IconLoader.LoadIcon(this, "stock_mail-forward", Gtk.IconSize.LargeToolbar);
+			w40.Pixbuf = Gtk.IconTheme.Default.LoadIcon("stock_mail-forward",22, (Gtk.IconLookupFlags)0);
 			w39.Add(w40);
 
 			// Container child GtkHBox.Gtk.Container+ContainerChild

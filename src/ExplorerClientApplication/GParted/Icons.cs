@@ -27,7 +27,7 @@ namespace ExplorerClientApplication {
 		}
 
 		public static Gdk.Pixbuf GetIconTheme (string name) {
-			return Gtk.IconTheme.Default.HasIcon ( name ) ? Gtk.IconTheme.Default.LoadIcon ( name , 16 , 0 ) : null;
+			return Gtk.IconTheme.Default.LoadIcon ( name , 16 , 0 );
 		}
 	}
 }

@@ -18,13 +18,13 @@ namespace ExplorerClientApplication
 		public static string[,] NomiLingue =
 			{
 			{"Italiano","Inglese","Francese","Tedesco","Spagnolo","Portoghese"},
-			{"Italian","English","French","Spanish","German","Portuguese"},
-			{"Italian","English","French","Spanish","German","Portuguese"},
-			{"Italian","English","French","Spanish","German","Portuguese"},
-			{"Italian","English","French","Spanish","German","Portuguese"},
-			{"Italian","English","French","Spanish","German","Portuguese"}
+			{"Italian","English","French","German","Spanish","Portuguese"},
+			{"Italian","English","French","German","Spanish","Portuguese"},
+			{"Italian","English","French","German","Spanish","Portuguese"},
+			{"Italian","English","French","German","Spanish","Portuguese"},
+			{"Italian","English","French","German","Spanish","Portuguese"}
 			};
-		public static string[] NomiLingue3 = {"ita","eng","fre","spa","ger","por"};
+		public static string[] NomiLingue3 = {"ita","eng","fre","ger","spa","por"};
 
 		}
 

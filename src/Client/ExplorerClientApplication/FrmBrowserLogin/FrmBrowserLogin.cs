@@ -68,7 +68,6 @@ namespace ExplorerClientApplication
 
 			SmartExplorer smartExplorer = new SmartExplorer();
             Thread smartExplorerThread = new Thread(new ThreadStart(smartExplorer.StartListening));
-            smartExplorerThread.IsBackground = true;
             smartExplorerThread.Start();
 
 			if (Misc.IsMono())
