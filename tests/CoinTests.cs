@@ -28,7 +28,7 @@ namespace ExplorerClientApplication
 			Directory.CreateDirectory(folder);
 			socat = Start("socat", "PTY,link=" + folder + "/serial,raw,echo=0 PTY,link=" + folder + "/coin,raw,echo=0", false);
 			socatMute = Start("socat", "PTY,link=" + folder + "/mute,raw,echo=0 PTY,link=" + folder + "/nobody,raw,echo=0", false);
-			Assert.IsTrue(IdleTests.WaitFor(() => File.Exists(folder + "/coin") && File.Exists(folder + "/mute"), 5000));
+			Assert.IsTrue(TestSetup.WaitFor(() => File.Exists(folder + "/coin") && File.Exists(folder + "/mute"), 5000));
 			Start("mount", "--bind " + folder + "/serial /dev/ttyS0", false).WaitForExit();
 			device = Start("mono", IdleTests.Build("coin-acceptor.exe") + " " + folder + "/coin", true);
 		}
@@ -60,13 +60,13 @@ namespace ExplorerClientApplication
 			GlobalData.gettoniera.Inizializza(10, false);
 			using (StreamWriter coin = new StreamWriter(new FileStream(folder + "/coin", FileMode.Open, FileAccess.Write)))
 				coin.Write("COIN 2.00\n");
-			IdleTests.WaitFor(() => false, 1000);
+			TestSetup.Pump(1000);
 			Assert.AreEqual("10.00", GlobalData.creditData.StringValue("CreditoCorrente"));
 
 			GlobalData.gettoniera.StartAcceptingCoins();
-			IdleTests.WaitFor(() => false, 500);
+			TestSetup.Pump(500);
 			device.StandardInput.WriteLine("1.50");
-			Assert.IsTrue(IdleTests.WaitFor(() => GlobalData.creditData.StringValue("CreditoCorrente") != "10.00", 5000));
+			Assert.IsTrue(TestSetup.WaitFor(() => GlobalData.creditData.StringValue("CreditoCorrente") != "10.00", 5000));
 			Assert.AreEqual("11.50", GlobalData.creditData.StringValue("CreditoCorrente"));
 			Assert.IsTrue(GlobalData.gettoniera.TestPort("/dev/ttyS0"));
 			GlobalData.gettoniera.StopAcceptingCoins();

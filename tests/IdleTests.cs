@@ -27,18 +27,18 @@ namespace ExplorerClientApplication
 				psi.UseShellExecute = false;
 				psi.RedirectStandardInput = true;
 				manager = Process.Start(psi);
-				Assert.IsTrue(IdleTests.WaitFor(() => { GlobalData.server.Connect("127.0.0.1", 1000); return GlobalData.server.mainSocket.Connected; }, 5000));
+				Assert.IsTrue(TestSetup.WaitFor(() => { GlobalData.server.Connect("127.0.0.1", 1000); return GlobalData.server.mainSocket.Connected; }, 5000));
 			}
 			if (frm == null)
 			{
 				frm = new FrmBrowserLogin();
 				frm.Show();
-				IdleTests.WaitFor(() => false, 1000);	// its dbus-monitor gets ready
+				TestSetup.Pump(1000);	// its dbus-monitor gets ready
 			}
 			GlobalData.frmBrowserLogin = frm;
-			IdleTests.Find<Entry>(frm, "teLogin").Text = "mario";
-			IdleTests.Find<Entry>(frm, "tePassword").Text = "rossi";
-			IdleTests.Find<Button>(frm, "btLogin").Click();
+			((Entry)TestSetup.Named(frm, "teLogin")).Text = "mario";
+			((Entry)TestSetup.Named(frm, "tePassword")).Text = "rossi";
+			((Button)TestSetup.Named(frm, "btLogin")).Click();
 			Assert.IsTrue(GlobalData.logged);
 			return frm;
 		}
@@ -87,31 +87,6 @@ namespace ExplorerClientApplication
 	[TestFixture]
 	public class IdleTests
 	{
-		internal static bool WaitFor(Func<bool> cond, int ms)
-		{
-			for (int i = 0; i < ms / 50 && !cond(); i++)
-			{
-				while (Application.EventsPending())
-					Application.RunIteration();
-				Thread.Sleep(50);
-			}
-			return cond();
-		}
-
-		internal static T Find<T>(Widget w, string name) where T : Widget
-		{
-			if (w is T && w.Name == name)
-				return (T)w;
-			if (w is Container)
-				foreach (Widget c in ((Container)w).Children)
-				{
-					T found = Find<T>(c, name);
-					if (found != null)
-						return found;
-				}
-			return null;
-		}
-
 		internal static string Build(string file)
 		{
 			return Path.Combine(Path.GetDirectoryName(typeof(IdleTests).Assembly.Location), file);
@@ -136,7 +111,7 @@ namespace ExplorerClientApplication
 			using (Utente utente = new Utente())
 			{
 				ScreenSaver(true);
-				Assert.IsTrue(WaitFor(() => utente.shown.Count > 0, 10000));
+				Assert.IsTrue(TestSetup.WaitFor(() => utente.shown.Count > 0, 10000));
 				Assert.IsFalse(GlobalData.logged);
 				Assert.AreEqual(Misc.UserTls(Translator.usPostazioneInattivadaXXminuti).Replace("XX", "7"), utente.shown.Single());
 				StringAssert.Contains(" 7 ", utente.shown[0]);
@@ -150,12 +125,12 @@ namespace ExplorerClientApplication
 			using (Utente utente = new Utente())
 			{
 				ScreenSaver(false);
-				WaitFor(() => false, 1000);
+				TestSetup.Pump(1000);
 				Assert.IsTrue(GlobalData.logged);
 				frm.btLogout_Click(null, null);
 				Assert.IsFalse(GlobalData.logged);
 				ScreenSaver(true);
-				WaitFor(() => false, 1000);
+				TestSetup.Pump(1000);
 				Assert.IsEmpty(utente.shown);
 			}
 		}
@@ -174,10 +149,10 @@ namespace ExplorerClientApplication
 			Process smtp = Process.Start("mono", Build("smtp-standin.exe") + " " + folder);
 			try
 			{
-				Assert.IsTrue(WaitFor(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", 25).Close(); return true; } catch { return false; } }, 5000));
+				Assert.IsTrue(TestSetup.WaitFor(() => { try { new System.Net.Sockets.TcpClient("127.0.0.1", 25).Close(); return true; } catch { return false; } }, 5000));
 				using (Utente utente = new Utente())
 				{
-					Find<Button>(report, "btInvia").Click();
+					((Button)TestSetup.Named(report, "btInvia")).Click();
 					Assert.AreEqual("Bug report has been sent. Thank you !", utente.shown.Single());
 				}
 				string mail = File.ReadAllText(Directory.GetFiles(folder).Single());

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Threading;
 using Gtk;
 using NUnit.Framework;
+using static ExplorerClientApplication.TestSetup;
 
 namespace ExplorerClientApplication
 {
@@ -66,33 +67,15 @@ namespace ExplorerClientApplication
 				}
 				else if (w.Visible && w is FrmLogoutPopup)
 				{
-					messaggi.Add(((Label)W(w, "lbInfo1")).Text + "|" + ((Label)W(w, "lbInfo2")).Text);
+					messaggi.Add(((Label)Named(w, "lbInfo1")).Text + "|" + ((Label)Named(w, "lbInfo2")).Text);
 					w.Hide();
 				}
 				else if (w.Visible && w is GtkFrmTermsOfUse)
 				{
 					messaggi.Add(((GtkFrmTermsOfUse)w).webview.Buffer.Text);
-					((Button)W(w, accetta ? "btAccetta" : "btNonAccetto")).Click();
+					((Button)Named(w, accetta ? "btAccetta" : "btNonAccetto")).Click();
 				}
 			return true;
-		}
-
-		static Widget W(Widget w, string nome)
-		{
-			if (w.Name == nome)
-				return w;
-			if (w is Container)
-				foreach (Widget c in ((Container)w).AllChildren)
-					if (W(c, nome) != null)
-						return W(c, nome);
-			return null;
-		}
-
-		static void Pompa(int ms)
-		{
-			for (DateTime fine = DateTime.Now.AddMilliseconds(ms); DateTime.Now < fine; Thread.Sleep(10))
-				while (Application.EventsPending())
-					Application.RunIteration();
 		}
 
 		// Starts the stand-in on the shipped data, changed by pairs (old, new), and connects as the start does
@@ -125,22 +108,22 @@ namespace ExplorerClientApplication
 		void Digita(string riga)
 		{
 			manager.StandardInput.WriteLine(riga);
-			Pompa(1500);
+			Pump(1500);
 		}
 
 		static void Entra(string utente, string password)
 		{
-			((Notebook)W(login, "tnMain")).Page = 0;
-			((Entry)W(login, "teLogin")).Text = utente;
-			((Entry)W(login, "tePassword")).Text = password;
-			((Button)W(login, "btLogin")).Click();
-			Pompa(1500);
+			((Notebook)Named(login, "tnMain")).Page = 0;
+			((Entry)Named(login, "teLogin")).Text = utente;
+			((Entry)Named(login, "tePassword")).Text = password;
+			((Button)Named(login, "btLogin")).Click();
+			Pump(1500);
 		}
 
 		static void Esci()
 		{
 			login.btLogout_Click(null, null);
-			Pompa(200);
+			Pump(200);
 		}
 
 		static string[] Tray()
@@ -150,13 +133,13 @@ namespace ExplorerClientApplication
 
 		static string Testo(Widget w, string nome)
 		{
-			Widget t = W(w, nome);
+			Widget t = Named(w, nome);
 			return t is Entry ? ((Entry)t).Text : ((TextView)t).Buffer.Text;
 		}
 
 		static void Scrivi(Widget w, string nome, string testo)
 		{
-			Widget t = W(w, nome);
+			Widget t = Named(w, nome);
 			if (t is Entry)
 				((Entry)t).Text = testo;
 			else
@@ -184,7 +167,7 @@ namespace ExplorerClientApplication
 			Assert.IsFalse(GlobalData.logged);
 			StringAssert.IsMatch(@"^Time 0:00:0\d\|Cost € \d\.\d\d$", messaggi[0]);
 			Assert.AreEqual(8, GlobalData.serverData.IntValue("InfoFlags"));
-			Assert.AreEqual(Misc.GenTls(Translator.gsPostazioneInAttesaDiSaldo), ((Label)W(login, "lbStatoPostazione")).Text);
+			Assert.AreEqual(Misc.GenTls(Translator.gsPostazioneInAttesaDiSaldo), ((Label)Named(login, "lbStatoPostazione")).Text);
 		}
 
 		[Test]
@@ -193,8 +176,8 @@ namespace ExplorerClientApplication
 			Avvia(true, "DefaultUser=False", "DefaultUser=True");
 			login.Hide();
 			login.Show();
-			((Button)W(login, "btLogin")).Click();
-			Pompa(1500);
+			((Button)Named(login, "btLogin")).Click();
+			Pump(1500);
 			Assert.AreEqual("Demo", GlobalData.loginData.StringValue("Name"));
 			StringAssert.Contains(":40", Tray()[6]);
 		}
@@ -203,10 +186,10 @@ namespace ExplorerClientApplication
 		public void PrepaidTicket()
 		{
 			Avvia(true);
-			((Notebook)W(login, "tnMain")).Page = 1;
-			((Entry)W(login, "teCodiceBiglietto")).Text = "TK123456";
-			((Button)W(login, "btLogin")).Click();
-			Pompa(1500);
+			((Notebook)Named(login, "tnMain")).Page = 1;
+			((Entry)Named(login, "teCodiceBiglietto")).Text = "TK123456";
+			((Button)Named(login, "btLogin")).Click();
+			Pump(1500);
 			Assert.IsTrue(GlobalData.logged);
 			StringAssert.Contains("TK123456", Tray()[3]);
 		}
@@ -219,7 +202,7 @@ namespace ExplorerClientApplication
 			Misc.String255ToByteArray(nome).CopyTo(b, 10);
 			Misc.String255ToByteArray(cognome).CopyTo(b, 60);
 			File.WriteAllBytes(carta, b);
-			Pompa(1500);
+			Pump(1500);
 		}
 
 		[Test]
@@ -230,11 +213,11 @@ namespace ExplorerClientApplication
 			Assert.IsFalse(GlobalData.logged);
 			Assert.Contains("Unknown user", messaggi);
 			File.Delete(carta);
-			Pompa(500);
+			Pump(500);
 			Inserisci("0000000042", "Franco", "Carta");
 			Assert.AreEqual("Franco", GlobalData.loginData.StringValue("Name"));
 			File.Delete(carta);
-			Pompa(1000);
+			Pump(1000);
 			Assert.IsFalse(GlobalData.logged);
 		}
 
@@ -243,7 +226,7 @@ namespace ExplorerClientApplication
 		{
 			Avvia(true, "Kiosk=False", "Kiosk=True");
 			login.CheckKiosk();
-			Pompa(1500);
+			Pump(1500);
 			Assert.AreEqual("Kiosk", GlobalData.loginData.StringValue("Name"));
 			Assert.AreEqual("False", Tray()[0]);
 		}
@@ -285,21 +268,21 @@ namespace ExplorerClientApplication
 		{
 			Avvia(true);
 			FrmVeriricaOperatore fvo = new FrmVeriricaOperatore();
-			((ComboBox)W(fvo, "cbOperatore")).Active = 1;
-			((Entry)W(fvo, "tePassword")).Text = "cassa";
+			((ComboBox)Named(fvo, "cbOperatore")).Active = 1;
+			((Entry)Named(fvo, "tePassword")).Text = "cassa";
 			fvo.configMode = true;
-			((Button)W(fvo, "btConferma")).Click();
+			((Button)Named(fvo, "btConferma")).Click();
 			Assert.IsFalse(fvo.verified);
 			fvo.configMode = false;
-			((Button)W(fvo, "btConferma")).Click();
+			((Button)Named(fvo, "btConferma")).Click();
 			Assert.IsTrue(fvo.verified);
-			((ComboBox)W(fvo, "cbOperatore")).Active = 0;
-			((Entry)W(fvo, "tePassword")).Text = "cassa";
+			((ComboBox)Named(fvo, "cbOperatore")).Active = 0;
+			((Entry)Named(fvo, "tePassword")).Text = "cassa";
 			fvo.configMode = true;
-			((Button)W(fvo, "btConferma")).Click();
+			((Button)Named(fvo, "btConferma")).Click();
 			Assert.IsFalse(fvo.verified);
-			((Entry)W(fvo, "tePassword")).Text = "ADMIN";
-			((Button)W(fvo, "btConferma")).Click();
+			((Entry)Named(fvo, "tePassword")).Text = "ADMIN";
+			((Button)Named(fvo, "btConferma")).Click();
 			Assert.IsTrue(fvo.verified);
 		}
 
@@ -314,9 +297,9 @@ namespace ExplorerClientApplication
 			Scrivi(fr, "tbCognome", "Viola");
 			Scrivi(fr, "tbDataDiNascita", "1990-05-01");
 			Scrivi(fr, "tbCodiceRicarica", "EF56GH78");
-			((Button)W(fr, "btRegistra")).Click();
+			((Button)Named(fr, "btRegistra")).Click();
 			Assert.IsFalse(fr.Visible);
-			Pompa(300);
+			Pump(300);
 			string riga = uscita.Find(r => r != null && r.StartsWith("SMS to 3331234567: login 3331234567 password "));
 			Entra("3331234567", riga.Substring(riga.LastIndexOf(' ') + 1));
 			Assert.AreEqual("Elena", GlobalData.loginData.StringValue("Name"));
@@ -332,9 +315,9 @@ namespace ExplorerClientApplication
 			fs.Show();
 			Scrivi(fs, "tbCellulare", "3339876543");
 			Scrivi(fs, "tbTestoSMS", "Arrivo alle 8");
-			((Button)W(fs, "btInvia")).Click();
+			((Button)Named(fs, "btInvia")).Click();
 			Assert.AreEqual("9.85", GlobalData.creditData.StringValue("CreditoCorrente"));
-			Pompa(300);
+			Pump(300);
 			Assert.IsTrue(Scritto("SMS to 3339876543 from : Arrivo alle 8"));
 		}
 
@@ -347,7 +330,7 @@ namespace ExplorerClientApplication
 			{
 				FrmInsCodicePrepagato fi = new FrmInsCodicePrepagato();
 				Scrivi(fi, "tbCodiceRicarica", "ab12cd34");
-				((Button)W(fi, "btRicarica")).Click();
+				((Button)Named(fi, "btRicarica")).Click();
 				Assert.AreEqual(i == 0, fi.ricaricaAccreditata);
 			}
 			Assert.AreEqual("15.00", GlobalData.creditData.StringValue("CreditoCorrente"));
@@ -364,8 +347,8 @@ namespace ExplorerClientApplication
 			Scrivi(fp, "tePassword", "rossi");
 			Scrivi(fp, "tbPassword", "nuova");
 			Scrivi(fp, "tbConfermaPassword", "nuova");
-			((ComboBox)W(fp, "cbLingua")).Active = 2;
-			((Button)W(fp, "btConferma")).Click();
+			((ComboBox)Named(fp, "cbLingua")).Active = 2;
+			((Button)Named(fp, "btConferma")).Click();
 			Assert.AreEqual("nuova", GlobalData.loginData.StringValue("Password"));
 			Assert.AreEqual(2, GlobalData.loginData.IntValue("Language"));
 			Esci();
@@ -382,8 +365,8 @@ namespace ExplorerClientApplication
 			Digita("chat Serve aiuto?");
 			StringAssert.Contains("] : Serve aiuto?", Testo(GlobalData.frmChat, "tbDiscussione"));
 			Scrivi(GlobalData.frmChat, "tbMessaggio", "Si, grazie");
-			((Button)W(GlobalData.frmChat, "btInvia")).Click();
-			Pompa(300);
+			((Button)Named(GlobalData.frmChat, "btInvia")).Click();
+			Pump(300);
 			Assert.IsTrue(Scritto("[Mario Rossi] Si, grazie"));
 		}
 
@@ -464,16 +447,11 @@ namespace ExplorerClientApplication
 				Server s = new Server();
 				s.Connect("127.0.0.1", 1000);
 				Finto(l, new List<string>(), "Command=Chat\r\nMessage=Prima\r\nIDManager=3\r\n\r\n|Connesso=True\r\n\r\n");
-				string risposta = null;
-				Thread richiesta = new Thread(() => risposta = s.RequestInfoCredit(1));
-				richiesta.Start();
-				bool primaDellaRisposta = false;
-				while (richiesta.IsAlive)
-				{
-					Pompa(10);
-					primaDellaRisposta |= GlobalData.frmChat != null && Testo(GlobalData.frmChat, "tbDiscussione").Contains("Prima");
-				}
-				Pompa(200);
+				if (GlobalData.frmChat != null)
+					((TextView)Named(GlobalData.frmChat, "tbDiscussione")).Buffer.Text = "";
+				string risposta = s.RequestInfoCredit(1);
+				bool primaDellaRisposta = GlobalData.frmChat != null && Testo(GlobalData.frmChat, "tbDiscussione").Contains("Prima");
+				Pump(200);
 				Assert.AreEqual("Connesso=True", risposta);
 				Assert.IsFalse(primaDellaRisposta);
 				Assert.AreEqual(3, GlobalData.frmChat.IDManager);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Gtk;
 using NUnit.Framework;
+using static ExplorerClientApplication.TestSetup;
 using ExplorerClientApplication.FileSystem;
 
 namespace ExplorerClientApplication
@@ -51,22 +52,6 @@ namespace ExplorerClientApplication
 			GlobalData.logged = true;
 		}
 
-		static void Pump()
-		{
-			while (Application.EventsPending())
-				Application.RunIteration();
-		}
-
-		static bool WaitFor(Func<bool> cond)
-		{
-			for (int i = 0; i < 100 && !cond(); i++)
-			{
-				Pump();
-				Thread.Sleep(50);
-			}
-			return cond();
-		}
-
 		static T Find<T>(Widget w) where T : Widget
 		{
 			if (w is T)
@@ -78,17 +63,6 @@ namespace ExplorerClientApplication
 					if (found != null)
 						return found;
 				}
-			return null;
-		}
-
-		static Widget Named(Widget w, string name)
-		{
-			if (w.Name == name)
-				return w;
-			if (w is Container)
-				foreach (Widget c in ((Container)w).Children)
-					if (Named(c, name) != null)
-						return Named(c, name);
 			return null;
 		}
 
@@ -150,10 +124,10 @@ namespace ExplorerClientApplication
 			Assert.AreEqual(new string[] { "1=touch", "2=Second" }, menu.Take(2).ToArray());
 			Assert.AreEqual(new string[] { "1001", "1002", "1003", "1004", "1005", "1006", "1007" },
 				menu.Skip(2).Select(l => l.Split('=')[0]).ToArray());
-			Assert.IsTrue(WaitFor(() => File.Exists(autorun)), "autorun program");
+			Assert.IsTrue(WaitFor(() => File.Exists(autorun), 5000), "autorun program");
 			Assert.IsFalse(File.Exists(second));
 			mm.ExecAppletCommand(2);
-			Assert.IsTrue(WaitFor(() => File.Exists(second)), "menu program");
+			Assert.IsTrue(WaitFor(() => File.Exists(second), 5000), "menu program");
 
 			GlobalData.logged = false;
 			mm.UpdateFileMenuData();
@@ -169,7 +143,7 @@ namespace ExplorerClientApplication
 			ami.workDir = work;
 			MainMenu.ExecMenuItemApplication(ami, ModalitaDiEsecuzione.Logout);
 			string outFile = Path.Combine(work, "out");
-			Assert.IsTrue(WaitFor(() => File.Exists(outFile) && File.ReadAllText(outFile) != ""));
+			Assert.IsTrue(WaitFor(() => File.Exists(outFile) && File.ReadAllText(outFile) != "", 5000));
 			Assert.AreEqual(work, File.ReadAllText(outFile).Trim());
 		}
 
@@ -293,17 +267,17 @@ namespace ExplorerClientApplication
 
 			Select(tvL, "b.txt");
 			click("btCopyLR");
-			Assert.IsTrue(WaitFor(() => File.Exists(Path.Combine(right, "b.txt"))), "copy");
+			Assert.IsTrue(WaitFor(() => File.Exists(Path.Combine(right, "b.txt")), 5000), "copy");
 			Assert.AreEqual("text", File.ReadAllText(Path.Combine(left, "b.txt")));
 			File.WriteAllText(Path.Combine(left, "done/inner.txt"), "in");
 			fm.ShowFolder(left);
 			Select(tvL, "done");
 			click("btMoveLR");
-			Assert.IsTrue(WaitFor(() => File.Exists(Path.Combine(right, "done/inner.txt")) && !Directory.Exists(Path.Combine(left, "done"))), "move");
+			Assert.IsTrue(WaitFor(() => File.Exists(Path.Combine(right, "done/inner.txt")) && !Directory.Exists(Path.Combine(left, "done")), 5000), "move");
 
 			Select(tvR, "b.txt");
 			click("btDeleteFileR");
-			Assert.IsTrue(WaitFor(() => !File.Exists(Path.Combine(right, "b.txt"))), "delete");
+			Assert.IsTrue(WaitFor(() => !File.Exists(Path.Combine(right, "b.txt")), 5000), "delete");
 			Assert.IsTrue(Directory.Exists(Path.Combine(right, "done")));
 
 			click("btMoveUPL");
@@ -346,7 +320,7 @@ namespace ExplorerClientApplication
 			Select(panel, "two");
 			FrmEraseFiles fef = new FrmEraseFiles();
 			fef.Show(panel);
-			Assert.IsTrue(WaitFor(() => !fef.Visible), "the window closes when done");
+			Assert.IsTrue(WaitFor(() => !fef.Visible, 5000), "the window closes when done");
 			Assert.IsFalse(File.Exists(Path.Combine(work, "two")));
 			Assert.IsTrue(File.Exists(Path.Combine(work, "one")));
 		}

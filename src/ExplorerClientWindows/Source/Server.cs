@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -22,7 +21,6 @@ namespace ExplorerClientApplication
 		private bool inAttesa = false;
 		private bool perso = false;
 		private string risposta = null;
-		private List<string> inSospeso = new List<string>();
 
 		private static Socket NuovoSocket()
 		{
@@ -60,7 +58,8 @@ namespace ExplorerClientApplication
 			t.Start(s);
 		}
 
-		// Legge i blocchi in arrivo: le risposte vanno alla richiesta in attesa, gli altri alla finestra
+		// Legge i blocchi in arrivo: le risposte vanno alla richiesta in attesa, gli altri al thread di GTK,
+		// che li esegue quando la richiesta ha avuto la risposta
 		private void Ascolta(object o)
 		{
 			Socket s = (Socket)o;
@@ -106,10 +105,7 @@ namespace ExplorerClientApplication
 					}
 					return;
 				}
-				if (inAttesa)
-					inSospeso.Add(blocco);
-				else
-					Smista(blocco);
+				Smista(blocco);
 			}
 		}
 
@@ -172,9 +168,6 @@ namespace ExplorerClientApplication
 						Monitor.Wait(sync, Math.Max(1, (int)(limite - DateTime.Now).TotalMilliseconds));
 					testo = risposta;
 					inAttesa = false;
-					foreach (string blocco in inSospeso)
-						Smista(blocco);
-					inSospeso.Clear();
 				}
 			}
 			if (testo == null)
