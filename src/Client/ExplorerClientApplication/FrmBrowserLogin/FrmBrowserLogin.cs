@@ -481,8 +481,8 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 				switch ( GlobalData.modalitaDiNavigazione )
 				{
 					case 2:// Dati Trasmessi
-						laConsumato = Misc.Kb2Str(int.Parse(GlobalData.creditData.StringValue("TrafficoGenerato"))) + " ";
-						laResiduo = Misc.Kb2Str(int.Parse(GlobalData.creditData.StringValue("AvailableKb")));
+						laConsumato = Misc.Kb2Str(GlobalData.creditData.IntValue("TrafficoGenerato")) + " ";
+						laResiduo = Misc.Kb2Str(GlobalData.creditData.IntValue("AvailableKb"));
 						if (laResiduo.Length < 8)
 							laResiduo = laResiduo + " " ;
 						CheckCreaditoInEsaurimento();
@@ -619,10 +619,10 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 			// Preparazione della finestra di login
 			GlobalData.logged = true;
 			startTime = DateTime.Now;
+			GlobalData.creditData.textData = "";
 			ImpostaFinestra(false);
 			GlobalData.clientLogger.StartLogging();
 			sniffScreenSaver.Enable(true);
-			GlobalData.creditData.textData = "";
 			mmCreator = null;
 			if (!GlobalData.kioskMode)
 			{
@@ -790,7 +790,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 				retValue = false;
 				if (GlobalData.serverData.StringValue("MinVersionRequired") != "")
 				{
-                    System.Diagnostics.Process.Start("http://www.vendor-downloads.example/Eng/Download.asp");
+                    System.Diagnostics.Process.Start("xdg-open", "http://www.vendor-downloads.example/Eng/Download.asp");
 				}
 			}
 			
