@@ -149,6 +149,7 @@ namespace Gnome.Vfs
 			bool replaceAll = ow == XferOverwriteMode.Replace, skipAll = ow == XferOverwriteMode.Skip;
 			List<string> doneDirs = new List<string>();
 			byte[] buf = new byte[65536];
+			DateTime ultimoCopying = DateTime.MinValue; // PhaseCopying at most every 100 ms, and at each file's end
 			foreach (Item it in items)
 			{
 				st.FileIndex++; st.SourceName = it.Src; st.TargetName = it.Dst; st.FileSize = it.Size; st.BytesCopied = 0;
@@ -185,6 +186,9 @@ namespace Gnome.Vfs
 								n = i.Read(buf, 0, buf.Length);
 								o.Write(buf, 0, n);
 								st.BytesCopied += n; st.TotalBytesCopied += n;
+								if (n > 0 && DateTime.Now < ultimoCopying.AddMilliseconds(100))
+									continue;
+								ultimoCopying = DateTime.Now;
 								if (Report(XferPhase.PhaseCopying) == 0)
 									return Result.ErrorInterrupted;
 							} while (n > 0);

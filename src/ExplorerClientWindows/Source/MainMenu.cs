@@ -82,9 +82,7 @@ namespace ExplorerClientApplication
 					};
 					break;
 				case MessaggioAlGestore:
-					if (GlobalData.frmChat == null)
-						GlobalData.frmChat = new FrmClientChat();
-					GlobalData.frmChat.Present();
+					FinestraChat().Present();
 					break;
 				case RicaricaPrepagata:
 					new FrmInsCodicePrepagato().Present();
@@ -106,13 +104,29 @@ namespace ExplorerClientApplication
 			if (GlobalData.frmFileManager == null)
 			{
 				GlobalData.frmFileManager = new FrmFileManager();
-				GlobalData.frmFileManager.DeleteEvent += delegate(object o, Gtk.DeleteEventArgs a) {
-					GlobalData.frmFileManager.Hide();
-					a.RetVal = true;
-				};
+				NascondiAllaChiusura(GlobalData.frmFileManager);
 			}
 			GlobalData.frmFileManager.Present();
 			return GlobalData.frmFileManager;
+		}
+
+		// La finestra della chat, una sola per il menu e per i messaggi del server
+		public static FrmClientChat FinestraChat()
+		{
+			if (GlobalData.frmChat == null)
+			{
+				GlobalData.frmChat = new FrmClientChat();
+				NascondiAllaChiusura(GlobalData.frmChat);
+			}
+			return GlobalData.frmChat;
+		}
+
+		private static void NascondiAllaChiusura(Gtk.Window finestra)
+		{
+			finestra.DeleteEvent += delegate(object o, Gtk.DeleteEventArgs a) {
+				finestra.Hide();
+				a.RetVal = true;
+			};
 		}
 
 		public static void ExecMenuItemApplication(AppMenuItem ami, int modalita)

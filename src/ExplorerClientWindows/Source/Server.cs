@@ -117,9 +117,7 @@ namespace ExplorerClientApplication
 				switch (vd.StringValue("Command"))
 				{
 					case "Chat":
-						if (GlobalData.frmChat == null)
-							GlobalData.frmChat = new FrmClientChat();
-						GlobalData.frmChat.ShowChat(vd.StringValue("Message"), vd.IntValue("IDManager"));
+						MainMenu.FinestraChat().ShowChat(vd.StringValue("Message"), vd.IntValue("IDManager"));
 						break;
 					case "CloseSession":
 						GlobalData.frmBrowserLogin.ChiudiSessione(vd.StringValue("Message"));

@@ -5,8 +5,8 @@ namespace ExplorerClientApplication
 {
 	public class UserDrive
 	{
-		// Scelta "usa sempre" fatta dall'utente: vale fino alla chiusura del programma
-		private int sceltaSempre = -1;
+		// Scelte "usa sempre" fatte dagli utenti (per IDUser): valgono fino alla chiusura del programma
+		private System.Collections.Generic.Dictionary<int, int> sceltaSempre = new System.Collections.Generic.Dictionary<int, int>();
 
 		public static string Path()
 		{
@@ -32,8 +32,9 @@ namespace ExplorerClientApplication
 			int scelta;
 			if (!int.TryParse(GlobalData.startSceltaCancellazioneDriveUtente, out scelta))
 				scelta = YesNo.Chiedi;
-			if (scelta == YesNo.Chiedi && sceltaSempre >= 0)
-				scelta = sceltaSempre;
+			int idUtente = GlobalData.loginData.IntValue("IDUser");
+			if (scelta == YesNo.Chiedi && sceltaSempre.ContainsKey(idUtente))
+				scelta = sceltaSempre[idUtente];
 			if (scelta == YesNo.Chiedi)
 			{
 				FrmCheckYesNoDialog dlg = new FrmCheckYesNoDialog(Misc.UserTls(Translator.usIltuodriveprivatocontienedeifile));
@@ -42,7 +43,7 @@ namespace ExplorerClientApplication
 				dlg.Hide();
 				scelta = dlg.yesPressed ? YesNo.Yes : YesNo.No;
 				if (dlg.usaSempre)
-					sceltaSempre = scelta;
+					sceltaSempre[idUtente] = scelta;
 			}
 			if (scelta == YesNo.Yes)
 				foreach (string entry in Directory.GetFileSystemEntries(Path()))
