@@ -17,6 +17,7 @@ namespace ExplorerClientApplication
 			webview.Editable=false;
 			scrolledwindowBrowser.Add(webview);
 			this.ShowAll();
+			GlobalData.translator.TranslateUserForm(this);
 		}
 	
 		public void SetData(string html,int L,int H,bool fullScreen)

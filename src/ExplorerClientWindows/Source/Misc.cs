@@ -307,7 +307,7 @@ namespace ExplorerClientApplication
             {
                 Process proc = new Process();
                 proc.StartInfo.FileName = "ps";
-                proc.StartInfo.Arguments = "wxo '%p : %c : %a'";
+                proc.StartInfo.Arguments = "wxo '%p %c %a'";
                 proc.StartInfo.RedirectStandardOutput = true;
                 proc.StartInfo.CreateNoWindow = true;
                 proc.StartInfo.UseShellExecute = false;
@@ -319,7 +319,7 @@ namespace ExplorerClientApplication
                 {
                     if (line.IndexOf(name) > 0 && line.IndexOf("anjuta")< 0)
                     {
-                        line = line.Substring(0, 6).Trim();
+                        line = line.Trim().Split(' ')[0];
                         return int.Parse(line);
                     }
                     line = proc.StandardOutput.ReadLine();
