@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using NUnit.Framework;
@@ -48,6 +49,24 @@ namespace ExplorerClientApplication
 			Assert.AreEqual("General", Campo<Gtk.Label>(f, "tsMain").LabelProp);
 			Assert.AreEqual("Lock the workstation if the server is unreachable (CTRL+ALT+S to unlock)", Campo<Gtk.CheckButton>(f, "cbBloccaSenzaServer").Label);
 			f.Destroy();
+		}
+
+		static bool HasLabel(Gtk.Widget w, string text)
+		{
+			return w is Gtk.Label ? ((Gtk.Label)w).LabelProp == text
+				: w is Gtk.Container && ((Gtk.Container)w).AllChildren.Cast<Gtk.Widget>().Any(c => HasLabel(c, text));
+		}
+
+		// User windows in English: button labels and a caption by their Italian source text
+		[Test]
+		public void UserWindowsInEnglish()
+		{
+			Gtk.Window[] w = { new GtkFrmTermsOfUse(), new GtkFrmVisualizzaAvvisiUtente(), new FrmInvioSMS() };
+			Assert.IsTrue(HasLabel(w[0], "I accept") && HasLabel(w[0], "I do not accept"));
+			Assert.AreEqual("Notice", w[1].Title);
+			Assert.IsTrue(HasLabel(w[2], "Send"));
+			foreach (Gtk.Window f in w)
+				f.Destroy();
 		}
 	}
 }

@@ -255,12 +255,47 @@ namespace ExplorerClientApplication
 			for (int i = 0; i < casi.GetLength(0); i++)
 			{
 				Entra(casi[i, 0], casi[i, 1]);
-				string[] t = Tray();
+				string[] t = null;
+				WaitFor(() => (t = Tray())[1] == casi[i, 2] && t[5].EndsWith(casi[i, 3])
+					&& t[6].Replace(Misc.CurrencyString() + " ", "").StartsWith(casi[i, 4]), 5000);
 				Assert.AreEqual(casi[i, 2], t[1]);
 				StringAssert.EndsWith(casi[i, 3], t[5], casi[i, 0]);
 				StringAssert.StartsWith(casi[i, 4], t[6].Replace(Misc.CurrencyString() + " ", ""), casi[i, 0]);
 				Esci();
 			}
+		}
+
+		// A failed credit request empties the figures: the tray shows 0 and the next request is still made
+		[Test]
+		public void FailedCreditRequestInTrafficModeShowsZeroAndTheTimerGoesOn()
+		{
+			Avvia(true);
+			Entra("luca", "verdi");
+			manager.Kill();
+			manager.WaitForExit();
+			manager = null;
+			string tray = Misc.StartDir() + "/trayarea.txt";
+			for (int i = 0; i < 2; i++)
+			{
+				File.Delete(tray);
+				login.lastCreditRequest = DateTime.Parse("01/01/2000");
+				Assert.IsTrue(WaitFor(() => File.Exists(tray), 3000), "request " + i);
+			}
+			Assert.AreEqual(Misc.Kb2Str(0), Tray()[6]);
+		}
+
+		// The tray applet is signalled by the PID that ps gives for its name
+		[Test]
+		public void TrayAppletIsFoundByName()
+		{
+			string ectray = Path.Combine(Path.GetTempPath(), "ectray");
+			File.Copy("/bin/sleep", ectray, true);
+			Process p = Process.Start(ectray, "30");
+			try
+			{
+				Assert.AreEqual(p.Id, Misc.GetPIDByName("ectray"));
+			}
+			finally { p.Kill(); File.Delete(ectray); }
 		}
 
 		[Test]
@@ -362,7 +397,12 @@ namespace ExplorerClientApplication
 		{
 			Avvia(true);
 			Entra("mario", "rossi");
+			new MainMenu().ExecAppletCommand(MainMenu.MessaggioAlGestore);
+			// closed as a window manager's close button does: the same window comes back with the message
+			GlobalData.frmChat.ProcessEvent(Gdk.EventHelper.New(Gdk.EventType.Delete));
+			Assert.IsFalse(GlobalData.frmChat.Visible);
 			Digita("chat Serve aiuto?");
+			Assert.IsTrue(GlobalData.frmChat.Visible);
 			StringAssert.Contains("] : Serve aiuto?", Testo(GlobalData.frmChat, "tbDiscussione"));
 			Scrivi(GlobalData.frmChat, "tbMessaggio", "Si, grazie");
 			((Button)Named(GlobalData.frmChat, "btInvia")).Click();

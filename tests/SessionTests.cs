@@ -174,6 +174,10 @@ namespace ExplorerClientApplication
 			Assert.IsTrue(clear(YesNo.Chiedi, "yes"), "asked, yes");
 			Assert.IsFalse(clear(YesNo.Chiedi, "no always"), "asked, no, always");
 			Assert.IsFalse(clear(YesNo.Chiedi, null), "always no: not asked again");
+			GlobalData.loginData.textData = "IDUser=8";
+			Assert.IsTrue(clear(YesNo.Chiedi, "yes"), "another user is asked");
+			GlobalData.loginData.textData = "";
+			Assert.IsFalse(clear(YesNo.Chiedi, null), "the first user's always no still holds");
 			Assert.IsTrue(clear(YesNo.Yes, null), "the server's Yes still empties");
 			Directory.Delete(Path.Combine(home, "Desktop"), true);
 		}
