@@ -61,10 +61,11 @@ namespace ExplorerClientApplication
 		[Test]
 		public void UserWindowsInEnglish()
 		{
-			Gtk.Window[] w = { new GtkFrmTermsOfUse(), new GtkFrmVisualizzaAvvisiUtente(), new FrmInvioSMS() };
+			Gtk.Window[] w = { new GtkFrmTermsOfUse(), new GtkFrmVisualizzaAvvisiUtente(), new FrmInvioSMS(), new FrmCheckYesNoDialog("") };
 			Assert.IsTrue(HasLabel(w[0], "I accept") && HasLabel(w[0], "I do not accept"));
 			Assert.AreEqual("Notice", w[1].Title);
 			Assert.IsTrue(HasLabel(w[2], "Send"));
+			Assert.IsTrue(HasLabel(w[3], "Yes"));
 			foreach (Gtk.Window f in w)
 				f.Destroy();
 		}

@@ -265,9 +265,9 @@ namespace ExplorerClientApplication
 			}
 		}
 
-		// A failed credit request empties the figures: the tray shows 0 and the next request is still made
+		// A failed credit request empties the figures: the tray shows 0, and the requests reach the server once it is back
 		[Test]
-		public void FailedCreditRequestInTrafficModeShowsZeroAndTheTimerGoesOn()
+		public void FailedCreditRequestInTrafficModeShowsZeroAndTheRequestsGoOn()
 		{
 			Avvia(true);
 			Entra("luca", "verdi");
@@ -282,6 +282,10 @@ namespace ExplorerClientApplication
 				Assert.IsTrue(WaitFor(() => File.Exists(tray), 3000), "request " + i);
 			}
 			Assert.AreEqual(Misc.Kb2Str(0), Tray()[6]);
+			uscita.Clear();
+			Avvia(false);
+			login.lastCreditRequest = DateTime.Parse("01/01/2000");
+			Assert.IsTrue(WaitFor(() => Scritto("<- RequestInfoCredit"), 5000), "request to the server started again");
 		}
 
 		// The tray applet is signalled by the PID that ps gives for its name

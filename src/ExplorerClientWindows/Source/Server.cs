@@ -29,16 +29,21 @@ namespace ExplorerClientApplication
 
 		public void Connect(string host, int timeout)
 		{
-			IPAddress ip = Misc.GetIPFromHost(host);
-			Socket s = NuovoSocket();
 			lock (sync)
 			{
 				mainSocket.Close();
-				mainSocket = s;
+				mainSocket = NuovoSocket();
 				perso = false;
 			}
+			Collega(Misc.GetIPFromHost(host), timeout);
+		}
+
+		// Un collegamento perso si riapre con lo stesso server all'invio seguente; finché non risponde resta perso
+		private void Collega(IPAddress ip, int timeout)
+		{
 			if (ip == null)
 				return;
+			Socket s = NuovoSocket();
 			try
 			{
 				IAsyncResult ar = s.BeginConnect(ip, porta, null, null);
@@ -49,8 +54,13 @@ namespace ExplorerClientApplication
 			if (!s.Connected)
 			{
 				s.Close();
-				mainSocket = NuovoSocket();
 				return;
+			}
+			lock (sync)
+			{
+				mainSocket.Close();
+				mainSocket = s;
+				perso = false;
 			}
 			hostAddress = ip.ToString();
 			Thread t = new Thread(Ascolta);
@@ -136,6 +146,8 @@ namespace ExplorerClientApplication
 				sb.Append(argomenti[i] + "=" + argomenti[i + 1] + Misc.CRLF);
 			sb.Append(Misc.CRLF);
 			byte[] ba = Misc.String255ToByteArray(sb.ToString());
+			if (perso)
+				Collega(IPAddress.Parse(hostAddress), 3000);
 			try
 			{
 				lock (invio)
