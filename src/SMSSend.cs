@@ -34,7 +34,7 @@ namespace ExplorerClientApplication
 			VariablesData VADATI = new VariablesData();
 			VADATI.textData = GlobalData.server.RichiestaInvioSMS(sms,tbCellulare.Text,tbMittenteSMS.Text, GlobalData.loginData.IntValue("IDUser"));
 			
-			this.GdkWindow.Cursor = new Gdk.Cursor(Gdk.CursorType.Xterm);
+			this.GdkWindow.Cursor = null;
 			
 			if (VADATI.StringValue("ErrorMsg") != "")
 			{

@@ -646,14 +646,15 @@ namespace ExplorerClientApplication
 			VariablesData retData = new VariablesData();			
 			try
 			{
-				DateTime newData = new DateTime();
-				newData = DateTime.Parse(tbDataDiNascita.Text);
+				string dataDiNascita = "";
+				if (tbDataDiNascita.Text.Trim() != "" || GlobalData.serverData.IntValue("RegistrazioneSMSDataDiNascita") == 2)
+					dataDiNascita = DateTime.Parse(tbDataDiNascita.Text).ToShortDateString();
 				this.GdkWindow.Cursor = new Gdk.Cursor(Gdk.CursorType.Clock);
 				retData.textData = GlobalData.server.RichiestaRegistrazioneSMS(
 						tbCellulare.Text,
 						tbNome.Text,
 						tbCognome.Text, 
-						newData.ToShortDateString(),
+						dataDiNascita,
 						tbNazione.Text,
 						tbIndirizzo.Text,
 						tbCAP.Text,
@@ -663,13 +664,16 @@ namespace ExplorerClientApplication
 						tbCodiceRicarica.Text,
 						tbTelefono.Text
 					);
-				this.GdkWindow.Cursor = new Gdk.Cursor(Gdk.CursorType.Xterm);
 			}
-			catch
+			catch (FormatException)
 			{
 				GtkMessageBox.Show(this, Misc.GenTls(Translator.gsLadataimmessanonEvalida));
 				this.Focus = this.tbDataDiNascita;
 				return;
+			}
+			finally
+			{
+				this.GdkWindow.Cursor = null;
 			}					
 			if (retData.StringValue("ErrorMsg") != "")
 				GtkMessageBox.Show(this, retData.StringValue("ErrorMsg"));

@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace ExplorerClientApplication
@@ -142,8 +143,9 @@ namespace ExplorerClientApplication
 		private bool Invia(string comando, object[] argomenti)
 		{
 			StringBuilder sb = new StringBuilder("Command=" + comando + Misc.CRLF);
+			// a capo nei valori (testo di chat e SMS) come ##13##, perché una riga vuota chiude il blocco
 			for (int i = 0; i < argomenti.Length; i += 2)
-				sb.Append(argomenti[i] + "=" + argomenti[i + 1] + Misc.CRLF);
+				sb.Append(argomenti[i] + "=" + Regex.Replace(Convert.ToString(argomenti[i + 1]), "\r\n|\r|\n", "##13##") + Misc.CRLF);
 			sb.Append(Misc.CRLF);
 			byte[] ba = Misc.String255ToByteArray(sb.ToString());
 			if (perso)

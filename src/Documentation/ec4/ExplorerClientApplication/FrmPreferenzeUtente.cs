@@ -114,6 +114,7 @@ namespace ExplorerClientApplication
             this.tePassword.CanFocus = true;
             this.tePassword.Name = "tbPassword";
             this.tePassword.IsEditable = true;
+            this.tePassword.Visibility = false;
             this.tePassword.InvisibleChar = '●';
             this.fixed2.Add(this.tePassword);
             Gtk.Fixed.FixedChild child8 = (Gtk.Fixed.FixedChild) this.fixed2[this.tePassword];
@@ -123,6 +124,7 @@ namespace ExplorerClientApplication
             this.teConfermaPassword.CanFocus = true;
             this.teConfermaPassword.Name = "tbConfermaPassword";
             this.teConfermaPassword.IsEditable = true;
+            this.teConfermaPassword.Visibility = false;
             this.teConfermaPassword.InvisibleChar = '●';
             this.fixed2.Add(this.teConfermaPassword);
             Gtk.Fixed.FixedChild child9 = (Gtk.Fixed.FixedChild) this.fixed2[this.teConfermaPassword];
@@ -203,7 +205,7 @@ namespace ExplorerClientApplication
             {
                 GtkMessageBox.Show(this, Misc.UserTls(Translator.usLapasswordattualenonEcorretta));
             }
-            else if (this.teConfermaPassword.Text.ToLower() == this.tePassword.Text.ToLower())
+            else if (this.teConfermaPassword.Text == this.tePassword.Text)
             {
                 string str = GlobalData.server.CambioPreferenze(this.tePassword.Text, this.cbLingua.Active, GlobalData.loginData.IntValue("IDUser"));
                 if (str == "OK")
