@@ -40,6 +40,7 @@ namespace ExplorerClientApplication
 		  }
 			md.Run ();
 			md.Hide();
+			md.Destroy();
 		}
 	}
 }

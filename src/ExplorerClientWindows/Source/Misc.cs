@@ -93,17 +93,17 @@ namespace ExplorerClientApplication
 
 				//Retrieving elements to remove
 				string[] cancFolders = Directory.GetDirectories(dir);
+				string[] tmpFiles = Directory.GetFiles(dir);
+					
+				//Removing files
+				foreach (string s in tmpFiles)
+				{
+					File.Delete(s);
+				}
 
 				for (int i=0; i < cancFolders.Length; i++)
 				{
 					string[] cancFiles = Directory.GetFiles(cancFolders[i]);
-					string[] tmpFiles = Directory.GetFiles(dir);
-					
-					//Removing files
-					foreach (string s in tmpFiles)
-					{
-						File.Delete(s);
-					}
 
                     if (recursive)
                     {
@@ -113,10 +113,7 @@ namespace ExplorerClientApplication
                             File.Delete(s);
                         }
 
-                        foreach (string s in cancFolders)
-                        {
-                            Directory.Delete(s, true);
-                        }
+                        Directory.Delete(cancFolders[i], true);
                     }
 				}
 				return true;
@@ -320,11 +317,16 @@ namespace ExplorerClientApplication
                     if (line.IndexOf(name) > 0 && line.IndexOf("anjuta")< 0)
                     {
                         line = line.Trim().Split(' ')[0];
+                        proc.StandardOutput.ReadToEnd();
+                        proc.WaitForExit();
+                        proc.Close();
                         return int.Parse(line);
                     }
                     line = proc.StandardOutput.ReadLine();
                 }
 
+                proc.WaitForExit();
+                proc.Close();
                 return 0;
             }
             catch (Exception e)
@@ -349,7 +351,8 @@ namespace ExplorerClientApplication
                 string line = proc.StandardOutput.ReadLine();
                 line = line.Remove(0, line.IndexOf(' ') + 1).Trim();
                 line = line.Substring(0, line.IndexOf(' ')).Trim();
-                return int.Parse(line);
+                // "9.04" → 904
+                return int.Parse(line.Split('.')[0]) * 100 + int.Parse(line.Split('.')[1]);
             }
             catch
             {
@@ -369,8 +372,8 @@ namespace ExplorerClientApplication
 
 		public static string Kb2Str(int kb)
 		{
-			int mb = kb / 1024;
-			int gb = kb / (1024*1024);
+			double mb = kb / 1024.0;
+			double gb = kb / (1024.0*1024);
 			if (gb >= 1)
 			{
 				return gb.ToString("0.00")+ " Gb";
@@ -383,7 +386,7 @@ namespace ExplorerClientApplication
 		
 		public static string TimeSpanToStr(TimeSpan ts)
 		{
-			return ts.Hours.ToString("0")+":"+ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
+			return ((int)ts.TotalHours).ToString("0")+":"+ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
 		}
 
         public static string CurrencyString()
@@ -482,7 +485,9 @@ namespace ExplorerClientApplication
 		{
 			try
 			{
-				TextWriter outfile = new StreamWriter(PasswordFile());
+				// un file nuovo, leggibile solo dal proprietario
+				File.Delete(PasswordFile());
+				TextWriter outfile = new StreamWriter(new UnixFileInfo(PasswordFile()).Open(FileMode.CreateNew, FileAccess.Write, Mono.Unix.Native.FilePermissions.S_IRUSR | Mono.Unix.Native.FilePermissions.S_IWUSR));
 				outfile.Write(AccountPassword());
 				outfile.Close();
 			}

@@ -41,6 +41,7 @@ namespace ExplorerClientApplication
 				dlg.Modal = true;
 				dlg.Run();
 				dlg.Hide();
+				dlg.Destroy();
 				scelta = dlg.yesPressed ? YesNo.Yes : YesNo.No;
 				if (dlg.usaSempre)
 					sceltaSempre[idUtente] = scelta;

@@ -97,6 +97,8 @@ public partial class FrmVeriricaOperatore : Gtk.Window
 
 	protected virtual void cbOperatore_SelectedIndexChanged(object sender, System.EventArgs e)
 	{
+		if (cbOperatore.Active < 0)
+			return;
 		lbPredefinita.Visible = operatori[cbOperatore.Active].password.ToLower() == Misc.GenTls(Translator.gsCambiami).ToLower();
 		if (lbPredefinita.Visible)
 			{

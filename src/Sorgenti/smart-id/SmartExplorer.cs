@@ -39,6 +39,11 @@ namespace ExplorerClientApplication
 					while (true)
 						{
 						rc = SCReader.GetStatusChange(hContext, uint.MaxValue, rdrStates);
+						if (rc != SCErrCode.Success)
+							{
+							lastError = "The smart card reader is no longer available ! ";
+							break;
+							}
 						// Update the status structure
 						rdrStates[0].CurrentState = rdrStates[0].EventState;
 
@@ -155,6 +160,7 @@ namespace ExplorerClientApplication
 					}
 				else
 					{
+					rfidReader.Disconnect(SCReaderDisposition.Reset);
 					return false;
 
 					}

@@ -165,7 +165,7 @@ namespace ExplorerClientApplication
 				return;
 			}
 			
-			sniffScreenSaver.Stop();				
+			sniffScreenSaver?.Stop();				
 			GlobalData.server.ExplorerClientClosed();
 			
 			Thread.Sleep(300);
@@ -590,7 +590,10 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 				if (GlobalData.frmAvvisoUtente == null)
 					GlobalData.frmAvvisoUtente = new GtkFrmVisualizzaAvvisiUtente();
 				else
+				{
+					GlobalData.frmAvvisoUtente.Destroy();
 					GlobalData.frmAvvisoUtente = new GtkFrmVisualizzaAvvisiUtente();
+				}
 				GlobalData.frmAvvisoUtente.SetData(testo,
 				                             GlobalData.loginData.IntValue("LargAvviso"),
 				                             GlobalData.loginData.IntValue("altAvviso"),
@@ -622,7 +625,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 			GlobalData.creditData.textData = "";
 			ImpostaFinestra(false);
 			GlobalData.clientLogger.StartLogging();
-			sniffScreenSaver.Enable(true);
+			sniffScreenSaver?.Enable(true);
 			mmCreator = null;
 			if (!GlobalData.kioskMode)
 			{
@@ -748,7 +751,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 			if (GlobalData.frmAvvisoUtente != null)
 				GlobalData.frmAvvisoUtente.Hide();
 			
-				sniffScreenSaver.Enable(false);
+				sniffScreenSaver?.Enable(false);
 
 			richiesteFallite = 0;
 			ImpostaFinestra(false);

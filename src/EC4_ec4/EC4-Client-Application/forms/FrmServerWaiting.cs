@@ -57,7 +57,7 @@ namespace ExplorerClientApplication
 
 		protected virtual void OnKeyPressEvent (object o, Gtk.KeyPressEventArgs args)
 		{
-			if (args.Event.Key.ToString().ToUpper() == "S" && args.Event.State == (Gdk.ModifierType.ControlMask | Gdk.ModifierType.Mod1Mask)) {
+			if (args.Event.Key.ToString().ToUpper() == "S" && (args.Event.State & Gtk.Accelerator.DefaultModMask) == (Gdk.ModifierType.ControlMask | Gdk.ModifierType.Mod1Mask)) {
 				Retry = false;
 				this.Hide ();
 			}

@@ -17,7 +17,7 @@ namespace ExplorerClientApplication
 		bool winCloser()
 		{
 			Hide();
-			return true;
+			return false;
 		}
 
 		public bool yesPressed = false;

@@ -74,7 +74,7 @@ namespace ExplorerClientApplication
 		bool winCloser()
 		{
 			Hide();
-			return true;
+			return false;
 		}
 	}
 }

@@ -51,6 +51,8 @@ namespace ExplorerClientApplication{
 			email.Body +=  "Description : " + tvErrore.Buffer.Text + "\r\n\r\nError : " + errorMsg + "\r\n";
 			SmtpClient smtp = new SmtpClient("www.vendor.example");
 			smtp.Send(email);
+			smtp.Dispose();
+			email.Dispose();
 			GtkMessageBox.Show(this, "Bug report has been sent. Thank you !");
 			this.Hide ();
 		}
