@@ -37,8 +37,8 @@ namespace ExplorerClientApplication.FileSystem {
 
                         nameCur = ufsi.Name;
                         pathCur = path;
-                        creationCur = ufsi.LastWriteTime;
-                        modifiedCur = ufsi.LastAccessTime;
+                        creationCur = ufsi.LastStatusChangeTime;
+                        modifiedCur = ufsi.LastWriteTime;
                         sizeCur = ufsi.Length;
 			mimeCur = Utils.GetMimeType (path);
 		}
@@ -99,12 +99,11 @@ namespace ExplorerClientApplication.FileSystem {
 
 		public void SetSelectByWildcard (string wildcard, bool cond) {
 
-			StringBuilder x = new StringBuilder(wildcard);
+			StringBuilder x = new StringBuilder(Regex.Escape(wildcard));
 
-			x.Replace("\\","\\\\").Replace("[","\\[").Replace("]","\\]").Replace("(","\\(").Replace(")","\\)");
-			x.Replace("*","[\\w]*");
+			x.Replace("\\*",".*");
 
-			Regex reg = new Regex("^" + x.ToString());
+			Regex reg = new Regex("^" + x.ToString() + "$");
 
 			if ( reg.IsMatch(this.Name)) {
 				Selected = cond;
@@ -166,13 +165,16 @@ namespace ExplorerClientApplication.FileSystem {
                     myProcess.StartInfo.UseShellExecute = false;
                     myProcess.Start();
 
+                    // le due uscite lette mentre il programma gira, perché non si blocchi su una pipe piena
+                    System.Threading.Tasks.Task<string> errore = myProcess.StandardError.ReadToEndAsync();
+                    string uscita = myProcess.StandardOutput.ReadToEnd();
                     myProcess.WaitForExit();
 
-                    StreamReader reader;
+                    TextReader reader;
                     if ( myProcess.ExitCode == 0)
-                        reader = myProcess.StandardOutput;
+                        reader = new StringReader(uscita);
                     else
-                        reader = myProcess.StandardError;
+                        reader = new StringReader(errore.Result);
 
                     String x = reader.ReadLine();
                     while (x != null) {
@@ -189,7 +191,7 @@ namespace ExplorerClientApplication.FileSystem {
                 }
 
                 public void Edit () {
-                    System.Diagnostics.Process.Start ( Gnome.Vfs.Mime.GetDefaultApplication("text/plain").BinaryName , pathCur);
+                    System.Diagnostics.Process.Start ( Gnome.Vfs.Mime.GetDefaultApplication("text/plain").BinaryName , "'" + pathCur.Replace("'", "'\\''") + "'");
                 }
 
                 public void View () {

@@ -82,7 +82,7 @@ namespace ExplorerClientApplication.FileSystem {
 	    if (File.Exists( pname ))
 		throw new IOException("File already exists");
 
-	    File.Create( pname );
+	    File.Create( pname ).Close();
 
 	    Gdk.Pixbuf ic = Icons.GetIcon( pname , 16 );
 		if ( ic == null )

@@ -100,6 +100,7 @@ namespace ExplorerClientApplication {
 		w15.CanDefault = true;
 		w15.Label = "OK";
 		widgets["button7"] = w15;
+		w15.Pressed += new EventHandler (OnBtnApplyPressed);
 		w1.AddActionWidget (w15, Gtk.ResponseType.Ok);
 		Gtk.ButtonBox.ButtonBoxChild w16 = ((Gtk.ButtonBox.ButtonBoxChild)(w14[w15]));
 		w16.Expand = false;

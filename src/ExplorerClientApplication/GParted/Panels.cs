@@ -57,8 +57,10 @@ namespace ExplorerClientApplication {
 			    pBar.Adjustment.Upper = 2 ;
 			}
 
-			if (!Directory.Exists (path))
+			if (!Directory.Exists (path)) {
+				Ready = true;
 				return;
+			}
 
 			if ( tv.Name == "tvwLeft" )
 				LeftPath = path;
@@ -98,7 +100,7 @@ namespace ExplorerClientApplication {
 			
 			string[] files = Directory.GetFiles (path);
 			foreach (string f1 in files) {
-				if (File.GetAttributes(f1) != FileAttributes.Hidden) {
+				if ((File.GetAttributes(f1) & FileAttributes.Hidden) == 0) {
 					cf = new CustomFile ( f1  );
 					AddCustomFile ( cf , tv );
 				}

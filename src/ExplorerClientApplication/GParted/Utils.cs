@@ -15,13 +15,13 @@ namespace ExplorerClientApplication {
     }
 
     public static void ShowWarningMessage (Gtk.Window owner, string message) {
-		MessageDialog md = new MessageDialog (owner,DialogFlags.Modal, MessageType.Error, ButtonsType.Close, message);
+		MessageDialog md = new MessageDialog (owner,DialogFlags.Modal, MessageType.Warning, ButtonsType.Close, message);
 		md.Run();
 		md.Destroy();
     }
 
     public static void ShowErrorMessage (Gtk.Window owner, string message) {
-		MessageDialog md = new MessageDialog (owner,DialogFlags.Modal, MessageType.Warning, ButtonsType.Close, message);
+		MessageDialog md = new MessageDialog (owner,DialogFlags.Modal, MessageType.Error, ButtonsType.Close, message);
 		md.Run();
 		md.Destroy();
 	}

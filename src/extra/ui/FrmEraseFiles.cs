@@ -90,8 +90,10 @@ namespace ExplorerClientApplication
 			DeleteOperation dOp = DeleteOperation.Ask;
 			object delegate_done = new object ();
 		
+			// il lock preso prima dell'Invoke: l'impulso arriva solo quando questo thread attende
+			lock (delegate_done) {
 			Application.Invoke (delegate {
-				YesNoAllCancel dir = new YesNoAllCancel(string.Format(message, name));
+				YesNoAllCancel dir = new YesNoAllCancel(message);
 				
 				switch(dir.Run())
 				{
@@ -118,7 +120,6 @@ namespace ExplorerClientApplication
 				}
 				
 			});
-			lock (delegate_done) {
 				System.Threading.Monitor.Wait (delegate_done);
 			}
 			
@@ -127,8 +128,11 @@ namespace ExplorerClientApplication
 		
 		protected void ExceptionThrow(Exception ex)
 		{
+			if (ex is ThreadAbortException)	// Annulla
+				return;
 			object delegate_done = new object ();
 			
+			lock (delegate_done) {
 			Application.Invoke (delegate {
 				Utils.ShowErrorMessage(this, ex.Message);	
 				
@@ -137,7 +141,6 @@ namespace ExplorerClientApplication
 				}
 			});
 			
-			lock (delegate_done) {
 				System.Threading.Monitor.Wait (delegate_done);
 			}		
 		}
@@ -223,6 +226,14 @@ namespace ExplorerClientApplication
 			this.DefaultWidth = 260;
 			this.DefaultHeight = 115;
 			this.Show ();
+			this.btnCancel.Clicked += new System.EventHandler (this.OnBtnCancelClicked);
+		}
+
+		protected virtual void OnBtnCancelClicked (object sender, System.EventArgs e)
+		{
+			if (DeleteThread != null && DeleteThread.IsAlive)
+				DeleteThread.Abort ();
+			Hide ();
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace ExplorerClientApplication
 		public YesNoAllCancel(string msg)
 		{
 			this.Build();
-			lblQuestion.Markup = msg;
+			lblQuestion.Markup = GLib.Markup.EscapeText(msg);
 		}
 		private void Build ()
 		{

@@ -120,9 +120,10 @@ namespace ExplorerClientApplication
 			});
 		}
 		
+		// La risposta parte prima che il delegato vada sul thread di GTK: su un errore interrompe (1 lo riproverebbe)
 		protected int OnProgress(Gnome.Vfs.XferProgressInfo info)
 		{
-			int RetVal = 1;
+			int RetVal = info.Status == Gnome.Vfs.XferProgressStatus.Vfserror ? 0 : 1;
 			Gtk.Application.Invoke(delegate 
 			{
 				Utils.WaitGtkEvents();
@@ -159,7 +160,7 @@ namespace ExplorerClientApplication
 								pbTotal.Adjustment.Upper = info.FilesTotal;
 								pbTotal.Adjustment.Value = info.FileIndex;
 								pbCurrent.Adjustment.Lower = 0;
-								pbCurrent.Adjustment.Upper = Convert.ToDouble(info.BytesTotal);
+								pbCurrent.Adjustment.Upper = Convert.ToDouble(info.FileSize);
 								pbCurrent.Adjustment.Value = Convert.ToDouble(info.BytesCopied);
 								break;
 							case Gnome.Vfs.XferPhase.PhaseClosesource:

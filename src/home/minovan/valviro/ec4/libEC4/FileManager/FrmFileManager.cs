@@ -44,7 +44,7 @@ public partial class FrmFileManager : Gtk.Window
 	[GLib.ConnectBefore]
         protected virtual void OnTvwButtonPressEvent (object o, Gtk.ButtonPressEventArgs args)
         {
-        	if (args.Event.Type == EventType.TwoButtonPress)
+        	if (args.Event.Type == EventType.TwoButtonPress && ((TreeView)o).Selection.CountSelectedRows() > 0)
 			{
 				TreeIter iter;
 				TreeModel model;
@@ -93,6 +93,7 @@ public partial class FrmFileManager : Gtk.Window
             var cf = (ExplorerClientApplication.FileSystem.CustomFile)Panels.SelectedPanel.Model.GetValue(iter, 4);
             NewItem nd = new NewItem(Misc.UserTls(Translator.usRinomina), Misc.UserTls(Translator.usNuovoNome), cf.Name);
             string sNewFolder = nd.RunDialog();
+            nd.Destroy();
             if (nd.ResponseType == (int)ResponseType.Ok && sNewFolder != cf.Name)
             {
                 try
@@ -367,7 +368,9 @@ public partial class FrmFileManager : Gtk.Window
 	   {
                         
         TreeIter iter = TreeIter.Zero;
-        if (!cmbDevice.GetActiveIter(out iter)) iter = TreeIter.Zero;
+        // la voce scelta, ritrovata per nome nella nuova lista finché il suo disco è montato
+        string attivo = cmbDevice.GetActiveIter(out iter) ? (string)cmbDevice.Model.GetValue(iter, 1) : null;
+        iter = TreeIter.Zero;
                         
 		Gtk.CellRendererPixbuf iconCell = new Gtk.CellRendererPixbuf();
 		Gtk.CellRendererText textCell = new Gtk.CellRendererText();
@@ -395,13 +398,18 @@ public partial class FrmFileManager : Gtk.Window
 			{
 				icon = Icons.GetIconTheme(drive.Icon);
 			}
-			ts.AppendValues(icon, drive.DisplayName, drive);
+			TreeIter riga = ts.AppendValues(icon, drive.DisplayName, drive);
+			if (drive.DisplayName == attivo && drive.IsMounted)
+				iter = riga;
 		}
 
 		cmbDevice.Model = ts;
 
 		if (iter.Equals(TreeIter.Zero)) cmbDevice.Model.GetIterFirst(out iter);
+		// la stessa voce di prima lascia il pannello dov'è
+		ricaricaDispositivi = attivo == (string)ts.GetValue(iter, 1);
 		cmbDevice.SetActiveIter(iter);
+		ricaricaDispositivi = false;
 
 		if (!cmbDevice.GetActiveIter(out iter))
 		{
@@ -411,10 +419,12 @@ public partial class FrmFileManager : Gtk.Window
 		
        }
   
+       private bool ricaricaDispositivi = false;
+
        protected void ComboDeviceChange(ComboBox combo, TreeView panel, Label label) 
        {
             TreeIter iter;
-            if (combo.GetActiveIter (out iter)) 
+            if (!ricaricaDispositivi && combo.GetActiveIter (out iter)) 
             {
         	Drive drive = (Drive)combo.Model.GetValue (iter, 2);
 
@@ -426,7 +436,7 @@ public partial class FrmFileManager : Gtk.Window
         		if (drive.IsMounted) 
         		{
 					Volume volume = (Volume)drive.MountedVolumes[0];
-					string path = volume.ActivationUri.Replace("file://", "").Replace("%20", " ");
+					string path = System.Uri.UnescapeDataString(volume.ActivationUri.Replace("file://", ""));
 					Panels.BindFilesToList(path, panel, pbMain, label);
 				} 
 				else 
