@@ -248,7 +248,7 @@ namespace ExplorerClientApplication
 		[Test]
 		public void TrayFiguresForEveryNavigationMode()
 		{
-			Avvia(true, "Kb=102400", "Kb=102900");
+			Avvia(true, "KbAlMinuto=512", "KbAlMinuto=0");
 			string[,] casi = { { "anna", "bianchi", "0", "0.00", "" }, { "mario", "rossi", "1", "", "10.00" },
 				{ "luca", "verdi", "2", Misc.Kb2Str(0), Misc.Kb2Str(102400) }, { "sara", "neri", "3", "", new DateTime(2030, 12, 31).ToShortDateString() },
 				{ "paolo", "gialli", "4", "", "00:59:5" }, { "kiosk", "kiosk", "5", "", "" } };
@@ -302,6 +302,21 @@ namespace ExplorerClientApplication
 			finally { p.Kill(); File.Delete(ectray); }
 		}
 
+		// Ctrl+Alt+S leaves the window that waits for the server, with Num Lock on too
+		[Test]
+		public void ServerWaitingLeavesOnCtrlAltS()
+		{
+			FrmServerWaiting fsw = new FrmServerWaiting();
+			Gdk.Event tasto = Gdk.EventHelper.New(Gdk.EventType.KeyPress);
+			System.Runtime.InteropServices.Marshal.WriteIntPtr(tasto.Handle, 8, fsw.GdkWindow.Handle);
+			System.Runtime.InteropServices.Marshal.WriteInt32(tasto.Handle, 24, (int)(Gdk.ModifierType.ControlMask | Gdk.ModifierType.Mod1Mask | Gdk.ModifierType.Mod2Mask));
+			System.Runtime.InteropServices.Marshal.WriteInt32(tasto.Handle, 28, (int)Gdk.Key.s);
+			fsw.ProcessEvent(tasto);
+			Assert.IsFalse(fsw.Retry);
+			Assert.IsFalse(fsw.Visible);
+			fsw.Destroy();
+		}
+
 		[Test]
 		public void OperatorRights()
 		{
@@ -343,6 +358,15 @@ namespace ExplorerClientApplication
 			Entra("3331234567", riga.Substring(riga.LastIndexOf(' ') + 1));
 			Assert.AreEqual("Elena", GlobalData.loginData.StringValue("Name"));
 			StringAssert.EndsWith("10.00", Tray()[6]);
+			// the birth date is optional in the shipped data: left empty, the registration goes
+			fr = new FrmRegistrazioneSMS();
+			fr.Show();
+			Scrivi(fr, "tbCellulare", "3337654321");
+			Scrivi(fr, "tbNome", "Ivo");
+			Scrivi(fr, "tbCognome", "Rosa");
+			((Button)Named(fr, "btRegistra")).Click();
+			Assert.IsFalse(fr.Visible);
+			Assert.IsTrue(WaitFor(() => Scritto("SMS to 3337654321: login"), 1000));
 		}
 
 		[Test]
@@ -353,11 +377,11 @@ namespace ExplorerClientApplication
 			FrmInvioSMS fs = new FrmInvioSMS();
 			fs.Show();
 			Scrivi(fs, "tbCellulare", "3339876543");
-			Scrivi(fs, "tbTestoSMS", "Arrivo alle 8");
+			Scrivi(fs, "tbTestoSMS", "Arrivo\nalle 8");
 			((Button)Named(fs, "btInvia")).Click();
 			Assert.AreEqual("9.85", GlobalData.creditData.StringValue("CreditoCorrente"));
 			Pump(300);
-			Assert.IsTrue(Scritto("SMS to 3339876543 from : Arrivo alle 8"));
+			Assert.IsTrue(Scritto("SMS to 3339876543 from : Arrivo##13##alle 8"));
 		}
 
 		[Test]
@@ -383,9 +407,13 @@ namespace ExplorerClientApplication
 			Avvia(true);
 			Entra("mario", "rossi");
 			FrmPreferenzeUtente fp = new FrmPreferenzeUtente();
+			Assert.IsFalse(((Entry)Named(fp, "tbPassword")).Visibility || ((Entry)Named(fp, "tbConfermaPassword")).Visibility);
 			Scrivi(fp, "tePassword", "rossi");
-			Scrivi(fp, "tbPassword", "nuova");
+			Scrivi(fp, "tbPassword", "Nuova");
 			Scrivi(fp, "tbConfermaPassword", "nuova");
+			((Button)Named(fp, "btConferma")).Click();
+			Assert.AreEqual(Misc.GenTls(Translator.gsLepasswordnoncoincidono), messaggi[messaggi.Count - 1]);
+			Scrivi(fp, "tbPassword", "nuova");
 			((ComboBox)Named(fp, "cbLingua")).Active = 2;
 			((Button)Named(fp, "btConferma")).Click();
 			Assert.AreEqual("nuova", GlobalData.loginData.StringValue("Password"));
@@ -542,6 +570,11 @@ namespace ExplorerClientApplication
 			try
 			{
 				Assert.AreEqual("pässwörd 1", Misc.AccountPassword());
+				Misc.CreatePasswordFile();
+				Assert.AreEqual("pässwörd 1", File.ReadAllText(Misc.PasswordFile()));
+				Assert.AreEqual(Mono.Unix.FileAccessPermissions.UserRead | Mono.Unix.FileAccessPermissions.UserWrite,
+					new Mono.Unix.UnixFileInfo(Misc.PasswordFile()).FileAccessPermissions, "the owner's alone");
+				File.Delete(Misc.PasswordFile());
 			}
 			finally { Misc.config.AppSettings.Settings["AccountPassword"].Value = ""; }
 			string altra = null;

@@ -66,6 +66,18 @@ namespace ExplorerClientApplication
 			return null;
 		}
 
+		// Name|modified date of each row
+		static string[] Rows(TreeView tv)
+		{
+			System.Collections.Generic.List<string> rows = new System.Collections.Generic.List<string>();
+			TreeIter iter;
+			if (tv.Model.GetIterFirst(out iter))
+				do
+					rows.Add(tv.Model.GetValue(iter, 1) + "|" + tv.Model.GetValue(iter, 3));
+				while (tv.Model.IterNext(ref iter));
+			return rows.ToArray();
+		}
+
 		static void Select(TreeView tv, string name)
 		{
 			tv.Selection.UnselectAll();
@@ -251,11 +263,26 @@ namespace ExplorerClientApplication
 			Directory.CreateDirectory(left);
 			Directory.CreateDirectory(right);
 			File.WriteAllText(Path.Combine(left, "a.txt"), "text");
+			File.SetLastWriteTime(Path.Combine(left, "a.txt"), new DateTime(2001, 2, 3));
+			File.SetLastAccessTime(Path.Combine(left, "a.txt"), new DateTime(2005, 6, 7));
+			File.WriteAllText(Path.Combine(left, ".hidden"), "h");
+			File.SetAttributes(Path.Combine(left, ".hidden"), FileAttributes.ReadOnly);
 			FrmFileManager fm = new FrmFileManager();
 			TreeView tvL = (TreeView)Named(fm, "tvwLeft"), tvR = (TreeView)Named(fm, "tvwRight");
 			Action<string> click = name => { ((Button)Named(fm, name)).Click(); Pump(); };
 			fm.ShowFolder(left);
 			Panels.BindFilesToList(right, tvR);
+			Assert.AreEqual(new string[] { "a.txt|" + new DateTime(2001, 2, 3).ToShortDateString() }, Rows(tvL).Skip(1).ToArray(), "hidden files left out, modified date");
+			Panels.BindFilesToList(Path.Combine(left, "missing"), tvR);
+			Assert.IsTrue(Panels.Ready, "a missing folder leaves the panels ready");
+			// a double click on no row does nothing
+			tvL.Selection.UnselectAll();
+			Gdk.Event doubleClick = Gdk.EventHelper.New(Gdk.EventType.TwoButtonPress);
+			System.Runtime.InteropServices.Marshal.WriteIntPtr(doubleClick.Handle, 8, tvL.BinWindow.Handle);
+			tvL.ProcessEvent(doubleClick);
+			Files.CreateFile(left, "new.txt");
+			File.WriteAllText(Path.Combine(left, "new.txt"), "the created file is closed");
+			File.Delete(Path.Combine(left, "new.txt"));
 
 			TypeIntoNewItem("made");
 			click("btNewFolderL");
@@ -294,6 +321,57 @@ namespace ExplorerClientApplication
 		}
 
 		[Test]
+		public void FileRunsItsProgramMatchesWildcardsAndOpensInTheEditor()
+		{
+			string output = null;
+			Thread run = new Thread(() => output = new CustomFile("/usr/bin/seq").ExecuteAndGet("100000")) { IsBackground = true };
+			run.Start();
+			Assert.IsTrue(run.Join(20000), "an output larger than a pipe holds is read while the program runs");
+			StringAssert.EndsWith("\n100000\n", output);
+
+			string file = Path.Combine(work, "my notes.txt");
+			File.WriteAllText(file, "x");
+			CustomFile cf = new CustomFile(file);
+			foreach (string w in new string[] { "*", "my*", "*.txt", "my", "*.t", "my.notes.txt", "?" })
+			{
+				cf.SetSelectByWildcard(w, true);
+				Assert.AreEqual(w.Contains("*") && w != "*.t", cf.Selected, w);
+			}
+
+			string apps = Path.Combine(home, ".local/share/applications"), editor = Path.Combine(work, "editor");
+			Directory.CreateDirectory(apps);
+			Directory.CreateDirectory(Path.Combine(home, ".config"));
+			File.WriteAllText(Path.Combine(home, ".config/mimeapps.list"), "[Default Applications]\ntext/plain=ec4-editor.desktop\n");
+			File.WriteAllText(Path.Combine(apps, "ec4-editor.desktop"), "[Desktop Entry]\nMimeType=text/plain;\nExec=" + editor + " %f\n");
+			File.WriteAllText(editor, "#!/bin/sh\necho \"$#:$1\" > " + editor + ".out\n");
+			new Mono.Unix.UnixFileInfo(editor).FileAccessPermissions = Mono.Unix.FileAccessPermissions.UserReadWriteExecute;
+			try
+			{
+				cf.Edit();
+				Assert.IsTrue(WaitFor(() => File.Exists(editor + ".out") && File.ReadAllText(editor + ".out") != "", 5000));
+				Assert.AreEqual("1:" + file, File.ReadAllText(editor + ".out").Trim());
+			}
+			finally
+			{
+				File.Delete(Path.Combine(home, ".config/mimeapps.list"));
+				Directory.Delete(Path.Combine(home, ".local"), true);
+			}
+		}
+
+		[Test]
+		public void DeleteDirRemovesTheFilesAndEverySubfolder()
+		{
+			foreach (string d in new string[] { "one/a", "one/b/c", "two" })
+				Directory.CreateDirectory(Path.Combine(work, d));
+			foreach (string f in new string[] { "one/f", "one/a/f", "one/b/c/f", "two/f" })
+				File.WriteAllText(Path.Combine(work, f), "x");
+			Assert.IsTrue(Misc.DeleteDir(Path.Combine(work, "one"), true));
+			Assert.IsTrue(Misc.DeleteDir(Path.Combine(work, "two"), true));
+			Assert.AreEqual(0, Directory.GetFileSystemEntries(Path.Combine(work, "one")).Length);
+			Assert.AreEqual(0, Directory.GetFileSystemEntries(Path.Combine(work, "two")).Length);
+		}
+
+		[Test]
 		public void NonEmptyFolderDeleteAnsweredYesNoCancel()
 		{
 			Func<DeleteOperation, string> delete = delegate(DeleteOperation answer) {
@@ -327,6 +405,31 @@ namespace ExplorerClientApplication
 			Assert.IsTrue(WaitFor(() => !fef.Visible, 5000), "the window closes when done");
 			Assert.IsFalse(File.Exists(Path.Combine(work, "two")));
 			Assert.IsTrue(File.Exists(Path.Combine(work, "one")));
+
+			// Cancel while the question on a folder named with markup waits: the window closes and nothing more is deleted
+			Directory.CreateDirectory(Path.Combine(work, "R&D {1}"));
+			File.WriteAllText(Path.Combine(work, "R&D {1}/f"), "x");
+			Panels.BindFilesToList(work, panel);
+			Select(panel, "R&D {1}");
+			fef = new FrmEraseFiles();
+			string asked = null;
+			bool shownAfterCancel = true;
+			GLib.Timeout.Add(100, delegate {
+				YesNoAllCancel question = Gtk.Window.ListToplevels().OfType<YesNoAllCancel>().FirstOrDefault(w => w.Visible);
+				if (question == null)
+					return true;
+				asked = Find<Label>(question.VBox).Text;
+				((Button)Named(fef, "btnCancel")).Click();
+				shownAfterCancel = fef.Visible;
+				question.Respond(ResponseType.Yes);
+				return false;
+			});
+			fef.Show(panel);
+			Assert.IsTrue(WaitFor(() => asked != null, 5000));
+			Pump(500);
+			StringAssert.Contains("R&D {1}", asked);
+			Assert.IsFalse(shownAfterCancel);
+			Assert.IsTrue(Directory.Exists(Path.Combine(work, "R&D {1}")));
 		}
 
 		[Test]
@@ -367,6 +470,12 @@ namespace ExplorerClientApplication
 				Pump();
 				Assert.AreEqual("/media/ec4usb", Panels.LeftPath);
 				Assert.IsTrue(GlobalData.frmFileManager.Visible);
+				// another drive mounted meanwhile: the device lists are read again, the panels stay
+				Directory.CreateDirectory("/media/ec4usb2");
+				Misc.RunCommand("mount", "-t tmpfs ec4usb2 /media/ec4usb2", true);
+				Pump(3000);
+				Assert.AreEqual("/media/ec4usb", Panels.LeftPath, "the left panel stays");
+				Misc.RunCommand("umount", "/media/ec4usb2", true);
 				((Button)Named(devices, "btnUnmount")).Click();
 				Assert.IsFalse(File.ReadAllText("/proc/mounts").Contains("/media/ec4usb"), "unmounted");
 				devices.Destroy();
