@@ -36,9 +36,19 @@ namespace ExplorerClientApplication
 			return p;
 		}
 
-		// Starts the dialog on the files as the file manager does and pumps the loop until it hides.
-		void RunCopyDialog(bool move, string target, params string[] paths)
+		// Starts the dialog on the files as the file manager does and pumps the loop until it hides;
+		// gives answer to each question on a file that exists, and returns the questions.
+		List<string> RunCopyDialog(bool move, Gtk.ResponseType answer, string target, params string[] paths)
 		{
+			List<string> asked = new List<string>();
+			uint answering = GLib.Timeout.Add(50, delegate {
+				foreach (YesNoAllCancel q in Gtk.Window.ListToplevels().OfType<YesNoAllCancel>().Where(w => w.Visible).ToList())
+				{
+					asked.Add(q.VBox.Children.OfType<Gtk.Label>().First().Text);
+					q.Respond(answer);
+				}
+				return true;
+			});
 			FrmCopyFiles dlg = new FrmCopyFiles();
 			dlg.RecursiveDirs = true;
 			dlg.DeleteSourceUris = move;
@@ -51,18 +61,24 @@ namespace ExplorerClientApplication
 				Gtk.Application.RunIteration(false);
 			while (Gtk.Application.EventsPending())
 				Gtk.Application.RunIteration();
+			GLib.Source.Remove(answering);
 			Assert.IsFalse(dlg.Visible, "the copy dialog did not finish");
 			dlg.Destroy();
+			return asked;
 		}
 
 		[Test]
-		public void CopyFilesCopiesFoldersRecursivelyAndReplacesExistingFiles()
+		public void CopyFilesCopiesFoldersRecursivelyAndAsksBeforeReplacingExistingFiles()
 		{
 			string folder = Path.GetDirectoryName(Make("src/docs/sub/b.txt", "bee"));
 			Make("src/docs/a.txt", "new");
 			string single = Make("src/single.txt", "one");
 			Make("dst/docs/a.txt", "old");
-			RunCopyDialog(false, Path.Combine(dir, "dst"), Path.GetDirectoryName(folder), single);
+			List<string> asked = RunCopyDialog(false, Gtk.ResponseType.No, Path.Combine(dir, "dst"), Path.GetDirectoryName(folder), single);
+			Assert.AreEqual(1, asked.Count);
+			StringAssert.Contains(Path.Combine(dir, "dst/docs/a.txt"), asked[0]);
+			Assert.AreEqual("old", File.ReadAllText(Path.Combine(dir, "dst/docs/a.txt")), "No keeps the file that exists");
+			Assert.AreEqual(3, RunCopyDialog(false, Gtk.ResponseType.Yes, Path.Combine(dir, "dst"), Path.GetDirectoryName(folder), single).Count, "a.txt, b.txt and single.txt exist now");
 			Assert.AreEqual("new", File.ReadAllText(Path.Combine(dir, "dst/docs/a.txt")));
 			Assert.AreEqual("bee", File.ReadAllText(Path.Combine(dir, "dst/docs/sub/b.txt")));
 			Assert.AreEqual("one", File.ReadAllText(Path.Combine(dir, "dst/single.txt")));
@@ -75,7 +91,7 @@ namespace ExplorerClientApplication
 			Make("src/docs/sub/b.txt", "bee");
 			Make("src/photos/p.jpg", "jpg");
 			Make("dst/docs/keep.txt", "keep");
-			RunCopyDialog(true, Path.Combine(dir, "dst"), Path.Combine(dir, "src/docs"), Path.Combine(dir, "src/photos"));
+			RunCopyDialog(true, Gtk.ResponseType.None, Path.Combine(dir, "dst"), Path.Combine(dir, "src/docs"), Path.Combine(dir, "src/photos"));
 			Assert.AreEqual("bee", File.ReadAllText(Path.Combine(dir, "dst/docs/sub/b.txt")));
 			Assert.AreEqual("keep", File.ReadAllText(Path.Combine(dir, "dst/docs/keep.txt")));
 			Assert.AreEqual("jpg", File.ReadAllText(Path.Combine(dir, "dst/photos/p.jpg")));

@@ -56,7 +56,15 @@ namespace ExplorerClientApplication
 						else if ((rdrStates[0].CurrentState & SCRState.Present) == SCRState.Present)
 							{
 							
-							SmartCardInserted();
+							// una carta che risponde in modo inatteso non ferma l'ascolto
+							try
+								{
+								SmartCardInserted();
+								}
+							catch
+								{
+								lastError = "Error reading smart card !";
+								}
 							}
 						}
 					}

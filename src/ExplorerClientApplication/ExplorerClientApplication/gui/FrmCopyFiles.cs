@@ -120,10 +120,13 @@ namespace ExplorerClientApplication
 			});
 		}
 		
-		// La risposta parte prima che il delegato vada sul thread di GTK: su un errore interrompe (1 lo riproverebbe)
+		// La risposta parte prima che il delegato vada sul thread di GTK: su un errore interrompe (1 lo riproverebbe),
+		// su un file che esiste già è quella dell'utente
 		protected int OnProgress(Gnome.Vfs.XferProgressInfo info)
 		{
 			int RetVal = info.Status == Gnome.Vfs.XferProgressStatus.Vfserror ? 0 : 1;
+			if (info.Status == Gnome.Vfs.XferProgressStatus.Overwrite)
+				RetVal = OverwriteQuery(info.TargetName);
 			Gtk.Application.Invoke(delegate 
 			{
 				Utils.WaitGtkEvents();
@@ -188,6 +191,45 @@ namespace ExplorerClientApplication
 			});
 			return RetVal;
 		}
+
+		// Chiede sul thread di GTK se sostituire il file; risponde come GNOME VFS:
+		// 1 sostituisci, 2 sostituisci tutti, 3 salta, 4 salta tutti, 0 interrompi
+		protected int OverwriteQuery(string name)
+		{
+			int Action = 0;
+			object delegate_done = new object ();
+
+			lock (delegate_done) {
+			Gtk.Application.Invoke (delegate {
+				YesNoAllCancel ovr = new YesNoAllCancel(string.Format("`{0}' already exists. Overwrite it?", name));
+
+				switch(ovr.Run())
+				{
+					case ((int)ResponseType.Yes):
+						Action = 1;
+						break;
+					case ((int)ResponseType.Ok):
+						Action = 2;
+						break;
+					case ((int)ResponseType.No):
+						Action = 3;
+						break;
+					case ((int)ResponseType.Cancel):
+						Action = 4;
+						break;
+				}
+				ovr.Destroy();
+
+				lock (delegate_done) {
+					System.Threading.Monitor.Pulse (delegate_done);
+				}
+			});
+				System.Threading.Monitor.Wait (delegate_done);
+			}
+
+			return Action;
+		}
+
 		protected virtual void OnbtCancelClicked (object sender, System.EventArgs e)
 		{
 			FinishThread();
