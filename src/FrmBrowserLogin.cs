@@ -132,15 +132,15 @@ namespace ExplorerClientApplication
 			
 			switch (GlobalData.loginData.IntValue("NavigationMode"))
 			{
-				case 1:
+				case ModalitaDiNavigazione.PrePagata:
 				testo = Misc.UserTls(Translator.usIlcreditoEquasiesaurito);
 				break;
 
-				case 2:
+				case ModalitaDiNavigazione.Traffico:
 				testo = Misc.UserTls(Translator.usIltrafficodisponibileEquasiesaurito);
 				break;
 
-				case 4:
+				case ModalitaDiNavigazione.ATempo:
 				testo = Misc.UserTls(Translator.usIltempodisponibileEquasiesaurito);
 				break;
 			}
@@ -342,7 +342,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 			}
 			else
 			{
-				if (GlobalData.loginData.IntValue("UserType") == 1)
+				if (GlobalData.loginData.IntValue("UserType") == TipoUtente.BigliettoPrepagato)
 					markupUtente = "<span color=" + '"' + "white" + '"' + ">" + Misc.UserTls(Translator.usBiglietto) + " : " +  GlobalData.loginData.StringValue("CodiceBiglietto") + "</span>";
 				else
 					markupUtente = "<span color=" + '"' + "white" + '"' + ">" + (NomeUtenteCorrente().Length < 20 ? (" " + Misc.UserTls(Translator.usUtente) + " : ") : "") + NomeUtenteCorrente() + "</span>";
@@ -475,12 +475,12 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 		// Aggiornamento della barra degli stati
 		private void UpdateTrayArea()
 		{
-			if (GlobalData.modalitaDiNavigazione != 5)
+			if (GlobalData.modalitaDiNavigazione != ModalitaDiNavigazione.Gratuita)
 			{
 				laTempo = Misc.TimeSpanToStr(DateTime.Now.Subtract(startTime));
 				switch ( GlobalData.modalitaDiNavigazione )
 				{
-					case 2:// Dati Trasmessi
+					case ModalitaDiNavigazione.Traffico:// Dati Trasmessi
 						laConsumato = Misc.Kb2Str(GlobalData.creditData.IntValue("TrafficoGenerato")) + " ";
 						laResiduo = Misc.Kb2Str(GlobalData.creditData.IntValue("AvailableKb"));
 						if (laResiduo.Length < 8)
@@ -488,14 +488,14 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 						CheckCreaditoInEsaurimento();
 						break;
 					
-					case 4:
+					case ModalitaDiNavigazione.ATempo:
 						DateTime tempoDisponibile = Misc.MyDecodeTime(GlobalData.creditData.StringValue("TempoDisponibileIniziale"));
 						if (tempoDisponibile.Subtract((DateTime.Now.Subtract(startTime))).Ticks >= 0)
 						{
 							long quanti = tempoDisponibile.Ticks - 599264352000000000 - (DateTime.Now.Ticks - startTime.Ticks);
 							if (quanti >= 0)
 							{
-								quanti /= 10000000;
+								quanti /= TimeSpan.TicksPerSecond;
 								laResiduo = SecToTime(quanti);
 							}
 							else
@@ -508,14 +508,14 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 						CheckCreaditoInEsaurimento();
 						break;
 					
-					case 3:
+					case ModalitaDiNavigazione.Flat:
 						DateTime scadenza = Misc.MyDecodeDate(GlobalData.creditData.StringValue("Scadenza"));
 						laResiduo = scadenza.ToShortDateString();
 						break;
 					
 					default:
 						laConsumato = Misc.CurrencyString() + " " + GlobalData.creditData.StringValue("Cost") + " ";
-						if (GlobalData.modalitaDiNavigazione == 1)
+						if (GlobalData.modalitaDiNavigazione == ModalitaDiNavigazione.PrePagata)
 						{
 							if (GlobalData.creditData.BoolValue("VisualizzaTempoResiduo"))
 							{
@@ -705,7 +705,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 					ami.parameter = GlobalData.loginData.StringValue("App" + i + ".Parameters");
 					ami.workDir = GlobalData.loginData.StringValue("App" + i + ".Workdir");
 					ami.IDApplication = GlobalData.loginData.IntValue("App" +i.ToString() + ".IDApplication");
-					MainMenu.ExecMenuItemApplication(ami, 3);
+					MainMenu.ExecMenuItemApplication(ami, ModalitaDiEsecuzione.Logout);
 				}
 		}
 
@@ -1067,12 +1067,12 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 		public void UpdateWorkstationStatus()
 		{
 			Gdk.Color colore;
-			if ((GlobalData.serverData.IntValue("InfoFlags") & 8) != 0)
+			if ((GlobalData.serverData.IntValue("InfoFlags") & StatoPostazione.InAttesaDiSaldo) != 0)
 			{
 				lbStatoPostazione.LabelProp = Misc.GenTls(Translator.gsPostazioneInAttesaDiSaldo);
 				colore = new Gdk.Color(254, 159, 114);
 			}
-			else if ((GlobalData.serverData.IntValue("InfoFlags") & 16) != 0)
+			else if ((GlobalData.serverData.IntValue("InfoFlags") & StatoPostazione.InManutenzione) != 0)
 			{
 				lbStatoPostazione.LabelProp = Misc.GenTls(Translator.gsPostazioneinManutenzione);
 				colore = new Gdk.Color();

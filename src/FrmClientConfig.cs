@@ -56,7 +56,7 @@ namespace ExplorerClientApplication {
 
             cbBloccaSenzaServer.Label=Misc.GenTls(Translator.gsBloccalapostazioneseilservernonEraggiungibile);
 
-			for(int cindex=0;cindex<6;cindex++)
+			for(int cindex=0;cindex<=Language.MaxLanguage;cindex++)
 				cbLingua.AppendText(Language.NomiLingue[GlobalData.generalLanguage, cindex]);
 			cbLingua.Active = Misc.GetConfigIntValue("Language");
 			teServer.Text = Misc.GetConfigStringValue("Server");

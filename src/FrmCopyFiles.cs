@@ -70,7 +70,7 @@ namespace ExplorerClientApplication
 			Gnome.Vfs.Uri[] SourceUris = new Gnome.Vfs.Uri[Copy.Length];
 			Gnome.Vfs.Uri[] TargetUris = new Gnome.Vfs.Uri[Copy.Length];
 			int i = 0;
-			Gnome.Vfs.XferOptions XferOpts = 0;
+			Gnome.Vfs.XferOptions XferOpts = Gnome.Vfs.XferOptions.Default;
 			Gnome.Vfs.XferOverwriteMode XOvrwrtMode = Gnome.Vfs.XferOverwriteMode.Query;
 			if (Recursive)
 			{

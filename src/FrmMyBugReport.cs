@@ -46,7 +46,7 @@ namespace ExplorerClientApplication{
 			email.To.Add("support@vendor.example");
 			email.Subject = "Linux Explorer Client Bug Report " + Misc.VersioneStr();
 			email.IsBodyHtml = false;
-			email.Body =  "Language=" + Language.NomiLingue[0,GlobalData.generalLanguage] + "\r\n" ;
+			email.Body =  "Language=" + Language.NomiLingue[Language.Italiano,GlobalData.generalLanguage] + "\r\n" ;
 			email.Body +=  "Local IP=" + Misc.GetLocalIPAddress() + "\r\n\r\n";
 			email.Body +=  "Description : " + tvErrore.Buffer.Text + "\r\n\r\nError : " + errorMsg + "\r\n";
 			SmtpClient smtp = new SmtpClient("www.vendor.example");

@@ -27,7 +27,7 @@ namespace ExplorerClientApplication
         {
             this.Build();
             GlobalData.translator.TranslateUserForm(this);
-            for (int i = 0; i <= 5; i++)
+            for (int i = 0; i <= Language.MaxLanguage; i++)
             {
                 this.cbLingua.AppendText(Language.NomiLingue[GlobalData.generalLanguage, i]);
             }

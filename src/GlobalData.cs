@@ -26,7 +26,7 @@ namespace ExplorerClientApplication
 		public static GtkFrmVisualizzaAvvisiUtente frmAvvisoUtente = null;
 		public static ClientLogger clientLogger = new ClientLogger();
 		public static Gettoniera gettoniera = new Gettoniera();
-		public static Translator translator = new Translator(5);
+		public static Translator translator = new Translator(Language.MaxLanguage);
 		public static bool kioskMode=false;
 		
 		public GlobalData()

@@ -165,31 +165,31 @@ namespace ExplorerClientApplication
                     switch (syslang)
                     {
                         case "it":
-                            config.AppSettings.Settings["Language"].Value = 0.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Italiano.ToString();
                             break;
                         case "en":
-                            config.AppSettings.Settings["Language"].Value = 1.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Inglese.ToString();
                             break;
                         case "es":
-                            config.AppSettings.Settings["Language"].Value = 4.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Spagnolo.ToString();
                             break;
                         case "fr":
-                            config.AppSettings.Settings["Language"].Value = 2.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Francese.ToString();
                             break;
                         case "de":
-                            config.AppSettings.Settings["Language"].Value = 3.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Tedesco.ToString();
                             break;
                         case "pt":
-                            config.AppSettings.Settings["Language"].Value = 5.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Portoghese.ToString();
                             break;
                         default:
-                            config.AppSettings.Settings["Language"].Value = 1.ToString();
+                            config.AppSettings.Settings["Language"].Value = Language.Inglese.ToString();
                             break;
                     }
                 }
                 catch
                 {
-                    config.AppSettings.Settings["Language"].Value = 1.ToString();
+                    config.AppSettings.Settings["Language"].Value = Language.Inglese.ToString();
                 }
                 config.SaveAs(StartDir() + Slash() + "ec4.exe.config", ConfigurationSaveMode.Full);
                 ConfigurationManager.RefreshSection("appSettings");
@@ -509,7 +509,7 @@ namespace ExplorerClientApplication
 		
         public static int StrLang2Code(string slang)
         {
-            for (int i = 0; i <= 5; i++)
+            for (int i = 0; i <= Language.MaxLanguage; i++)
             {
                 if (Language.NomiLingue3[i] == slang.ToLower())
                 {

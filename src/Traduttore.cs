@@ -1709,9 +1709,9 @@ namespace ExplorerClientApplication
 					}
 					stringaLetta = sr.ReadLine();
 				}
-				for (int j = 1;j <= 5; j++)
+				for (int j = 1;j <= Language.MaxLanguage; j++)
 				{
-					while (sourceString[j].Count < sourceString[0].Count) {
+					while (sourceString[j].Count < sourceString[Language.Italiano].Count) {
 						sourceString[j].Add("");
 					}
 				}
@@ -1723,13 +1723,13 @@ namespace ExplorerClientApplication
 		
 		public void SetGeneralLanguage(int language) {
 			GlobalData.generalLanguage = language;
-			SetLanguage(language, 5, "language.txt", generalComponentString, generalSourceString);
+			SetLanguage(language, Language.MaxLanguage, "language.txt", generalComponentString, generalSourceString);
 		}
 		
 		public void SetUserLanguage(int language) {
 			if (GlobalData.userLanguage != language || userSourceString[language].Count == 0) {
 				GlobalData.userLanguage = language;
-				SetLanguage(language, 5, "userlanguage.txt", userComponentString, userSourceString);
+				SetLanguage(language, Language.MaxLanguage, "userlanguage.txt", userComponentString, userSourceString);
 			}
 		}
 		
@@ -1740,8 +1740,8 @@ namespace ExplorerClientApplication
 		public string GenTls(int code, int lang) {
 			if (code < generalSourceString[lang].Count) {
 				return generalSourceString[lang][code];
-			} else if (code < generalSourceString[1].Count) {
-				return generalSourceString[1][code];
+			} else if (code < generalSourceString[Language.Inglese].Count) {
+				return generalSourceString[Language.Inglese][code];
 			} else {
 				return "";
 			}
@@ -1754,8 +1754,8 @@ namespace ExplorerClientApplication
 		public string UserTls(int code, int lang) {
 			if (code < userSourceString[lang].Count) {
 				return userSourceString[lang][code];
-			} else if (code < userSourceString[1].Count) {
-				return userSourceString[1][code] ;
+			} else if (code < userSourceString[Language.Inglese].Count) {
+				return userSourceString[Language.Inglese][code] ;
 			} else {
 				return "";
 			}
@@ -1780,7 +1780,7 @@ namespace ExplorerClientApplication
 		
 		private int FindRowSource(string value)
 		{
-			int i = _sources[0].IndexOf(value);
+			int i = _sources[Language.Italiano].IndexOf(value);
 			if (i >= 0 && i < _sources[_language].Count) {
 				return i;
 			}
@@ -1796,7 +1796,7 @@ namespace ExplorerClientApplication
 					if (_sources[_language][i] != "") {
 						_form.Title = _sources[_language][i];
 					} else {
-						_form.Title = _sources[1][i];
+						_form.Title = _sources[Language.Inglese][i];
 					}
 				}
 			}
@@ -1813,7 +1813,7 @@ namespace ExplorerClientApplication
 					if (_sources[_language][i] != "") {
 						label.LabelProp = _sources[_language][i];
 					} else {
-						label.LabelProp = _sources[1][i];
+						label.LabelProp = _sources[Language.Inglese][i];
 					}
 				}
 			}
@@ -1830,7 +1830,7 @@ namespace ExplorerClientApplication
 					if (_sources[_language][i] != "") {
 						check.Label = _sources[_language][i];
 					} else {
-						check.Label = _sources[1][i];
+						check.Label = _sources[Language.Inglese][i];
 					}
 				}
 			}
@@ -1850,7 +1850,7 @@ namespace ExplorerClientApplication
 					if (_sources[_language][i] != "") {
 						button.TooltipText = _sources[_language][i];
 					} else {
-						button.TooltipText = _sources[1][i];
+						button.TooltipText = _sources[Language.Inglese][i];
 					}
 				}
 			}

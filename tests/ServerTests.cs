@@ -166,7 +166,7 @@ namespace ExplorerClientApplication
 			Esci();
 			Assert.IsFalse(GlobalData.logged);
 			StringAssert.IsMatch(@"^Time 0:00:0\d\|Cost € \d\.\d\d$", messaggi[0]);
-			Assert.AreEqual(8, GlobalData.serverData.IntValue("InfoFlags"));
+			Assert.AreEqual(StatoPostazione.InAttesaDiSaldo, GlobalData.serverData.IntValue("InfoFlags"));
 			Assert.AreEqual(Misc.GenTls(Translator.gsPostazioneInAttesaDiSaldo), ((Label)Named(login, "lbStatoPostazione")).Text);
 		}
 
@@ -414,13 +414,13 @@ namespace ExplorerClientApplication
 			((Button)Named(fp, "btConferma")).Click();
 			Assert.AreEqual(Misc.GenTls(Translator.gsLepasswordnoncoincidono), messaggi[messaggi.Count - 1]);
 			Scrivi(fp, "tbPassword", "nuova");
-			((ComboBox)Named(fp, "cbLingua")).Active = 2;
+			((ComboBox)Named(fp, "cbLingua")).Active = Language.Francese;
 			((Button)Named(fp, "btConferma")).Click();
 			Assert.AreEqual("nuova", GlobalData.loginData.StringValue("Password"));
-			Assert.AreEqual(2, GlobalData.loginData.IntValue("Language"));
+			Assert.AreEqual(Language.Francese, GlobalData.loginData.IntValue("Language"));
 			Esci();
 			Entra("mario", "nuova");
-			Assert.AreEqual(2, GlobalData.loginData.IntValue("Language"));
+			Assert.AreEqual(Language.Francese, GlobalData.loginData.IntValue("Language"));
 			Assert.AreEqual("ErrorMsg=Unknown user", GlobalData.server.CambioPreferenze("", 1, 999));
 		}
 

@@ -120,15 +120,15 @@ namespace ExplorerClientApplication.FileSystem {
 			StringBuilder ret = new StringBuilder();
 
 			try {
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 256 ) == 0 ? "-" : "r");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 128 ) == 0 ? "-" : "w");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 64 ) == 0 ? "-" : "x");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 32 ) == 0 ? "-" : "r");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 16 ) == 0 ? "-" : "w");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 8 ) == 0 ? "-" : "x");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 4 ) == 0 ? "-" : "r");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 2 ) == 0 ? "-" : "w");
-				ret.Append ( ( (int)ufsi.FileAccessPermissions & 1 ) == 0 ? "-" : "x");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.UserRead ) == 0 ? "-" : "r");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.UserWrite ) == 0 ? "-" : "w");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.UserExecute ) == 0 ? "-" : "x");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.GroupRead ) == 0 ? "-" : "r");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.GroupWrite ) == 0 ? "-" : "w");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.GroupExecute ) == 0 ? "-" : "x");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.OtherRead ) == 0 ? "-" : "r");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.OtherWrite ) == 0 ? "-" : "w");
+				ret.Append ( ( ufsi.FileAccessPermissions & FileAccessPermissions.OtherExecute ) == 0 ? "-" : "x");
 			} catch (Exception er) {
 				ret.Append (er.Message);
 			}

@@ -24,7 +24,7 @@ namespace ExplorerClientApplication {
             // Widget ExplorerClientApplication.FrmClientChat
             this.Name = "ExplorerClientApplication.FrmClientChat";
             this.Title = global::Mono.Unix.Catalog.GetString("Messaggio all\'amministratore");
-            this.WindowPosition = ((global::Gtk.WindowPosition)(4));
+            this.WindowPosition = global::Gtk.WindowPosition.CenterOnParent;
             // Container child ExplorerClientApplication.FrmClientChat.Gtk.Container+ContainerChild
             this.fixedMain = new global::Gtk.Fixed();
             this.fixedMain.Name = "fixedMain";
@@ -41,7 +41,7 @@ namespace ExplorerClientApplication {
             this.GtkScrolledWindow1 = new global::Gtk.ScrolledWindow();
             this.GtkScrolledWindow1.WidthRequest = 332;
             this.GtkScrolledWindow1.Name = "GtkScrolledWindow1";
-            this.GtkScrolledWindow1.ShadowType = ((global::Gtk.ShadowType)(1));
+            this.GtkScrolledWindow1.ShadowType = global::Gtk.ShadowType.In;
             // Container child GtkScrolledWindow1.Gtk.Container+ContainerChild
             this.tbMessaggio = new global::Gtk.TextView();
             this.tbMessaggio.CanFocus = true;
@@ -64,7 +64,7 @@ namespace ExplorerClientApplication {
             this.GtkScrolledWindow.WidthRequest = 442;
             this.GtkScrolledWindow.HeightRequest = 143;
             this.GtkScrolledWindow.Name = "GtkScrolledWindow";
-            this.GtkScrolledWindow.ShadowType = ((global::Gtk.ShadowType)(1));
+            this.GtkScrolledWindow.ShadowType = global::Gtk.ShadowType.In;
             // Container child GtkScrolledWindow.Gtk.Container+ContainerChild
             this.tbDiscussione = new global::Gtk.TextView();
             this.tbDiscussione.CanFocus = true;
@@ -131,8 +131,8 @@ namespace ExplorerClientApplication {
             // Widget ExplorerClientApplication.FrmInsCodicePrepagato
             this.Name = "ExplorerClientApplication.FrmInsCodicePrepagato";
             this.Title = global::Mono.Unix.Catalog.GetString("Ricarica il conto");
-            this.TypeHint = ((global::Gdk.WindowTypeHint)(1));
-            this.WindowPosition = ((global::Gtk.WindowPosition)(4));
+            this.TypeHint = global::Gdk.WindowTypeHint.Dialog;
+            this.WindowPosition = global::Gtk.WindowPosition.CenterOnParent;
             this.Resizable = false;
             this.AllowGrow = false;
             this.DefaultWidth = 1;
@@ -228,8 +228,8 @@ namespace ExplorerClientApplication {
         protected virtual void Build() {
             // Widget ExplorerClientApplication.FrmInvioSMS
             this.Name = "FrmInvioSMS";
-            this.TypeHint = ((global::Gdk.WindowTypeHint)(1));
-            this.WindowPosition = ((global::Gtk.WindowPosition)(1));
+            this.TypeHint = global::Gdk.WindowTypeHint.Dialog;
+            this.WindowPosition = global::Gtk.WindowPosition.Center;
             this.Modal = true;
             this.Title = "Invio SMS";
             // Container child ExplorerClientApplication.FrmInvioSMS.Gtk.Container+ContainerChild
@@ -289,7 +289,7 @@ namespace ExplorerClientApplication {
             this.tbTestoSMS.HeightRequest = 84;
             this.tbTestoSMS.CanFocus = true;
             this.tbTestoSMS.Name = "tbTestoSMS";
-            this.tbTestoSMS.WrapMode = ((global::Gtk.WrapMode)(2));
+            this.tbTestoSMS.WrapMode = global::Gtk.WrapMode.Word;
             this.fixedMain.Add(this.tbTestoSMS);
             global::Gtk.Fixed.FixedChild w6 = ((global::Gtk.Fixed.FixedChild)(this.fixedMain[this.tbTestoSMS]));
             w6.X = 12;
