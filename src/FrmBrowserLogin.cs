@@ -464,8 +464,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 			sec -= hours * 3600;
 			long min = sec / 60;
 			sec -= min * 60;
-			string retValue = "";
-			retValue = hours.ToString("D2") + ":" + min.ToString("D2") + ":" + sec.ToString("D2");
+			string retValue = hours.ToString("D2") + ":" + min.ToString("D2") + ":" + sec.ToString("D2");
 			if (days == 0)
 				return retValue;
 			else
@@ -1100,8 +1099,8 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 			cr.Rectangle(4, 4, width - 8, height - 8);
 			cr.Stroke();
 
-			((IDisposable)cr.Target).Dispose();
-			((IDisposable)cr).Dispose();
+			cr.Target.Dispose();
+			cr.Dispose();
 		}
 		
 		// Variabili utilizzate dal programma

@@ -176,7 +176,7 @@ namespace ExplorerClientApplication
 			this.vbox6 = new Gtk.VBox ();
 			this.vbox6.Name = "vbox6";
 			this.vbox6.Spacing = 6;
-			this.vbox6.BorderWidth = ((uint)(7));
+			this.vbox6.BorderWidth = 7;
 			// Container child vbox6.Gtk.Box+BoxChild
 			this.pbDelete = new Gtk.ProgressBar ();
 			this.pbDelete.Name = "pbDelete";
@@ -185,7 +185,7 @@ namespace ExplorerClientApplication
 			w1.Position = 0;
 			w1.Expand = false;
 			w1.Fill = false;
-			w1.Padding = ((uint)(10));
+			w1.Padding = 10;
 			// Container child vbox6.Gtk.Box+BoxChild
 			this.hbuttonbox3 = new Gtk.HButtonBox ();
 			this.hbuttonbox3.Name = "hbuttonbox3";

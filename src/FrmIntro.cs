@@ -27,7 +27,7 @@ namespace ExplorerClientApplication {
 			this.Name = "MainWindow";
 			this.Title = "Intro";
 			this.WindowPosition = Gtk.WindowPosition.CenterAlways;
-			this.BorderWidth = ((uint)(3));
+			this.BorderWidth = 3;
 			this.Resizable = false;
 			this.AllowGrow = false;
 			this.Decorated = false;

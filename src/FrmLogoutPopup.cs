@@ -52,8 +52,8 @@ namespace ExplorerClientApplication
 			gr.Rectangle(4,4,width-8,heigth-8);
 			gr.Stroke();
                        
-			((IDisposable)gr.Target).Dispose();
-			((IDisposable)gr).Dispose();   
+			gr.Target.Dispose();
+			gr.Dispose();   
 		}
 
 		bool BringToFront()

@@ -211,12 +211,10 @@ namespace ExplorerClientApplication
                 if (str == "OK")
                 {
                     GtkMessageBox.Show(this, Misc.UserTls(Translator.usLemodifichesarannoeffettivealprossimoaccesso));
-                    VariablesData loginData = GlobalData.loginData;
-                    loginData.textData = loginData.textData.Replace("Language=" + GlobalData.loginData.StringValue("Language"), "Language=" + this.cbLingua.Active.ToString());
+                    GlobalData.loginData.textData = GlobalData.loginData.textData.Replace("Language=" + GlobalData.loginData.StringValue("Language"), "Language=" + this.cbLingua.Active.ToString());
                     if (this.tePassword.Text != "")
                     {
-                        loginData = GlobalData.loginData;
-                        loginData.textData = loginData.textData.Replace("Password=" + GlobalData.loginData.StringValue("Password"), "Password=" + this.tePassword.Text);
+                        GlobalData.loginData.textData = GlobalData.loginData.textData.Replace("Password=" + GlobalData.loginData.StringValue("Password"), "Password=" + this.tePassword.Text);
                     }
                     this.Hide();
                 }

@@ -139,7 +139,7 @@ namespace ExplorerClientApplication
 			// Container child gbIndirizzo.Gtk.Container+ContainerChild
 			this.GtkAlignment2 = new Gtk.Alignment(0F, 0F, 1F, 1F);
 			this.GtkAlignment2.Name = "GtkAlignment2";
-			this.GtkAlignment2.LeftPadding = ((uint)(12));
+			this.GtkAlignment2.LeftPadding = 12;
 
 			// Container child GtkAlignment2.Gtk.Container+ContainerChild
 			this.fixedIndirizzo = new Gtk.Fixed();
@@ -251,7 +251,7 @@ namespace ExplorerClientApplication
 			// Container child gbDatiPersonali.Gtk.Container+ContainerChild
 			this.GtkAlignment1 = new Gtk.Alignment(0F, 0F, 1F, 1F);
 			this.GtkAlignment1.Name = "GtkAlignment1";
-			this.GtkAlignment1.LeftPadding = ((uint)(12));
+			this.GtkAlignment1.LeftPadding = 12;
 
 			// Container child GtkAlignment1.Gtk.Container+ContainerChild
 			this.fixedDatiPersonali = new Gtk.Fixed();

@@ -46,8 +46,8 @@ namespace ExplorerClientApplication
 			GC_border.Rectangle (1,1,width-2,height-2);  
 			GC_border.Rectangle (4,4,width-8,height-8);  
 			GC_border.Stroke();  
-			((IDisposable) GC_border.Target).Dispose();
-			((IDisposable) GC_border).Dispose();
+			GC_border.Target.Dispose();
+			GC_border.Dispose();
 		}
 
 		protected virtual void OnBtConnettiClicked (object sender, System.EventArgs e)

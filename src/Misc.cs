@@ -419,8 +419,7 @@ namespace ExplorerClientApplication
 			{
 				d = 0;
 			}
-			double dtvalue = d/0xffffffff;
-			dt = DateTime.FromOADate(dtvalue);
+			dt = DateTime.FromOADate(d/0xffffffff);
 			
 			return dt;
 		}
@@ -548,8 +547,7 @@ namespace ExplorerClientApplication
 			md5 = new MD5CryptoServiceProvider();			
 			valueToEncrypt = System.Text.Encoding.Default.GetBytes(originalPassword.ToUpper());
 			encryptedResult = md5.ComputeHash(valueToEncrypt);
-			string risultato = BitConverter.ToString(encryptedResult);
-			return risultato.Replace("-","");
+			return BitConverter.ToString(encryptedResult).Replace("-","");
 		}
 		
 		public static

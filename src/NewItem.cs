@@ -127,7 +127,7 @@ namespace ExplorerClientApplication {
 		[GLib.ConnectBeforeAttribute]
 		protected virtual void OnBtnApplyPressed (object sender, System.EventArgs e) {
 			if ( entDats.Text.Equals("") ) {
-				MessageDialog md = new MessageDialog ((Gtk.Window) this,DialogFlags.Modal, MessageType.Warning, ButtonsType.Close, "Insert the name of the new item");
+				MessageDialog md = new MessageDialog (this,DialogFlags.Modal, MessageType.Warning, ButtonsType.Close, "Insert the name of the new item");
 				md.Run();
 				md.Destroy();
 				return;

@@ -1717,7 +1717,7 @@ namespace ExplorerClientApplication
 				}
 		        sr.Close();
 			} catch {
-				GtkMessageBox.Show((Window)GlobalData.frmBrowserLogin, "Error loading language files ! Line : " + stringaLetta);
+				GtkMessageBox.Show(GlobalData.frmBrowserLogin, "Error loading language files ! Line : " + stringaLetta);
 			}
 		}
 		

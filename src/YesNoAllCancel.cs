@@ -30,8 +30,8 @@ namespace ExplorerClientApplication
 			w1.Name = "ExplorerClientApplication.UI.YesNoAllCancel";
 			
 			// Internal child ExplorerClientApplication.UI.YesNoAllCancel.VBox
-			Gtk.VBox vbox1 = ((Gtk.VBox)(w1.VBox));
-			vbox1.BorderWidth = ((uint)(2));
+			Gtk.VBox vbox1 = w1.VBox;
+			vbox1.BorderWidth = 2;
 			vbox1.Events = Gdk.EventMask.ButtonPressMask;
 			vbox1.Name = "dialog_VBox";
 			
@@ -50,10 +50,10 @@ namespace ExplorerClientApplication
 			widget_table["dialog_VBox"] = vbox1;
 			
 			// Internal child ExplorerClientApplication.UI.YesNoAllCancel.ActionArea
-			Gtk.HButtonBox w4 = ((Gtk.HButtonBox)(w1.ActionArea));
+			Gtk.HButtonBox w4 = w1.ActionArea;
 			w4.LayoutStyle = Gtk.ButtonBoxStyle.End;
 			w4.Spacing = 6;
-			w4.BorderWidth = ((uint)(5));
+			w4.BorderWidth = 5;
 			w4.Events = Gdk.EventMask.ButtonPressMask;
 			w4.Name = "ExplorerClientApplication.YesNoAllCancel_ActionArea";
 			

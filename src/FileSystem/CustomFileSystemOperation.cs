@@ -25,8 +25,7 @@ namespace ExplorerClientApplication.FileSystem {
 
                 foreach ( CustomFile x in CDelete ) {
                         try {
-			 PrepareToDeleteReturnValue sv = x.PrepareToDelete();
-                         switch ( sv ) {
+                         switch ( x.PrepareToDelete() ) {
                                     case PrepareToDeleteReturnValue.IsDirAndNonEmpty :
 					    if ( CompleteOp == DeleteOperation.Ask )
 		                                CompleteOp = DirDeleteCallback ( string.Format ( Misc.UserTls( Translator.usLacartellanonEvuota ),x.Name ) , x.Name, x.Path );
@@ -120,8 +119,7 @@ namespace ExplorerClientApplication.FileSystem {
             }
 
             public void StartXferOperation ( ) {
-		Gnome.Vfs.Result r = Gnome.Vfs.Xfer.XferUriList( Source, Target, Options, Gnome.Vfs.XferErrorMode.Query, OverWrite, ReturnValues );
-				this.EndOperation( r );
+		this.EndOperation( Gnome.Vfs.Xfer.XferUriList( Source, Target, Options, Gnome.Vfs.XferErrorMode.Query, OverWrite, ReturnValues ) );
                     
             }
     }

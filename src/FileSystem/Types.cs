@@ -1,5 +1,4 @@
 using System;
-using gla = ExplorerClientApplication;
 using Gdk;
 
 namespace ExplorerClientApplication.FileSystem
