@@ -104,24 +104,24 @@ namespace ExplorerClientApplication
 			cmbDevice.AddAttribute(crtDevice, "text", 1);			
 			
 			Gnome.Vfs.VolumeMonitor volMon = Gnome.Vfs.VolumeMonitor.Get();
-			Gnome.Vfs.Drive[] dd = volMon.ConnectedDrives;
-			Gdk.Pixbuf Img;
-			foreach(Gnome.Vfs.Drive d in dd)
+			Gnome.Vfs.Drive[] drives = volMon.ConnectedDrives;
+			Gdk.Pixbuf icon;
+			foreach(Gnome.Vfs.Drive d in drives)
 			{
 				if(d.DeviceType == Gnome.Vfs.DeviceType.Floppy) //Floppy
 				{
-					Img = Icons.IconFloppy;
+					icon = Icons.IconFloppy;
 				}
 				else if(d.DeviceType == Gnome.Vfs.DeviceType.Cdrom || d.DeviceType == Gnome.Vfs.DeviceType.AudioCd || d.DeviceType == Gnome.Vfs.DeviceType.VideoDvd) //CD
 				{
-					Img = Icons.IconCd;
+					icon = Icons.IconCd;
 				}
 				else
 				{
-					Img = Icons.GetIconTheme(d.Icon);
+					icon = Icons.GetIconTheme(d.Icon);
 				}
 				
-				liststoreDevice.AppendValues(Img, d.DisplayName, d);
+				liststoreDevice.AppendValues(icon, d.DisplayName, d);
 
 			}
 			

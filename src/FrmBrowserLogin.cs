@@ -40,7 +40,7 @@ namespace ExplorerClientApplication
 
 		public Cleaner cleaner = new Cleaner();
 		public UserDrive userDrive = new UserDrive();
-		private ExceptionHandler exceptionHandled = new ExceptionHandler();
+		private ExceptionHandler exceptionHandler = new ExceptionHandler();
 
 		public FrmBrowserLogin (): base (Gtk.WindowType.Toplevel)
 		{
@@ -102,13 +102,13 @@ namespace ExplorerClientApplication
 			this.Resizable = false;
 			this.AllowGrow = false;
 			
-			Pango.FontDescription pango2 = Pango.FontDescription.FromString("Sans 8");
-			lbDigitareUtenteEPassword.ModifyFont( pango2);
-			lbSeNonPossiediIDati.ModifyFont( pango2);
+			Pango.FontDescription font = Pango.FontDescription.FromString("Sans 8");
+			lbDigitareUtenteEPassword.ModifyFont( font);
+			lbSeNonPossiediIDati.ModifyFont( font);
 			
-			pango2 = Pango.FontDescription.FromString("Sans 13");
-			pango2.Weight = Pango.Weight.Bold;
-			lbStatoPostazione.ModifyFont( pango2);
+			font = Pango.FontDescription.FromString("Sans 13");
+			font.Weight = Pango.Weight.Bold;
+			lbStatoPostazione.ModifyFont( font);
 		}
 		
 		private void ShowBallonWin()
@@ -218,9 +218,9 @@ namespace ExplorerClientApplication
 				newMessageBox.Modal = true;
 				WindowCloser wc = new WindowCloser(newMessageBox);
 				GLib.Timeout.Add(10000, new GLib.TimeoutHandler(wc.CloseWindow));
-				ResponseType rTemp = (ResponseType)newMessageBox.Run();
+				ResponseType risposta = (ResponseType)newMessageBox.Run();
 				newMessageBox.Hide();
-				if (rTemp == ResponseType.Yes)
+				if (risposta == ResponseType.Yes)
 				{
 					FrmClientConfig fcc = new FrmClientConfig();
 					fcc.Modal = true;
@@ -253,9 +253,9 @@ namespace ExplorerClientApplication
 					newMessageBox.Modal = true;
 					WindowCloser wc = new WindowCloser(newMessageBox);
 					GLib.Timeout.Add(10000, new GLib.TimeoutHandler(wc.CloseWindow));
-					ResponseType rTemp = (ResponseType)newMessageBox.Run();
+					ResponseType risposta = (ResponseType)newMessageBox.Run();
 					newMessageBox.Hide();
-					if (rTemp == ResponseType.Yes)
+					if (risposta == ResponseType.Yes)
 						RicercaServer();
 				}
 			}
@@ -308,8 +308,8 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 				writer.WriteLine( GlobalData.modalitaDiNavigazione.ToString());
 				DateTime timezero = new DateTime(1970,1,1);
 				TimeSpan ts = startTime - timezero;
-				ulong ticks = (ulong)Convert.ToInt64((ulong)Math.Abs(ts.TotalSeconds));
-				writer.WriteLine(ticks.ToString());
+				ulong seconds = (ulong)Convert.ToInt64((ulong)Math.Abs(ts.TotalSeconds));
+				writer.WriteLine(seconds.ToString());
 				writer.WriteLine(markupUtente );
 				writer.WriteLine(laUtente.Trim());
 				writer.WriteLine(laConsumato.Trim());
@@ -491,11 +491,11 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 						DateTime tempoDisponibile = Misc.MyDecodeTime(GlobalData.creditData.StringValue("TempoDisponibileIniziale"));
 						if (tempoDisponibile.Subtract((DateTime.Now.Subtract(startTime))).Ticks >= 0)
 						{
-							long quanti = tempoDisponibile.Ticks - 599264352000000000 - (DateTime.Now.Ticks - startTime.Ticks);
-							if (quanti >= 0)
+							long residuo = tempoDisponibile.Ticks - 599264352000000000 - (DateTime.Now.Ticks - startTime.Ticks);
+							if (residuo >= 0)
 							{
-								quanti /= TimeSpan.TicksPerSecond;
-								laResiduo = SecToTime(quanti);
+								residuo /= TimeSpan.TicksPerSecond;
+								laResiduo = SecToTime(residuo);
 							}
 							else
 								laResiduo = "00:00:00";
@@ -1086,7 +1086,7 @@ return ((GlobalData.server.mainSocket.Connected) && RichiestaHandShake(false, fa
 		}
 
 		// Disegna la doppia cornice attorno allo stato della postazione
-		protected virtual void OnEventbox2ExposeEvent(object o, ExposeEventArgs args)
+		protected virtual void OnEventboxStatoPostazioneExposeEvent(object o, ExposeEventArgs args)
 		{
 			EventBox eventBox = (EventBox)o;
 			Cairo.Context cr = Gdk.CairoHelper.Create(eventBox.GdkWindow);

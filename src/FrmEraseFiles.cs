@@ -93,9 +93,9 @@ namespace ExplorerClientApplication
 			// il lock preso prima dell'Invoke: l'impulso arriva solo quando questo thread attende
 			lock (delegate_done) {
 			Application.Invoke (delegate {
-				YesNoAllCancel dir = new YesNoAllCancel(message);
+				YesNoAllCancel question = new YesNoAllCancel(message);
 				
-				switch(dir.Run())
+				switch(question.Run())
 				{
 					case ((int)ResponseType.Yes):
 						dOp = DeleteOperation.Yes;
@@ -113,7 +113,7 @@ namespace ExplorerClientApplication
 						dOp = DeleteOperation.Cancel;
 						break;
 				}
-				dir.Destroy();
+				question.Destroy();
 				
 				lock (delegate_done) {
 					System.Threading.Monitor.Pulse (delegate_done);

@@ -92,13 +92,13 @@ public partial class FrmFileManager : Gtk.Window
 			
             var cf = (ExplorerClientApplication.FileSystem.CustomFile)Panels.SelectedPanel.Model.GetValue(iter, 4);
             NewItem nd = new NewItem(Misc.UserTls(Translator.usRinomina), Misc.UserTls(Translator.usNuovoNome), cf.Name);
-            string sNewFolder = nd.RunDialog();
+            string newName = nd.RunDialog();
             nd.Destroy();
-            if (nd.ResponseType == (int)ResponseType.Ok && sNewFolder != cf.Name)
+            if (nd.ResponseType == (int)ResponseType.Ok && newName != cf.Name)
             {
                 try
                 {
-                    cf.RenameTo(sNewFolder);
+                    cf.RenameTo(newName);
                     Panels.SelectedPanel.Model.SetValue(iter, 1, cf.Name);
                 }
                 catch (Exception err)
@@ -324,17 +324,17 @@ public partial class FrmFileManager : Gtk.Window
 
         protected virtual void OnBtHomeLClicked(object sender, EventArgs e)
         {
-            TreeIter iter1;
-            cbSelezionaL.Model.GetIterFirst(out iter1);
-            cbSelezionaL.SetActiveIter(iter1);
+            TreeIter iter;
+            cbSelezionaL.Model.GetIterFirst(out iter);
+            cbSelezionaL.SetActiveIter(iter);
             GoHome(tvwLeft);
         }
 
         protected virtual void OnBtHomeRClicked (object sender, System.EventArgs e)
         {
-            TreeIter iter1;
-            cbSelezionaR.Model.GetIterFirst(out iter1);
-            cbSelezionaR.SetActiveIter(iter1);
+            TreeIter iter;
+            cbSelezionaR.Model.GetIterFirst(out iter);
+            cbSelezionaR.SetActiveIter(iter);
             GoHome(tvwRight);
         }
 
@@ -374,7 +374,7 @@ public partial class FrmFileManager : Gtk.Window
                         
 		Gtk.CellRendererPixbuf iconCell = new Gtk.CellRendererPixbuf();
 		Gtk.CellRendererText textCell = new Gtk.CellRendererText();
-		Gtk.ListStore ts = new Gtk.ListStore(typeof(Gdk.Pixbuf), typeof(string), typeof(Gnome.Vfs.Drive));
+		Gtk.ListStore listStore = new Gtk.ListStore(typeof(Gdk.Pixbuf), typeof(string), typeof(Gnome.Vfs.Drive));
 		cmbDevice.Clear();
 		cmbDevice.PackStart(iconCell, false);
 		cmbDevice.PackStart(textCell, true);
@@ -384,7 +384,7 @@ public partial class FrmFileManager : Gtk.Window
 		Gnome.Vfs.VolumeMonitor mon = Gnome.Vfs.VolumeMonitor.Get ();
 		Gnome.Vfs.Drive[] drives = mon.ConnectedDrives;
 
-		ts.AppendValues(Icons.IconDirectory, "Hard Disk", null);
+		listStore.AppendValues(Icons.IconDirectory, "Hard Disk", null);
 		
 		foreach (Gnome.Vfs.Drive drive in drives)
 		{
@@ -398,16 +398,16 @@ public partial class FrmFileManager : Gtk.Window
 			{
 				icon = Icons.GetIconTheme(drive.Icon);
 			}
-			TreeIter riga = ts.AppendValues(icon, drive.DisplayName, drive);
+			TreeIter riga = listStore.AppendValues(icon, drive.DisplayName, drive);
 			if (drive.DisplayName == attivo && drive.IsMounted)
 				iter = riga;
 		}
 
-		cmbDevice.Model = ts;
+		cmbDevice.Model = listStore;
 
 		if (iter.Equals(TreeIter.Zero)) cmbDevice.Model.GetIterFirst(out iter);
 		// la stessa voce di prima lascia il pannello dov'è
-		ricaricaDispositivi = attivo == (string)ts.GetValue(iter, 1);
+		ricaricaDispositivi = attivo == (string)listStore.GetValue(iter, 1);
 		cmbDevice.SetActiveIter(iter);
 		ricaricaDispositivi = false;
 

@@ -54,9 +54,9 @@ namespace ExplorerClientApplication {
 			}
 			this.DefaultWidth = 506;
 			this.DefaultHeight = 316;
-			Pango.FontDescription fd1 = Pango.FontDescription.FromString("Sans 12");
-            					fd1.Weight =  Pango.Weight.Bold;
-							this.lbVersione.ModifyFont (fd1);
+			Pango.FontDescription font = Pango.FontDescription.FromString("Sans 12");
+            					font.Weight =  Pango.Weight.Bold;
+							this.lbVersione.ModifyFont (font);
 			this.lbVersione.ModifyFg(Gtk.StateType.Normal, new Gdk.Color (255, 255, 255));
 		}
 	}

@@ -25,11 +25,11 @@ namespace ExplorerClientApplication
 				this.lbInfo2.LabelProp="";
 			}
                       
-			Gdk.Color c=new Gdk.Color(128,255,255);
-			eventboxStatoPostazione.ModifyBg(StateType.Normal,c);
-			Pango.FontDescription f = Pango.FontDescription.FromString("Sans 10");
-			f.Weight=Pango.Weight.Bold;
-			lbStatoPostazione.ModifyFont(f);
+			Gdk.Color colore=new Gdk.Color(128,255,255);
+			eventboxStatoPostazione.ModifyBg(StateType.Normal,colore);
+			Pango.FontDescription font = Pango.FontDescription.FromString("Sans 10");
+			font.Weight=Pango.Weight.Bold;
+			lbStatoPostazione.ModifyFont(font);
                        
                        
 			GLib.Timeout.Add(10000, new GLib.TimeoutHandler(winCloser));
@@ -44,12 +44,12 @@ namespace ExplorerClientApplication
 			Cairo.Context gr=Gdk.CairoHelper.Create(widget.GdkWindow);
                         
 			int width=widget.Allocation.Size.Width;
-			int heigth=widget.Allocation.Size.Height;
+			int height=widget.Allocation.Size.Height;
                        
 			gr.Color=new Cairo.Color(0,0,0);
 			gr.LineWidth=2;
-			gr.Rectangle(1,1,width-2,heigth-2);
-			gr.Rectangle(4,4,width-8,heigth-8);
+			gr.Rectangle(1,1,width-2,height-2);
+			gr.Rectangle(4,4,width-8,height-8);
 			gr.Stroke();
                        
 			gr.Target.Dispose();

@@ -207,8 +207,8 @@ namespace ExplorerClientApplication
             }
             else if (this.teConfermaPassword.Text == this.tePassword.Text)
             {
-                string str = GlobalData.server.CambioPreferenze(this.tePassword.Text, this.cbLingua.Active, GlobalData.loginData.IntValue("IDUser"));
-                if (str == "OK")
+                string risposta = GlobalData.server.CambioPreferenze(this.tePassword.Text, this.cbLingua.Active, GlobalData.loginData.IntValue("IDUser"));
+                if (risposta == "OK")
                 {
                     GtkMessageBox.Show(this, Misc.UserTls(Translator.usLemodifichesarannoeffettivealprossimoaccesso));
                     GlobalData.loginData.textData = GlobalData.loginData.textData.Replace("Language=" + GlobalData.loginData.StringValue("Language"), "Language=" + this.cbLingua.Active.ToString());
@@ -220,8 +220,8 @@ namespace ExplorerClientApplication
                 }
                 else
                 {
-                    str = str.Remove(0, str.IndexOf("=") + 1);
-                    GtkMessageBox.Show(this, str);
+                    risposta = risposta.Remove(0, risposta.IndexOf("=") + 1);
+                    GtkMessageBox.Show(this, risposta);
                 }
             }
             else

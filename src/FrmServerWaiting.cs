@@ -34,7 +34,7 @@ namespace ExplorerClientApplication
 	 		this.lbStatoPostazione.ModifyFont (Font);
 		}
 
-		protected virtual void OnEventbox1ExposeEvent (object o, Gtk.ExposeEventArgs args)
+		protected virtual void OnEventboxStatoPostazioneExposeEvent (object o, Gtk.ExposeEventArgs args)
 		{
 			Gtk.EventBox evb = (Gtk.EventBox) o;
 			Cairo.Context GC_border;
@@ -128,7 +128,7 @@ namespace ExplorerClientApplication
 			this.DefaultHeight = 135;
 			this.Show ();
 			this.KeyPressEvent += new Gtk.KeyPressEventHandler (this.OnKeyPressEvent);
-			this.eventboxStatoPostazione.ExposeEvent += new Gtk.ExposeEventHandler (this.OnEventbox1ExposeEvent);
+			this.eventboxStatoPostazione.ExposeEvent += new Gtk.ExposeEventHandler (this.OnEventboxStatoPostazioneExposeEvent);
 			this.btConnetti.Clicked += new System.EventHandler (this.OnBtConnettiClicked);
 		}
 		

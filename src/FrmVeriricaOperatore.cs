@@ -32,8 +32,8 @@ public partial class FrmVeriricaOperatore : Gtk.Window
 
 	protected virtual void CaricaOperatori()
 		{
-		int totalUsers = GlobalData.serverData.IntValue("OperatoriCount");
-		for (int n=1;n<= totalUsers;n++)
+		int totaleOperatori = GlobalData.serverData.IntValue("OperatoriCount");
+		for (int n=1;n<= totaleOperatori;n++)
 			{
 			Operatore op = new Operatore();
 			op.login = GlobalData.serverData.StringValue("Operatore"+n.ToString()+".Login");

@@ -137,20 +137,20 @@ namespace ExplorerClientApplication {
 		public static void RenderPanel (TreeViewColumn column, CellRenderer cell, TreeModel model, TreeIter iter) {
 
 			Gdk.Color black = new Gdk.Color ( 0 , 0 , 0 );
-			Gdk.Color green = new Gdk.Color ( 0 , 0 , 255 );
-			Gdk.Color blue = new Gdk.Color ( 0 , 255 , 0 );
+			Gdk.Color blue = new Gdk.Color ( 0 , 0 , 255 );
+			Gdk.Color green = new Gdk.Color ( 0 , 255 , 0 );
 
 		        CustomFile cf = ( CustomFile ) model.GetValue ( iter , 4 );
 			if ( cf != null ) { 
 					if ( cf.Selected ) {
-						(cell as CellRendererText).ForegroundGdk = green;
+						(cell as CellRendererText).ForegroundGdk = blue;
 						return;
 					} else {
 						(cell as CellRendererText).ForegroundGdk = black;
 					}
 			}
 			if ( cf.TType == TargetType.Symbolic )
-				(cell as CellRendererText).ForegroundGdk = blue;
+				(cell as CellRendererText).ForegroundGdk = green;
 		}
 
 		public static void DoSelectChangeAll ( TreeView Panel, string WildCards, bool Condition ) {

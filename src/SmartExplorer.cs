@@ -126,37 +126,37 @@ namespace ExplorerClientApplication
 			
 				// questi comandi sono specifici per la carta sanitaria
 				byte[] SelectMaster = {0x00, 0xA4, 0x00, 0x00, 0x02, 0x3F, 0x00};
-				byte[] response1 = new byte[110];
+				byte[] selectResponse = new byte[110];
 				SCPci pioRecvPci = new SCPci();
-				rc = rfidReader.Transmit(SCPci.PCI_RAW, SelectMaster, ref pioRecvPci, ref response1);
+				rc = rfidReader.Transmit(SCPci.PCI_RAW, SelectMaster, ref pioRecvPci, ref selectResponse);
 			
 				System.Console.WriteLine("rc="+rc.ToString());
 				if (rc == SCErrCode.Success)
 					{
 					byte[] Read = {0x00, 0xB0, 0x00, 0x20, 0x6E};
-					byte[] response2 = new byte[112]; 	
+					byte[] readResponse = new byte[112]; 	
 					pioRecvPci = new SCPci();
-					rc = rfidReader.Transmit(SCPci.PCI_RAW, Read, ref pioRecvPci, ref response2);
+					rc = rfidReader.Transmit(SCPci.PCI_RAW, Read, ref pioRecvPci, ref readResponse);
 					rfidReader.Disconnect(SCReaderDisposition.Reset);
-					if ((rc == SCErrCode.Success) && (response2[110] == 0x90) && (response2[111] == 0x00))
+					if ((rc == SCErrCode.Success) && (readResponse[110] == 0x90) && (readResponse[111] == 0x00))
 						{
 						int n = 0;
 						IDUser = "";
-						while ((n <= 9) && (response2[n]!= 0))
+						while ((n <= 9) && (readResponse[n]!= 0))
 							{
-							IDUser = IDUser + (char)response2[n++];
+							IDUser = IDUser + (char)readResponse[n++];
 							}
 						nome = "";
 						n = 10;
-						while ((n <= 59) && (response2[n]!= 0))
+						while ((n <= 59) && (readResponse[n]!= 0))
 							{
-							nome = nome + (char)response2[n++];
+							nome = nome + (char)readResponse[n++];
 							}
 						cognome = "";
 						n = 60;
-						while ((n <= 109) && (response2[n]!= 0))
+						while ((n <= 109) && (readResponse[n]!= 0))
 							{
-							cognome = cognome + (char)response2[n++];
+							cognome = cognome + (char)readResponse[n++];
 							}
 						return true;
 						}

@@ -1860,9 +1860,9 @@ namespace ExplorerClientApplication
 		{
 			if (container is Notebook) {
 				foreach (Widget control in container.Children) {
-					Widget tcp = ((Notebook)container).GetTabLabel (control);
-					if (tcp != null) {
-						TranslateLabel((Label)tcp);
+					Widget tabLabel = ((Notebook)container).GetTabLabel (control);
+					if (tabLabel != null) {
+						TranslateLabel((Label)tabLabel);
 					}
 				}
 			} else if (container is Button) {

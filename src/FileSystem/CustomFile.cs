@@ -99,11 +99,11 @@ namespace ExplorerClientApplication.FileSystem {
 
 		public void SetSelectByWildcard (string wildcard, bool cond) {
 
-			StringBuilder x = new StringBuilder(Regex.Escape(wildcard));
+			StringBuilder pattern = new StringBuilder(Regex.Escape(wildcard));
 
-			x.Replace("\\*",".*");
+			pattern.Replace("\\*",".*");
 
-			Regex reg = new Regex("^" + x.ToString() + "$");
+			Regex reg = new Regex("^" + pattern.ToString() + "$");
 
 			if ( reg.IsMatch(this.Name)) {
 				Selected = cond;
@@ -156,7 +156,7 @@ namespace ExplorerClientApplication.FileSystem {
 
                 public string ExecuteAndGet (string args) {
 
-                    StringBuilder line = new StringBuilder();
+                    StringBuilder lines = new StringBuilder();
                     System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
                     myProcess.StartInfo.FileName = pathCur;
                     myProcess.StartInfo.Arguments = args;
@@ -176,14 +176,14 @@ namespace ExplorerClientApplication.FileSystem {
                     else
                         reader = new StringReader(errore.Result);
 
-                    String x = reader.ReadLine();
-                    while (x != null) {
-                        line.Append(x);
-                        line.Append("\n");
-                        x = reader.ReadLine();
+                    String line = reader.ReadLine();
+                    while (line != null) {
+                        lines.Append(line);
+                        lines.Append("\n");
+                        line = reader.ReadLine();
                     }
 
-                    return line.ToString();
+                    return lines.ToString();
                 }
 
 	        public void Execute () {

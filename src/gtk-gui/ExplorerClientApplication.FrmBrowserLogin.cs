@@ -378,7 +378,7 @@ namespace ExplorerClientApplication
 			this.Hide ();
 			this.Shown += new global::System.EventHandler (this.OnShown);
 			this.DeleteEvent += new global::Gtk.DeleteEventHandler (this.OnDeleteEvent);
-			this.eventboxStatoPostazione.ExposeEvent += new global::Gtk.ExposeEventHandler (this.OnEventbox2ExposeEvent);
+			this.eventboxStatoPostazione.ExposeEvent += new global::Gtk.ExposeEventHandler (this.OnEventboxStatoPostazioneExposeEvent);
 			this.tePassword.WidgetEventAfter += new global::Gtk.WidgetEventAfterHandler (this.tePasswordEventAfter);
 			this.teCodiceBiglietto.WidgetEventAfter += new global::Gtk.WidgetEventAfterHandler (this.tePasswordEventAfter);
 			this.btConfig.Clicked += new global::System.EventHandler (this.btConfig_Click);
