@@ -103,30 +103,30 @@ class ExplorerManager
 	static void Servi(Client c)
 	{
 		byte[] buf = new byte[4096];
-		StringBuilder dati = new StringBuilder();
+		StringBuilder ricevuti = new StringBuilder();
 		int n, fine;
 		try
 		{
 			while ((n = c.s.Receive(buf)) > 0)
 			{
 				for (int i = 0; i < n; i++)
-					dati.Append((char)buf[i]);
-				while ((fine = dati.ToString().IndexOf("\r\n\r\n")) >= 0)
+					ricevuti.Append((char)buf[i]);
+				while ((fine = ricevuti.ToString().IndexOf("\r\n\r\n")) >= 0)
 				{
-					string blocco = dati.ToString(0, fine);
-					dati.Remove(0, fine + 4);
-					Dictionary<string, string> a = new Dictionary<string, string>();
+					string blocco = ricevuti.ToString(0, fine);
+					ricevuti.Remove(0, fine + 4);
+					Dictionary<string, string> richiesta = new Dictionary<string, string>();
 					foreach (string riga in blocco.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
 						if (riga.Contains("="))
-							a[riga.Substring(0, riga.IndexOf('='))] = riga.Substring(riga.IndexOf('=') + 1);
-					if (!a.ContainsKey("Command"))
+							richiesta[riga.Substring(0, riga.IndexOf('='))] = riga.Substring(riga.IndexOf('=') + 1);
+					if (!richiesta.ContainsKey("Command"))
 						continue;
-					Console.WriteLine("<- " + a["Command"]);
+					Console.WriteLine("<- " + richiesta["Command"]);
 					string risposta, spinto = null;
 					lock (lk)
 					{
-						risposta = Risposta(c, a);
-						if (a["Command"] == "RequestInfoCredit" && c.utente != null && Esaurito(c))
+						risposta = Risposta(c, richiesta);
+						if (richiesta["Command"] == "RequestInfoCredit" && c.utente != null && Esaurito(c))
 						{
 							FineSessione(c);
 							spinto = "Command=CloseSession\r\nMessage=Your credit is exhausted";
@@ -153,13 +153,13 @@ class ExplorerManager
 		return Tutte("user").IndexOf(u) + 1;
 	}
 
-	static string Risposta(Client c, Dictionary<string, string> a)
+	static string Risposta(Client c, Dictionary<string, string> richiesta)
 	{
-		Func<string, string> arg = k => a.ContainsKey(k) ? a[k] : "";
+		Func<string, string> arg = k => richiesta.ContainsKey(k) ? richiesta[k] : "";
 		int id;
 		int.TryParse(arg("IDUser"), out id);
 		Sezione u = id > 0 && id <= Tutte("user").Count ? Tutte("user")[id - 1] : null;
-		switch (a["Command"])
+		switch (richiesta["Command"])
 		{
 			case "HandShake":
 				if (manager.D("MinVersion") > double.Parse("0" + arg("Version")))

@@ -16,7 +16,7 @@ namespace Gnome.Vfs
 	public enum XferErrorMode { Abort, Query }
 	public enum XferProgressStatus { Ok, Vfserror, Overwrite, Duplicate }
 	public enum XferPhase { PhaseInitial, PhaseCheckingDestination, PhaseCollecting, PhaseReadytogo, PhaseOpensource, PhaseOpentarget, PhaseCopying, PhaseMoving, PhaseReadsource, PhaseWritetarget, PhaseClosesource, PhaseClosetarget, PhaseDeletesource, PhaseSetattributes, PhaseFilecompleted, PhaseCleanup, PhaseCompleted }
-	public enum DeviceType { Unknown, Audiocd, AudioCd = Audiocd, Cdrom, Floppy, Harddrive, VideoDvd, UsbMassStorage }
+	public enum DeviceType { Unknown, AudioCd, Cdrom, Floppy, Harddrive, VideoDvd, UsbMassStorage }
 	public class XferProgressInfo
 	{
 		public XferProgressStatus Status; public Result VfsStatus; public XferPhase Phase;
@@ -110,7 +110,7 @@ namespace Gnome.Vfs
 			return new Xfer { cb = callback }.Run(sources, targets, options, errorMode, overwriteMode);
 		}
 
-		Result Run(Uri[] sources, Uri[] targets, XferOptions options, XferErrorMode errorMode, XferOverwriteMode ow)
+		Result Run(Uri[] sources, Uri[] targets, XferOptions options, XferErrorMode errorMode, XferOverwriteMode overwriteMode)
 		{
 			bool move = (options & XferOptions.RemoveSource) != 0;
 			if (Report(XferPhase.PhaseInitial) == 0)
@@ -146,10 +146,10 @@ namespace Gnome.Vfs
 			if (Report(XferPhase.PhaseCollecting) == 0 || Report(XferPhase.PhaseReadytogo) == 0)
 				return Result.ErrorInterrupted;
 
-			bool replaceAll = ow == XferOverwriteMode.Replace, skipAll = ow == XferOverwriteMode.Skip;
+			bool replaceAll = overwriteMode == XferOverwriteMode.Replace, skipAll = overwriteMode == XferOverwriteMode.Skip;
 			List<string> doneDirs = new List<string>();
 			byte[] buf = new byte[65536];
-			DateTime ultimoCopying = DateTime.MinValue; // PhaseCopying at most every 100 ms, and at each file's end
+			DateTime lastCopying = DateTime.MinValue; // PhaseCopying at most every 100 ms, and at each file's end
 			foreach (Item it in items)
 			{
 				st.FileIndex++; st.SourceName = it.Src; st.TargetName = it.Dst; st.FileSize = it.Size; st.BytesCopied = 0;
@@ -163,11 +163,11 @@ namespace Gnome.Vfs
 					}
 					if (Exists(it.Dst))
 					{
-						int a = replaceAll ? 1 : skipAll ? 3 : ow == XferOverwriteMode.Abort ? 0 : Report(XferPhase.PhaseCheckingDestination, XferProgressStatus.Overwrite, Result.ErrorFileExists);
-						if (a == 0)
+						int answer = replaceAll ? 1 : skipAll ? 3 : overwriteMode == XferOverwriteMode.Abort ? 0 : Report(XferPhase.PhaseCheckingDestination, XferProgressStatus.Overwrite, Result.ErrorFileExists);
+						if (answer == 0)
 							return Result.ErrorFileExists;
-						replaceAll |= a == 2; skipAll |= a == 4;
-						if (a >= 3)
+						replaceAll |= answer == 2; skipAll |= answer == 4;
+						if (answer >= 3)
 							continue;
 						File.Delete(it.Dst);
 					}
@@ -186,9 +186,9 @@ namespace Gnome.Vfs
 								n = i.Read(buf, 0, buf.Length);
 								o.Write(buf, 0, n);
 								st.BytesCopied += n; st.TotalBytesCopied += n;
-								if (n > 0 && DateTime.Now < ultimoCopying.AddMilliseconds(100))
+								if (n > 0 && DateTime.Now < lastCopying.AddMilliseconds(100))
 									continue;
-								ultimoCopying = DateTime.Now;
+								lastCopying = DateTime.Now;
 								if (Report(XferPhase.PhaseCopying) == 0)
 									return Result.ErrorInterrupted;
 							} while (n > 0);

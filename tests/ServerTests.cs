@@ -11,7 +11,7 @@ using static ExplorerClientApplication.TestSetup;
 
 namespace ExplorerClientApplication
 {
-	// The jobs against the stand-in Explorer Manager on loopback, then the protocol's rules
+	// The client's requests against the stand-in Explorer Manager on loopback, then the protocol's rules
 	[TestFixture]
 	public class ServerTests
 	{

@@ -9,7 +9,7 @@ using ExplorerClientApplication.FileSystem;
 
 namespace ExplorerClientApplication
 {
-	// The jobs that rest on the GNOME configuration, file transfer and smart-card stand-ins.
+	// The parts of the client that rest on the GNOME configuration, file transfer and smart-card stand-ins.
 	[TestFixture]
 	public class StubsTests
 	{
